@@ -1,0 +1,56 @@
+namespace Cymetec
+{
+	public class Commodity
+	{
+		public int Quantity;
+		public string IAPSku = string.Empty;
+		public int MappedValue;
+		public string Name = string.Empty;
+		public decimal Price;
+		public int DenonimationCommodityId;
+		public string DenominationCommodityName = string.Empty;
+
+		public Commodity ()
+		{
+		}
+		
+		/// <summary>
+		/// Copies only the name, mapped value and quantity; the price and denomination keep their
+		/// defaults.
+		/// </summary>
+		public Commodity (InventoryLineItem item)
+		{
+			Name = item.CommodityName;
+			MappedValue = item.CommodityMappedValue;
+			Quantity = item.Quantity;
+		}
+		
+		public Commodity (int mappedValue, int quantity, string Sku = "NOSKU", string name = "defaultUnknownName", decimal price = 0)
+		{
+			this.Name = name;
+			this.IAPSku = Sku;
+			this.MappedValue = mappedValue;
+			this.Quantity = quantity;
+			this.Price = price;
+		}
+		
+		/// <summary>
+		/// Only the "US Dollar" denomination shows two decimals, with the current culture's
+		/// separator: 1.5 gives "1.50". Any other denomination truncates toward zero: 12.9 gives
+		/// "12".
+		/// </summary>
+		public string PriceAsString
+		{
+			get {
+				if (DenominationCommodityName == "US Dollar")
+				{
+					return Price.ToString("F");
+				}
+				else
+				{
+					return ((int)Price).ToString();
+				}
+			} 
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DisableCameraWhenRendererIsEnabled : MonoBehaviour
+{
+    public DisableCameraWhenRendererIsEnabled()
+    {
+
+    }
+}

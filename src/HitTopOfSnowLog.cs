@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Metric name is the key passed to the achievement helper.
+/// </summary>
+public class HitTopOfSnowLog : AchievementTrigger
+{
+	public override string GetAchievementMetric()
+	{
+		return "HitTopOfSnowLog";
+	}
+}

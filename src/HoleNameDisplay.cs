@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class HoleNameDisplay : MonoBehaviour 
+{
+	public TextMesh nameText;
+
+	void OnEnable()
+	{
+		HoleData data = HoleDataManager.GetCurrentHoleData();
+		if (data != null)
+		{
+			nameText.text = data.holeName;
+		}
+	}
+}
