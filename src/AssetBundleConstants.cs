@@ -146,6 +146,7 @@ public class AssetBundleConstants {
 	/// </summary>
 	public enum AssetBundleID
 	{
+		Course_Default = -1,	// a hole that is in no bundle: nothing to load
 		BuiltIn = 0,
 		PirateParadise = 1
 	};

@@ -459,10 +459,10 @@ public class CourseSelectMap : MonoBehaviour
             return;
         }
 
-        if (this.playUIElement.State == UIElement.UIElementState.Off)    this.playUIElement.Enable();
-        if (this.coinsUnlockUIElement.State == UIElement.UIElementState.Off)  this.coinsUnlockUIElement.Enable();
-        if (this.starUnlockUIElement.State == UIElement.UIElementState.Off)      this.starUnlockUIElement.Enable();
-        if (this.purchaseUIElement.State == UIElement.UIElementState.Off)    this.purchaseUIElement.Enable();
+        if (this.playUIElement.State == UIElement.UIElementState.Disabled)    this.playUIElement.Enable();
+        if (this.coinsUnlockUIElement.State == UIElement.UIElementState.Disabled)  this.coinsUnlockUIElement.Enable();
+        if (this.starUnlockUIElement.State == UIElement.UIElementState.Disabled)      this.starUnlockUIElement.Enable();
+        if (this.purchaseUIElement.State == UIElement.UIElementState.Disabled)    this.purchaseUIElement.Enable();
 
         switch (data.GetLockState())
         {
@@ -625,7 +625,7 @@ public class CourseSelectMap : MonoBehaviour
     {
         CourseMenu.SetLastCourseSelected(this.focusIcon.courseData);
 
-        if (focusIcon.courseData.startAchievementMetric != CourseStartedMetric.None)
+        if (focusIcon.courseData.startAchievementMetric != CourseData.StartCourseAchievementMetric.None)
         {
             AchievementHelper.AwardAchievement(focusIcon.courseData.startAchievementMetric.ToString(), 1);
         }

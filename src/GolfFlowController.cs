@@ -5,6 +5,7 @@ using JsonFx.Json;
 using Cymetec;
 using Cymetec.V4;
 using UnityEngine;
+using Achievement = Cymetec.V4.Achievement;
 
 /// <summary>
 /// Receives bridge callbacks and moves the game through its flow states. Game state, flow and UI
@@ -613,7 +614,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 				CoinToken.SetCoinPickupValue(gameState.Config.GetHolePickupValueForIndex(gameState.GetCurrentHoleIndex(GetLoadedLevelName())));
 				HoleData currentHoleData = HoleDataManager.GetCurrentHoleData();
 				if (currentHoleData != null) {
-					GolfHole currentHoleData2 = GolfFlowController.GetGameState().State.EventHoleEnd();
+					HoleEnd currentHoleData2 = GolfFlowController.GetGameState().State.EventHoleEnd();
 					currentHoleData2.Hole = currentHoleData.holeName;
 				}
 				bool flag = true;
@@ -658,7 +659,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 					if (gameState.GetCurrentHoleIndex(loadedLevelName) == 0 && gameState.Config.Tournament == null && gameState.Config.NumPlayers == 2 && gameState.GetLocalGolfPlayer() != gameState.Config.Players[0]) {
 						CourseData courseDataForCourseID = CourseDataManager.GetCourseDataForCourseID((CourseData.CourseID)gameState.Config.CourseID);
 						Debug.Log(courseDataForCourseID.challengedAchievementMetric.ToString());
-						if (courseDataForCourseID.challengedAchievementMetric != AchievementHelper.AchievementType.none) {
+						if (courseDataForCourseID.challengedAchievementMetric != CourseData.ChallengedCourseAchievementMetric.None) {
 							AchievementHelper.AwardAchievement(courseDataForCourseID.challengedAchievementMetric.ToString(), 1);
 						}
 					}
@@ -980,8 +981,8 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	{
 		CourseData.CourseID courseID = (CourseData.CourseID)gameState.Config.CourseID;
 		CourseData courseData = CourseDataManager.GetDefaultCourseData();
-		// CourseID None falls back to the default course data for theming.
-		if (courseID != CourseData.CourseID.None) {
+		// CourseID NotSet falls back to the default course data for theming.
+		if (courseID != CourseData.CourseID.NotSet) {
 			courseData = CourseDataManager.GetCourseDataForCourseID(courseID);
 		}
 		if (courseData != null) {
@@ -1092,7 +1093,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			}
 			if (levelName != "MenuScene") {
 				HoleData holeData = HoleDataManager.GetHoleDataForSceneName(levelName);
-				if (holeData.assetBundleData.bundleID != AssetBundleConfig.BundleID.None) {
+				if (holeData.assetBundleData.bundleID != AssetBundleConstants.AssetBundleID.Course_Default) {
 					// Hole scenes in an asset bundle wait until the bundle is loaded before the
 					// scene loads.
 					yield return StartCoroutine(holeData.assetBundleData.LoadAssetBundle());

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Cymetec.Messaging;
 
 public class Hole : MonoBehaviour {
     //=========================================================================

@@ -188,11 +188,11 @@ public class InGameAchievementNotificationUI : MonoBehaviour
                     coinsText.renderer.enabled = false;
                     coinsValueText.renderer.enabled = false;
                     // Partial progress shows 1 to 99 percent, so it never reads 0 or 100. Any
-                    // status other than Locked forces 100.
+                    // status other than Incomplete forces 100.
                     float pctAsDecimal = (float)achievement.MetricProgress / (float)achievement.MetricQuantity;
                     int pct = (int)(pctAsDecimal * 100);
                     pct = Mathf.Clamp(pct, 1, 99);
-                    if(achievement.Status != AchievementStatus.Locked)
+                    if(achievement.Status != AchievementStatus.Incomplete)
                     {
                         pct = 100;
                     }

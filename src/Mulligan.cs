@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Xml.Serialization;
-using HutongGames.PlayMaker;
 using System.Collections.Generic;
 
 /// <summary>

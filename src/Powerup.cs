@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Xml.Serialization;
-using HutongGames.PlayMaker;
 using System;
 
 /// <summary>

@@ -29,3 +29,10 @@ public class BonusTokenCollected : ScoreBonusCriteria {
 
     
 }
+
+/// <summary>
+/// The bonus text shown with a hole's score.
+/// </summary>
+public class ScoreBonus : MonoBehaviour {
+    public string text;
+}

@@ -96,18 +96,18 @@ namespace Constants
     /// </summary>
     public class CourseIDs
     {
-        public const CourseData.CourseID TutorialCourseID = CourseData.CourseID.TutorialCourseBeta2;
-		public const CourseData.CourseID SimpleSummerCourseID = CourseData.CourseID.SimpleSummerCourse;
-		public const CourseData.CourseID AwesomeAutumnCourseID = CourseData.CourseID.AwesomeAutumnCourse;
-		public const CourseData.CourseID WackyWinterCourseID = CourseData.CourseID.WackyWinterCourse;
-		public const CourseData.CourseID PharaohGardensCourseID = CourseData.CourseID.PharaohGardensCourse;
-        public const CourseData.CourseID WaterWorldCourseID = CourseData.CourseID.WaterWorldCourse;
-		public const CourseData.CourseID HoleInOneTpownCourseID = CourseData.CourseID.HoleInOneTpownCourse;
+        public const CourseData.CourseID TutorialCourseID = CourseData.CourseID.Tutorial_001;
+		public const CourseData.CourseID SimpleSummerCourseID = CourseData.CourseID.Course_001;
+		public const CourseData.CourseID AwesomeAutumnCourseID = CourseData.CourseID.Course_002;
+		public const CourseData.CourseID WackyWinterCourseID = CourseData.CourseID.Course_003;
+		public const CourseData.CourseID PharaohGardensCourseID = CourseData.CourseID.Course_004;
+        public const CourseData.CourseID WaterWorldCourseID = CourseData.CourseID.Course_006;
+		public const CourseData.CourseID HoleInOneTpownCourseID = CourseData.CourseID.Course_005;
 				
-		public const CourseData.CourseID NUF_Game1 = CourseData.CourseID.NUFCourse1;
-		public const CourseData.CourseID NUF_Game2 = CourseData.CourseID.NUFCourse2;
-		public const CourseData.CourseID NUF_Game3 = CourseData.CourseID.NUFCourse3;
-		public const CourseData.CourseID NUF_Game4 = CourseData.CourseID.AwesomeAutumnCourse;
+		public const CourseData.CourseID NUF_Game1 = CourseData.CourseID.NUF_001;
+		public const CourseData.CourseID NUF_Game2 = CourseData.CourseID.NUF_002;
+		public const CourseData.CourseID NUF_Game3 = CourseData.CourseID.NUF_003;
+		public const CourseData.CourseID NUF_Game4 = CourseData.CourseID.Course_002;
 
 		public const string AltPostfix = "_Alt";
     }

@@ -1085,11 +1085,11 @@ namespace Cymetec
 				// the user won.
 				if (player.IsDevice)
 				{
-					DeviceGameStatus = (int)BridgeGameStatus.ResponseUserWon;
+					DeviceGameStatus = (int)WBDeviceGameStatus.WBDeviceGameStatusDeviceWon;
 				}
 				else
 				{
-					DeviceGameStatus = (int)BridgeGameStatus.ResponseOpponentWon;
+					DeviceGameStatus = (int)WBDeviceGameStatus.WBDeviceGameStatusDeviceLost;
 				}			
 			}
 			
@@ -1097,7 +1097,7 @@ namespace Cymetec
 			public void MarkAsTie()
 			{
 				// WinningPlayerId is left unchanged.
-				DeviceGameStatus = (int)BridgeGameStatus.ResponseUsersTie;
+				DeviceGameStatus = (int)WBDeviceGameStatus.WBDeviceGameStatusTied;
 			}
 		}
 		

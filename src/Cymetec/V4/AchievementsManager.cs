@@ -57,7 +57,7 @@ public class AchievementsManager
 		gdict.Add("Quantity",quantity);
 		
 		Dictionary<string, object> cdict = new Dictionary<string, object>();
-		cdict.Add("Message", (Int32)BridgeMessage.CommandUnityAchievementTrackProgress);
+		cdict.Add("Message", (Int32)BridgeMessage.CommandClientTrackAchievementProgress);
 		cdict.Add("Results", gdict);
 		
 		Bridge.SharedImplementation().SendScriptString(JSON.stringify(cdict), false);

@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Mime;
 
-using JsonFx.IO;
-
-#if !UNITY_IPHONE && !NETFX_CORE
-using System.ComponentModel.Composition;
-#endif
-
 namespace JsonFx.Json
 {
 	/// <summary>

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The ball's response to water; counts the skims this shot.
+/// </summary>
+public class BallOnWaterEnter : MonoBehaviour
+{
+    public int SkimThisShotCount;
+}

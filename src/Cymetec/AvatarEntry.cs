@@ -1,0 +1,13 @@
+namespace Cymetec
+{
+	using UnityEngine;
+	
+	/// <summary>
+	/// One player's avatar: the image file and the texture loaded from it.
+	/// </summary>
+	public class AvatarEntry
+	{
+		public Texture2D Tex;
+		public string File;
+	}
+}

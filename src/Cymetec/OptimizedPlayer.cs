@@ -1,0 +1,14 @@
+namespace Cymetec
+{
+	/// <summary>
+	/// A player of the compact turn config, with the state persisted for that player.
+	/// </summary>
+	public class OptimizedPlayer : Player
+	{
+		public object PersistedPlayerState;
+		
+		public OptimizedPlayer()
+		{
+		}
+	}
+}

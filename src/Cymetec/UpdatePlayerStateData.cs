@@ -1,0 +1,11 @@
+namespace Cymetec
+{
+	/// <summary>
+	/// The player-state part of OptimizedTurnResults: fields to copy and lists to append.
+	/// </summary>
+	public class UpdatePlayerStateData
+	{
+		public PlayerStateCopy Copy;
+		public PlayerStateAggregate Aggregate;
+	}
+}

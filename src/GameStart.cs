@@ -1,0 +1,28 @@
+using Cymetec;
+
+/// <summary>
+/// Analytics event sent when a game's course is chosen. The properties are kept in the event's
+/// arguments.
+/// </summary>
+public class GameStart : AnalyticsEvent
+{
+    public string Player2;
+    public int CoinsSpent;
+
+    public override string Name()
+    {
+        return "GameStart";
+    }
+
+    public string CourseSelected
+    {
+        get { return GetStringArgument("CourseSelected"); }
+        set { SetStringArgument("CourseSelected", value); }
+    }
+
+    public string StartContext
+    {
+        get { return GetStringArgument("StartContext"); }
+        set { SetStringArgument("StartContext", value); }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// One recorded shot of a hole.
+/// </summary>
+public class GolfShot
+{
+    public float TimeStamp;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// A tutorial message as set up in the inspector, shown and hidden by TutorialMessageManager.
+/// </summary>
+[System.Serializable]
+public class TutorialMessageParameters
+{
+    // TODO(skeleton)
+}
