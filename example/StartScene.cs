@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The engine's part of loading the start scene: scenes are not written, so the objects the start
+/// scene would hold (the persistent managers and the objects the code finds by type, tag or name)
+/// are created here, with the inspector values the game's own data gives and defaults otherwise.
+/// Missing art is a blank placeholder.
+/// </summary>
+public static class StartScene
+{
+	/// <summary>Every menu the code shows by name.</summary>
+	public static readonly string[] MenuNames =
+	{
+		"ContinueTutorialScreen", "CourseInfoScreen", "CourseSelectMapScreen", "EndOfTutorialScreen", "HUDGameplay",
+		"HUDReplay", "HUDTutorial", "LoadingScreen", "LogoScreen", "MiniGoalsScreen", "PreTurnScoreScreen",
+		"ResultsScreen", "TestLaunchScreen", "TransiantScreen", "VersusScreen"
+	};
+
+	/// <summary>Builds the start scene's objects and puts them in the scene together; returns its roots.</summary>
+	public static GameObject[] Build()
+	{
+		List<GameObject> roots = new List<GameObject>();
+
+		roots.Add(Root("InitialisationController", typeof(InitialisationController)));
+		roots.Add(Root("InputManager", typeof(InputManager)));
+		roots.Add(Root("UIElementManager", typeof(UIElementManager)));
+		roots.Add(Root("DeltaRealtimeUpdater", typeof(DeltaRealtimeUpdater)));
+
+		GameObject dynamicBin = Root("DynamicBin", typeof(DynamicBin));
+		dynamicBin.tag = Constants.Tags.DynamicBin;
+		roots.Add(dynamicBin);
+		roots.Add(Root("ObjectPoolManager", typeof(ObjectPoolManager)));
+
+		GameObject camera = Root("Main Camera", typeof(Camera), typeof(CameraControlParameters));
+		camera.tag = "MainCamera";
+		camera.GetComponent<CameraControlParameters>().gameCamera = camera.camera;
+		roots.Add(camera);
+
+		GameObject audio = Root("AudioController", typeof(AudioController), typeof(MusicController));
+		MusicController music = audio.GetComponent<MusicController>();
+		music.musicSource = Child(audio, "Music").AddComponent<AudioSource>();
+		music.oneShotSoundSource = Child(audio, "OneShots").AddComponent<AudioSource>();
+		Placeholders.Fill(music);
+		roots.Add(audio);
+
+		roots.Add(Root("CourseDataManager", typeof(CourseDataManager)));
+
+		GameObject menus = Root("UIMenuManager", typeof(UIMenuManager));
+		UIMenuManager menuManager = menus.GetComponent<UIMenuManager>();
+		menuManager.menuTransform = menus.transform;
+		List<GameObject> menuPrefabs = new List<GameObject>();
+		foreach (string menuName in MenuNames)
+		{
+			GameObject menu = GameObject.CreatePrefab(menuName);
+			menu.AddComponent<UIMenu>();
+			menuPrefabs.Add(menu);
+		}
+		menuPrefabs.Find((GameObject m) => m.name == "HUDGameplay").AddComponent<HUDMessage>();
+		menuPrefabs.Find((GameObject m) => m.name == "CourseInfoScreen").AddComponent<CourseInfoMenu>();
+		menuManager.menusPrefabs = menuPrefabs.ToArray();
+		roots.Add(menus);
+
+		GameObject swing = Root("GolfSwingInput", typeof(GolfSwingInput));
+		swing.tag = Constants.Tags.GolfSwingInput;
+		roots.Add(swing);
+
+		GameObject flow = Root("GolfFlowController", typeof(GolfFlowController));
+		flow.tag = Constants.Tags.FlowController;
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject golfer = Child(flow, "Golfer" + (i + 1));
+			golfer.AddComponent<Golfer>();
+			Ball(golfer);
+		}
+		roots.Add(flow);
+
+		Engine.AddScene(roots.ToArray());
+		return roots.ToArray();
+	}
+
+	private static GameObject Ball(GameObject golfer)
+	{
+		GameObject go = Child(golfer, "Ball");
+		go.tag = Constants.Tags.Ball;
+		Ball ball = go.AddComponent<Ball>();
+		ball.ballCollider = go.AddComponent<SphereCollider>();
+		ball.ballRigidbody = go.AddComponent<Rigidbody>();
+		ball.ballOnHoleEdge = go.AddComponent<BallOnHoleEdge>();
+		ball.ballOnHoleEnter = go.AddComponent<BallOnHoleEnter>();
+		ball.ballOnSurface = go.AddComponent<BallOnSurface>();
+		ball.ballOnWaterSurface = go.AddComponent<BallOnWaterEnter>();
+		ball.ballOnSandSurface = go.AddComponent<BallOnSandEnter>();
+		ball.ballOnSandSurface.sandTrailManager = go.AddComponent<TrailManager>();
+		ball.ballTrailManager = go.AddComponent<TrailManager>();
+		ball.speedTrailManager = go.AddComponent<TrailManager>();
+		ball.golfer = golfer.GetComponent<Golfer>();
+		Placeholders.Fill(ball);
+		return go;
+	}
+
+	private static GameObject Root(string name, params Type[] components)
+	{
+		GameObject go = GameObject.CreatePrefab(name);
+		foreach (Type type in components)
+		{
+			go.AddComponent(type);
+		}
+		return go;
+	}
+
+	private static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = GameObject.CreatePrefab(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+}
+
+/// <summary>
+/// Missing art is a blank placeholder: a component's unset art fields (prefabs, renderers,
+/// materials, textures, sounds and clips) get blank ones. Game scripts are wired by hand.
+/// </summary>
+public static class Placeholders
+{
+	public static void Fill(Component component)
+	{
+		foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+		{
+			if (field.GetValue(component) as UnityEngine.Object != null)
+			{
+				continue;
+			}
+			object blank = Blank(field.FieldType, field.Name, component.gameObject);
+			if (blank != null)
+			{
+				field.SetValue(component, blank);
+			}
+		}
+	}
+
+	private static object Blank(Type type, string name, GameObject owner)
+	{
+		if (type == typeof(GameObject))
+		{
+			return GameObject.CreatePrefab(name);
+		}
+		if (type == typeof(Material))
+		{
+			return new Material(Shader.Find("Diffuse"));
+		}
+		if (type == typeof(Texture) || type == typeof(Texture2D))
+		{
+			return new Texture2D(1, 1);
+		}
+		if (type == typeof(AudioClip))
+		{
+			return AudioClip.Create(name, 44100, 1, 44100, false);
+		}
+		if (type == typeof(AnimationClip))
+		{
+			AnimationClip clip = new AnimationClip();
+			clip.name = name;
+			return clip;
+		}
+		if (type == typeof(Renderer) || type == typeof(Transform) || type == typeof(Camera) || type == typeof(AudioSource) || type == typeof(TextMesh) || type == typeof(Animation))
+		{
+			GameObject child = GameObject.CreatePrefab(name);
+			child.transform.parent = owner.transform;
+			Component component = type == typeof(Transform) ? child.transform : child.AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
+			Renderer renderer = component as Renderer;
+			if (renderer != null)
+			{
+				renderer.sharedMaterial = new Material(Shader.Find("Diffuse"));
+			}
+			return component;
+		}
+		return null;
+	}
+}
