@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using JsonFx.Json;
 using UnityEngine;
 
 /// <summary>
@@ -46,7 +48,9 @@ public static class StartScene
 		Placeholders.Fill(music);
 		roots.Add(audio);
 
-		roots.Add(Root("CourseDataManager", typeof(CourseDataManager)));
+		GameObject courses = Root("CourseDataManager", typeof(CourseDataManager));
+		Prefabs.Load("Courses.json", courses.GetComponent<CourseDataManager>());
+		roots.Add(courses);
 
 		GameObject menus = Root("UIMenuManager", typeof(UIMenuManager));
 		UIMenuManager menuManager = menus.GetComponent<UIMenuManager>();
@@ -59,7 +63,7 @@ public static class StartScene
 			menuPrefabs.Add(menu);
 		}
 		menuPrefabs.Find((GameObject m) => m.name == "HUDGameplay").AddComponent<HUDMessage>();
-		menuPrefabs.Find((GameObject m) => m.name == "CourseInfoScreen").AddComponent<CourseInfoMenu>();
+		Placeholders.Fill(menuPrefabs.Find((GameObject m) => m.name == "CourseInfoScreen").AddComponent<CourseInfoMenu>());
 		menuManager.menusPrefabs = menuPrefabs.ToArray();
 		roots.Add(menus);
 
@@ -116,6 +120,84 @@ public static class StartScene
 		GameObject go = GameObject.CreatePrefab(name);
 		go.transform.parent = parent.transform;
 		return go;
+	}
+}
+
+/// <summary>
+/// Prefabs that ship with the main code as data (src/Data): each entry, listed by its component's
+/// type, becomes a prefab of that name with the entry's values in its component's fields; a field
+/// that holds a component names another entry of the field's type. The entry named by the scene
+/// object's type gives that object's values.
+/// </summary>
+public static class Prefabs
+{
+	public static void Load(string resource, Component sceneObject)
+	{
+		Dictionary<string, object> data;
+		using (StreamReader reader = new StreamReader(typeof(CourseData).Assembly.GetManifestResourceStream(resource)))
+		{
+			data = (Dictionary<string, object>)JsonReader.Deserialize(reader.ReadToEnd());
+		}
+		Dictionary<string, Component> prefabs = new Dictionary<string, Component>();
+		foreach (KeyValuePair<string, object> type in data)
+		{
+			if (type.Key == sceneObject.GetType().Name)
+			{
+				continue;
+			}
+			foreach (Dictionary<string, object> entry in (object[])type.Value)
+			{
+				GameObject prefab = GameObject.CreatePrefab((string)entry["name"]);
+				prefabs[type.Key + "/" + prefab.name] = prefab.AddComponent(typeof(CourseData).Assembly.GetType(type.Key));
+			}
+		}
+		foreach (KeyValuePair<string, object> type in data)
+		{
+			if (type.Key == sceneObject.GetType().Name)
+			{
+				Fill(sceneObject, (Dictionary<string, object>)type.Value, prefabs);
+				continue;
+			}
+			foreach (Dictionary<string, object> entry in (object[])type.Value)
+			{
+				Fill(prefabs[type.Key + "/" + entry["name"]], entry, prefabs);
+			}
+		}
+	}
+
+	private static void Fill(Component component, Dictionary<string, object> values, Dictionary<string, Component> prefabs)
+	{
+		foreach (KeyValuePair<string, object> value in values)
+		{
+			FieldInfo field = component.GetType().GetField(value.Key);
+			if (field != null)
+			{
+				field.SetValue(component, Value(field.FieldType, value.Value, prefabs));
+			}
+		}
+	}
+
+	private static object Value(Type type, object value, Dictionary<string, Component> prefabs)
+	{
+		if (type.IsArray)
+		{
+			object[] items = (object[])value;
+			Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+			for (int i = 0; i < items.Length; i++)
+			{
+				array.SetValue(Value(type.GetElementType(), items[i], prefabs), i);
+			}
+			return array;
+		}
+		if (typeof(Component).IsAssignableFrom(type))
+		{
+			return prefabs[type.Name + "/" + value];
+		}
+		if (type.IsEnum)
+		{
+			return Enum.Parse(type, (string)value);
+		}
+		return Convert.ChangeType(value, type);
 	}
 }
 

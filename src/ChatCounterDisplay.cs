@@ -1,15 +1,27 @@
+using UnityEngine;
+
 /// <summary>
-/// The unread chat message counter.
+/// The unread chat message counter: the count is kept for the game, and each counter on screen
+/// shows it, blank when nothing is unread.
 /// </summary>
-public static class ChatCounterDisplay
+public class ChatCounterDisplay : MonoBehaviour
 {
+    private static int unreadCount;
+
+    public TextMesh countText;
+
     public static void IncrementUnreadChatMessageCount()
     {
-        // TODO(skeleton)
+        unreadCount++;
     }
 
     public static void SetUnreadChatMessageCount(int count)
     {
-        // TODO(skeleton)
+        unreadCount = count;
+    }
+
+    void Update()
+    {
+        countText.text = unreadCount > 0 ? unreadCount.ToString() : string.Empty;
     }
 }

@@ -1,10 +1,24 @@
+using UnityEngine;
+
 /// <summary>
-/// The chat window with the newest unread message.
+/// The chat window's line: the newest unread message, or the prompt to send one when nothing is
+/// unread.
 /// </summary>
-public static class ChatWindow
+public class ChatWindow : MonoBehaviour
 {
+    private static string unreadMessage = string.Empty;
+    private static bool hasUnreadMessage;
+
+    public TextMesh messageText;
+
     public static void SetUnreadChatMessage(string message, bool hasUnread)
     {
-        // TODO(skeleton)
+        unreadMessage = message;
+        hasUnreadMessage = hasUnread;
+    }
+
+    void Update()
+    {
+        messageText.text = hasUnreadMessage ? unreadMessage : Constants.UIStrings.SendAMessage;
     }
 }

@@ -1,12 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// The course info screen shown before a game's first hole.
+/// The course info screen shown before a game's first hole: the course's name.
 /// </summary>
 public class CourseInfoMenu : MonoBehaviour
 {
+    public TextMesh courseNameText;
+
     public void DisplayCourseInfo(CourseData courseData)
     {
-        // TODO(skeleton)
+        courseNameText.text = courseData.courseName;
     }
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A hole's data: its scene, name, par, theme, difficulty and the asset bundle that holds it.
+/// A hole's data, one prefab per hole scene: its scene, name, par, theme, difficulty, whether an
+/// alternate (_Alt) scene exists, and the asset bundle that holds the scene.
 /// </summary>
 public class HoleData : MonoBehaviour
 {

@@ -1,12 +1,34 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Recycles its object when a new touch begins, once triggered.
+/// Once triggered, the object is put away (deactivated) at the next touch that begins, so a banner
+/// stays up until the player touches the screen.
 /// </summary>
 public class RecycleOnNewTouch : MonoBehaviour
 {
+    private bool triggered;
+
     public void OnTrigger()
     {
-        // TODO(skeleton)
+        triggered = true;
+    }
+
+    void Update()
+    {
+        if (!triggered)
+        {
+            return;
+        }
+        List<InputData> data = InputManager.inputData;
+        for (int i = 0; i < data.Count; ++i)
+        {
+            if (data[i].phase == TouchPhase.Began)
+            {
+                triggered = false;
+                gameObject.SetActiveRecursivelyNoAlloc(false);
+                return;
+            }
+        }
     }
 }

@@ -82,8 +82,8 @@ public class RetryWindow : MonoBehaviour
 		if(gameState != null && currentPlayer != null)
 		{
 			int score = gameState.GetTotalScoreOfPlayer(currentPlayer, true);
-			// PreRetryScore is recorded in RetryPreviousHole, so this awards the points gained by
-			// replaying.
+			// PreRetryScore is recorded in RetryPreviousHole before the hole is dropped, so this
+			// awards the points gained by replaying.
 			if(gameState.State.HoleRetried && gameState.State.PreRetryScore < score)
 			{
 				AchievementHelper.AwardAchievement("RetryImprovement", score - gameState.State.PreRetryScore);
@@ -239,6 +239,14 @@ public class RetryWindow : MonoBehaviour
 				return;
 			}
 			
+			// The score before the retry still counts the hole to replay, so ShowWindow awards
+			// only the points gained.
+			GolfPlayer currentPlayer = gameState.Config.CurrentPlayer;
+			if(currentPlayer != null)
+			{
+				gameState.State.PreRetryScore = gameState.GetTotalScoreOfPlayer(currentPlayer, true);
+			}
+			
 			// Drops the last in-progress hole so it is played again from the pre-turn scorecard.
 			gameState.State.InProgressHoles.RemoveAt(gameState.State.InProgressHoles.Count -1);
 			gameState.State.FlowState = FlowState.PreTurnScorecard;
@@ -247,12 +255,6 @@ public class RetryWindow : MonoBehaviour
 			
 			gameState.State.HoleRetried = true;
 			retryHole = true;
-			
-			GolfPlayer currentPlayer = gameState.Config.CurrentPlayer;
-			if(currentPlayer != null)
-			{
-				gameState.State.PreRetryScore = gameState.GetTotalScoreOfPlayer(currentPlayer, true);
-			}
 			
 			Cymetec.PlayerBag.AdjustInventory(RetryCommodityId, -1,"Used Last Hole Retry");
 			

@@ -3,8 +3,13 @@
 /// </summary>
 public static class ScorecardController
 {
+    private static bool showAdAfterTurn;
+
+    /// <summary>
+    /// Whether the scorecard shows an ad once the turn is over; each hole starts without one.
+    /// </summary>
     public static void ShouldShowAdAfterTurn(bool showAd)
     {
-        // TODO(skeleton)
+        showAdAfterTurn = showAd;
     }
 }

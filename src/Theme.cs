@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// A course theme, loaded from Resources/Themes and applied by ThemeManager.
+/// A course theme, a prefab in Resources/Themes named after its CourseData.ThemeName; ThemeManager
+/// applies it. Its music plays while a course of the theme is on.
 /// </summary>
 public class Theme : MonoBehaviour
 {
-    // TODO(skeleton)
+    public AudioClip musicTrack;
 }
