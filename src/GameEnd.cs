@@ -5,14 +5,6 @@ using Cymetec;
 /// </summary>
 public class GameEnd : AnalyticsEvent
 {
-    public string Course;
-    public int Player1Score;
-    public int Player1Strokes;
-    public int Player2Score;
-    public int Player2Strokes;
-    public int MulligansUsed;
-    public int AnotherPlayerMulligansUsed;
-
     public override string Name()
     {
         return "GameEnd";
@@ -22,6 +14,12 @@ public class GameEnd : AnalyticsEvent
     {
         get { return GetStringArgument("GameId"); }
         set { SetStringArgument("GameId", value); }
+    }
+
+    public string Course
+    {
+        get { return GetStringArgument("Course"); }
+        set { SetStringArgument("Course", value); }
     }
 
     public int CoinsHeldPostGame
@@ -34,5 +32,41 @@ public class GameEnd : AnalyticsEvent
     {
         get { return GetIntArgument("ScoreDifferential"); }
         set { SetIntArgument("ScoreDifferential", value); }
+    }
+
+    public int Player1Score
+    {
+        get { return GetIntArgument("Player1Score"); }
+        set { SetIntArgument("Player1Score", value); }
+    }
+
+    public int Player1Strokes
+    {
+        get { return GetIntArgument("Player1Strokes"); }
+        set { SetIntArgument("Player1Strokes", value); }
+    }
+
+    public int Player2Score
+    {
+        get { return GetIntArgument("Player2Score"); }
+        set { SetIntArgument("Player2Score", value); }
+    }
+
+    public int Player2Strokes
+    {
+        get { return GetIntArgument("Player2Strokes"); }
+        set { SetIntArgument("Player2Strokes", value); }
+    }
+
+    public int MulligansUsed
+    {
+        get { return GetIntArgument("MulligansUsed"); }
+        set { SetIntArgument("MulligansUsed", value); }
+    }
+
+    public int AnotherPlayerMulligansUsed
+    {
+        get { return GetIntArgument("AnotherPlayerMulligansUsed"); }
+        set { SetIntArgument("AnotherPlayerMulligansUsed", value); }
     }
 }

@@ -6,9 +6,6 @@ using Cymetec;
 /// </summary>
 public class GameStart : AnalyticsEvent
 {
-    public string Player2;
-    public int CoinsSpent;
-
     public override string Name()
     {
         return "GameStart";
@@ -24,5 +21,17 @@ public class GameStart : AnalyticsEvent
     {
         get { return GetStringArgument("StartContext"); }
         set { SetStringArgument("StartContext", value); }
+    }
+
+    public string Player2
+    {
+        get { return GetStringArgument("Player2"); }
+        set { SetStringArgument("Player2", value); }
+    }
+
+    public int CoinsSpent
+    {
+        get { return GetIntArgument("CoinsSpent"); }
+        set { SetIntArgument("CoinsSpent", value); }
     }
 }

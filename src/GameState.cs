@@ -217,12 +217,8 @@ public class GameState
 
             if (holes[holeInd].Shots != null)
             {
-                // The per-hole total is added once for every shot, so a hole with 3 shots and 1
-                // mulligan adds 3, and a hole with no shots adds nothing.
-                for (int shotIndex = 0; shotIndex < holes[holeInd].Shots.Count; shotIndex++)
-                {
-                    mullCount += holes[holeInd].GetTotalMulliganCount();
-                }
+                // Each hole's total is added once.
+                mullCount += holes[holeInd].GetTotalMulliganCount();
             }
         }
         return mullCount;
@@ -238,12 +234,8 @@ public class GameState
 
             if (holes[holeInd].Shots != null)
             {
-                // As with mulligans, the per-hole total is added once for every shot, so it is
-                // multiplied by the shot count.
-                for (int shotIndex = 0; shotIndex < holes[holeInd].Shots.Count; shotIndex++)
-                {
-                    powerClubsCount += holes[holeInd].GetTotalPowerClubCount();
-                }
+                // As with mulligans, each hole's total is added once.
+                powerClubsCount += holes[holeInd].GetTotalPowerClubCount();
             }
         }
         return powerClubsCount;

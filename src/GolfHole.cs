@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The scorecard record of one hole: its shots, score and the ball's final position.
+/// The scorecard record of one hole: its shots, score, pickups and the ball's final position.
+/// Shots undone by a mulligan stay in Shots, marked IsMulligan.
 /// </summary>
 public class GolfHole
 {
@@ -15,59 +16,95 @@ public class GolfHole
     public Ball.PowerBallType powerBallType;
     public bool powerBallCounted;
     public List<GolfShot> Shots = new List<GolfShot>();
+    // Points from pickups, bonus and coin tokens taken, and the colours whose tokens were all
+    // collected.
+    public int additionalPoints;
+    public int bonusTokens;
+    public int coinTokens;
+    public List<PointsToken.CollectionType> allTokensCollected = new List<PointsToken.CollectionType>();
 
     public void HoleComplete(bool previousHoleWasHoleInOne)
     {
-        // TODO(skeleton)
+        this.holeCompleted = true;
+        this.previousHoleWasHoleInOne = previousHoleWasHoleInOne;
     }
 
     public bool WasHoleInOne()
     {
-        return false; // TODO(skeleton)
+        return holeCompleted && GetTotalShotCount(false) == 1;
     }
 
     public int GetTotalScore()
     {
-        return 0; // TODO(skeleton)
+        return totalScore;
     }
 
     public int GetTotalShotCount(bool includeMulligans)
     {
-        return 0; // TODO(skeleton)
+        int count = 0;
+        for (int i = 0; i < Shots.Count; i++)
+        {
+            if (includeMulligans || !Shots[i].IsMulligan)
+            {
+                count++;
+            }
+        }
+        return count;
     }
 
+    /// <summary>
+    /// Null when there is no such shot.
+    /// </summary>
     public GolfShot GetLastShot(bool includeMulligans)
     {
-        return null; // TODO(skeleton)
+        for (int i = Shots.Count - 1; i >= 0; i--)
+        {
+            if (includeMulligans || !Shots[i].IsMulligan)
+            {
+                return Shots[i];
+            }
+        }
+        return null;
     }
 
     public int GetAdditionalPoints()
     {
-        return 0; // TODO(skeleton)
+        return additionalPoints;
     }
 
     public bool GetAllTokensCollected(PointsToken.CollectionType collectionType)
     {
-        return false; // TODO(skeleton)
+        return allTokensCollected.Contains(collectionType);
     }
 
     public int GetTotalBonusTokens()
     {
-        return 0; // TODO(skeleton)
+        return bonusTokens;
     }
 
     public int GetTotalCoinTokens()
     {
-        return 0; // TODO(skeleton)
+        return coinTokens;
     }
 
     public int GetTotalMulliganCount()
     {
-        return 0; // TODO(skeleton)
+        return Shots.Count - GetTotalShotCount(false);
     }
 
+    /// <summary>
+    /// Shots taken with a power club, those undone by a mulligan included: the club was used.
+    /// </summary>
     public int GetTotalPowerClubCount()
     {
-        return 0; // TODO(skeleton)
+        int count = 0;
+        for (int i = 0; i < Shots.Count; i++)
+        {
+            if (Shots[i].PowerClub != Club.PowerClub.None)
+            {
+                count++;
+            }
+        }
+        return count;
     }
 }

@@ -1,7 +1,8 @@
 using Cymetec;
 
 /// <summary>
-/// A bridge player with the scorecard of the holes already played.
+/// A bridge player with the scorecard of the holes already played. On the wire the scorecard is
+/// the player's PersistedPlayerState.
 /// </summary>
 public class GolfPlayer : Player
 {
@@ -9,5 +10,10 @@ public class GolfPlayer : Player
 
     public GolfPlayer()
     {
+    }
+
+    public GolfPlayer(OptimizedPlayer player) : base(player)
+    {
+        ScoreCard = GolfBridgeData.ReadPersisted<ScoreCard>(player.PersistedPlayerState);
     }
 }

@@ -1,21 +1,32 @@
 using Cymetec;
 
 /// <summary>
-/// Analytics event sent when a tutorial hole ends.
+/// Analytics event sent when a tutorial hole ends. Each tutorial hole is its own event, named by
+/// the hole's number ("TutorialHole1"; the mulligan tutorial adds "TutorialHole4-DoOver").
 /// </summary>
 public class TutorialHole : AnalyticsEvent
 {
-    public int HoleNumber;
-    public int Strokes;
-    public int Duration;
+    private int holeNumber;
 
     public TutorialHole(int holeNumber)
     {
-        this.HoleNumber = holeNumber;
+        this.holeNumber = holeNumber;
     }
 
     public override string Name()
     {
-        return "TutorialHole";
+        return "TutorialHole" + holeNumber;
+    }
+
+    public int Strokes
+    {
+        get { return GetIntArgument("Strokes"); }
+        set { SetIntArgument("Strokes", value); }
+    }
+
+    public int Duration
+    {
+        get { return GetIntArgument("Duration"); }
+        set { SetIntArgument("Duration", value); }
     }
 }

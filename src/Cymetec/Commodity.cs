@@ -4,6 +4,7 @@ namespace Cymetec
 	{
 		public int Quantity;
 		public string IAPSku = string.Empty;
+		public string Sku { get { return IAPSku; } set { IAPSku = value; } } // the host's name for IAPSku
 		public int MappedValue;
 		public string Name = string.Empty;
 		public decimal Price;

@@ -12,7 +12,17 @@ namespace Cymetec
 		
 		public OptimizedBridgeData(GolfBridgeData unOptimizedData)
 		{
-			// TODO(skeleton)
+			this.Message = unOptimizedData.Message;
+			this.MessageName = unOptimizedData.MessageName;
+			if (unOptimizedData.Config != null)
+			{
+				this.Config = new OptimizedTurnConfig(unOptimizedData.Config);
+			}
+			this.State = unOptimizedData.State;
+			if (unOptimizedData.Results != null)
+			{
+				this.Results = new OptimizedTurnResults(unOptimizedData.Results, unOptimizedData.Config);
+			}
 		}
 	}
 }

@@ -10,5 +10,10 @@ namespace Cymetec
 		public OptimizedPlayer()
 		{
 		}
+		
+		public OptimizedPlayer(GolfPlayer player) : base(player)
+		{
+			PersistedPlayerState = new ScoreCard(player.ScoreCard);
+		}
 	}
 }

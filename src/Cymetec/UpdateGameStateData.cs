@@ -5,7 +5,7 @@ namespace Cymetec
 	/// </summary>
 	public class UpdateGameStateData
 	{
-		public GameStateCopy Copy;
-		public GameStateAggregate Aggregate;
+		public GameStateCopy Copy = new GameStateCopy();
+		public GameStateAggregate Aggregate = new GameStateAggregate();
 	}
 }

@@ -5,7 +5,7 @@ namespace Cymetec
 	/// </summary>
 	public class UpdatePlayerStateData
 	{
-		public PlayerStateCopy Copy;
-		public PlayerStateAggregate Aggregate;
+		public PlayerStateCopy Copy = new PlayerStateCopy();
+		public PlayerStateAggregate Aggregate = new PlayerStateAggregate();
 	}
 }
