@@ -62,7 +62,8 @@ public static class StartScene
 			menu.AddComponent<UIMenu>();
 			menuPrefabs.Add(menu);
 		}
-		menuPrefabs.Find((GameObject m) => m.name == "HUDGameplay").AddComponent<HUDMessage>();
+		GameObject hud = menuPrefabs.Find((GameObject m) => m.name == "HUDGameplay");
+		hud.AddComponent<HUDMessage>().recycleOnNewTouch = Child(hud, "HoleBanner").AddComponent<RecycleOnNewTouch>();
 		Placeholders.Fill(menuPrefabs.Find((GameObject m) => m.name == "CourseInfoScreen").AddComponent<CourseInfoMenu>());
 		menuManager.menusPrefabs = menuPrefabs.ToArray();
 		roots.Add(menus);
@@ -82,6 +83,12 @@ public static class StartScene
 		roots.Add(flow);
 
 		Engine.AddScene(roots.ToArray());
+		// These are the persistent objects: a level load keeps them, as the InitialisationController
+		// keeps the persistent prefabs it spawns.
+		foreach (GameObject root in roots)
+		{
+			UnityEngine.Object.DontDestroyOnLoad(root);
+		}
 		return roots.ToArray();
 	}
 

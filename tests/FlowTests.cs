@@ -36,17 +36,25 @@ public class FlowTests
 		return CourseDataManager.GetCourseDataForCourseID(id);
 	}
 
-	/// <summary>A sample new-turn message of the game's own (GetGameBlob), with one part changed.</summary>
-	private static void NewTurn(int blob, string part, string replacement)
+	/// <summary>A sample new-turn message of the game's own (GetGameBlob), with parts changed (pairs).</summary>
+	private static void NewTurn(int blob, params string[] changes)
 	{
 		string message = Game.Flow.GetGameBlob(blob);
-		Assert.Contains(part, message);
-		Game.FromHost(message.Replace(part, replacement));
+		for (int i = 0; i < changes.Length; i += 2)
+		{
+			Assert.Contains(changes[i], message);
+			message = message.Replace(changes[i], changes[i + 1]);
+		}
+		Game.FromHost(message);
 	}
 
-	private static void NewTurn(int blob)
+	/// <summary>
+	/// The sample tournament (GetGameBlob(7)) with the given metadata; its start context, a name
+	/// the config's number cannot take, is left unknown (0).
+	/// </summary>
+	private static void Tournament(string metadata)
 	{
-		NewTurn(blob, "'Message':1000", "'Message':1000");
+		NewTurn(7, "'StartGameContext':'UnknownWBEnumValue'", "'StartGameContext':0", "'Tournament':{", "'Tournament':{" + metadata);
 	}
 
 	/// <summary>A screen's continue: the flow moves on, and frames run while a level loads.</summary>
@@ -67,15 +75,24 @@ public class FlowTests
 	}
 
 	/// <summary>
-	/// The engine's part of the hole scenes: when a hole's level loads, its objects are created (the
-	/// hole with its flag and its cup); SinkBall then reports the current ball entering the cup.
+	/// The engine's part of loading levels: each level's objects are created when it loads. Every
+	/// scene holds an InitialisationController (its Start raises the post-load events), MenuScene the
+	/// course map, and a hole scene the hole with its flag and cup; SinkBall then reports the current
+	/// ball entering the cup, as physics would.
 	/// </summary>
-	private sealed class HoleScenes : IDisposable
+	private sealed class Levels : IDisposable
 	{
 		private HoleTrigger cup;
 
-		public HoleScenes()
+		public CourseSelectMap Map { get; private set; }
+
+		/// <summary>
+		/// The level loaded already gets its objects back (Game.Reset cleared them); its post-load
+		/// has run.
+		/// </summary>
+		public Levels()
 		{
+			Build(GolfFlowController.GetLoadedLevelName(), false);
 			Engine.onLevelLoaded += Build;
 		}
 
@@ -86,23 +103,34 @@ public class FlowTests
 
 		private void Build(string level)
 		{
-			if (!HoleDataManager.HasHoleDataForSceneName(level))
+			Build(level, true);
+		}
+
+		private void Build(string level, bool loading)
+		{
+			GameObject scene = GameObject.CreatePrefab(level);
+			if (loading)
 			{
-				return;
+				scene.AddComponent<InitialisationController>();
 			}
-			GameObject flag = GameObject.CreatePrefab("Flag");
-			flag.AddComponent<HoleFlag>();
-			GameObject hole = GameObject.CreatePrefab("Hole");
-			hole.AddComponent<Hole>().flagPrefab = flag;
-			GameObject cupObject = GameObject.CreatePrefab("Cup");
-			cupObject.transform.parent = hole.transform;
-			cupObject.AddComponent<SphereCollider>().isTrigger = true;
-			cup = cupObject.AddComponent<HoleTrigger>();
-			cup.hole = hole.GetComponent<Hole>();
-			cup.radius = 0.1f;
-			GameObject start = GameObject.CreatePrefab("StartingBox");
-			start.tag = Constants.Tags.StartingBox;
-			Engine.AddScene(hole, start);
+			if (level == "MenuScene")
+			{
+				Map = BuildMenuScene(scene);
+			}
+			else if (HoleDataManager.HasHoleDataForSceneName(level))
+			{
+				GameObject flag = GameObject.CreatePrefab("Flag");
+				flag.AddComponent<HoleFlag>();
+				Hole hole = Child(scene, "Hole").AddComponent<Hole>();
+				hole.flagPrefab = flag;
+				GameObject cupObject = Child(hole.gameObject, "Cup");
+				cupObject.AddComponent<SphereCollider>().isTrigger = true;
+				cup = cupObject.AddComponent<HoleTrigger>();
+				cup.hole = hole;
+				cup.radius = 0.1f;
+				Child(scene, "StartingBox").tag = Constants.Tags.StartingBox;
+			}
+			Engine.AddScene(scene);
 		}
 
 		public void SinkBall()
@@ -128,7 +156,7 @@ public class FlowTests
 	public void NewTurnWithoutCourseSelectsOneAndPlaysItToTheEndOfTurn()
 	{
 		Game.Reset();
-		using (HoleScenes holes = new HoleScenes())
+		using (Levels levels = new Levels())
 		{
 			Game.FromHost("{'Message':1005}");
 			NewTurn(0);
@@ -148,7 +176,7 @@ public class FlowTests
 			// The game's first turn replays nothing: the first hole is played at once.
 			ContinueTo(FlowState.PlayerOnHole);
 			Assert.Equal("HUDGameplay", Menu);
-			holes.SinkBall();
+			levels.SinkBall();
 			Continue();
 			// A hole ahead of the opponent ends the turn.
 			Assert.Equal(FlowState.HoleResultsTurnOver, State);
@@ -174,13 +202,13 @@ public class FlowTests
 			Assert.Equal(FlowState.PlayerOnHole, State);
 			Assert.Equal(OtherPlayer, GameState.CurrentGolfer.GolfPlayer.PlayerId);
 			Assert.Equal(holeList[0], GolfFlowController.GetLoadedLevelName());
-			holes.SinkBall();
+			levels.SinkBall();
 			Continue();
 			Assert.Equal(FlowState.HoleResults, State);
 			Continue();
 			Assert.Equal(FlowState.PlayerOnHole, State);
 			Assert.Equal(holeList[1], GolfFlowController.GetLoadedLevelName());
-			holes.SinkBall();
+			levels.SinkBall();
 			Continue();
 			Assert.Equal(FlowState.HoleResultsTurnOver, State);
 		}
@@ -190,7 +218,7 @@ public class FlowTests
 	public void RestoredTurnResumesInItsSavedState()
 	{
 		Game.Reset();
-		using (HoleScenes holes = new HoleScenes())
+		using (Levels levels = new Levels())
 		{
 			NewTurn(0);
 			GolfFlowController.StartCourse(Course(CourseData.CourseID.Course_002));
@@ -215,29 +243,29 @@ public class FlowTests
 	public void TournamentTakesItsHolesFromItsMetadataOrSeededFromItsCourse()
 	{
 		Game.Reset();
-		using (HoleScenes holes = new HoleScenes())
+		using (Levels levels = new Levels())
 		{
-			NewTurn(7, "'Tournament':{", "'Tournament':{'Metadata':{'Holes':' Figure8, InBetween,,UTurn ','CourseId':'6'},");
+			Tournament("'Metadata':{'Holes':' Figure8, InBetween,,UTurn ','CourseId':'6'},");
 			Assert.Equal(new List<string> { "Figure8", "InBetween", "UTurn" }, GameState.Config.CourseHoles);
 			Assert.Equal(6, GameState.Config.CourseID);
 			Assert.Equal(FlowState.CourseInfo, State);
 
-			NewTurn(7, "'Tournament':{", "'Tournament':{'Metadata':{'CourseId':'7'},");
+			Tournament("'Metadata':{'CourseId':'7'},");
 			List<string> seeded = GameState.Config.CourseHoles;
 			Assert.Equal(CourseData.HOLES_PER_COURSE, seeded.Count);
 			Assert.All(seeded, (string hole) => Assert.Contains(Course(CourseData.CourseID.Course_002).holeList, (HoleData data) => hole.StartsWith(data.sceneName)));
-			NewTurn(7, "'Tournament':{", "'Tournament':{'Metadata':{'CourseId':'7'},");
+			Tournament("'Metadata':{'CourseId':'7'},");
 			Assert.Equal(seeded, GameState.Config.CourseHoles);
 
 			// Without metadata: course 13 (the mixed bag), holes from the config's courses.
-			NewTurn(7);
+			Tournament(string.Empty);
 			Assert.Equal((int)CourseData.CourseID.Course_008, GameState.Config.CourseID);
 			Assert.Equal(CourseData.HOLES_PER_COURSE, GameState.Config.CourseHoles.Count);
 
 			// The one player plays every hole and is marked the winner at the end.
-			NewTurn(7, "'Tournament':{", "'Tournament':{'Metadata':{'Holes':'Figure8'},");
+			Tournament("'Metadata':{'Holes':'Figure8'},");
 			ContinueTo(FlowState.PlayerOnHole);
-			holes.SinkBall();
+			levels.SinkBall();
 			Continue();
 			Assert.Equal(FlowState.FinalResults, State);
 			Assert.Equal("9283285", GameState.Results.WinningPlayerId);
@@ -248,13 +276,13 @@ public class FlowTests
 	public void CourseOrHoleTheBuildLacksAsksForAnUpgrade()
 	{
 		Game.Reset();
-		NewTurn(7, "'Tournament':{", "'Tournament':{'Metadata':{'Holes':'Figure8','CourseId':'10'},");
+		Tournament("'Metadata':{'Holes':'Figure8','CourseId':'10'},");
 		Assert.Equal(FlowState.CourseInfo, State);
 		Assert.Equal("LogoScreen", Menu);
 		Assert.NotNull(Game.WaitForSent((int)BridgeMessage.CommandClientPromptUpgrade));
 
 		Game.Reset();
-		NewTurn(7, "'Tournament':{", "'Tournament':{'Metadata':{'Holes':'NoSuchHole'},");
+		Tournament("'Metadata':{'Holes':'NoSuchHole'},");
 		string level = GolfFlowController.GetLoadedLevelName();
 		ContinueTo(FlowState.PlayerOnHole);
 		Assert.Equal(level, GolfFlowController.GetLoadedLevelName());
@@ -272,16 +300,17 @@ public class FlowTests
 		Assert.Equal(DevicePlayer, GameState.Results.WinningPlayerId);
 		// No points on either side: a tie.
 		NewTurn(0, "'DeviceGameStatus':1", "'DeviceGameStatus':7");
-		Assert.True(string.IsNullOrEmpty(GameState.Results.WinningPlayerId));
+		Assert.Equal((int)WBDeviceGameStatus.WBDeviceGameStatusTied, GameState.Results.DeviceGameStatus);
+		Assert.Equal("-1", GameState.Results.WinningPlayerId);
 	}
 
 	/// <summary>
 	/// MenuScene's objects, as the engine loads them: the course menu on the course map, a locator
 	/// for each map location, the map camera, and the map's buttons, texts and sliding title.
 	/// </summary>
-	private static CourseSelectMap BuildMenuScene()
+	private static CourseSelectMap BuildMenuScene(GameObject scene)
 	{
-		GameObject root = GameObject.CreatePrefab("CourseSelectMap");
+		GameObject root = Child(scene, "CourseSelectMap");
 		CourseSelectMap map = root.AddComponent<CourseSelectMap>();
 		CourseMenu menu = root.AddComponent<CourseMenu>();
 		menu.courseSelectMap = map;
@@ -308,7 +337,6 @@ public class FlowTests
 		map.titleTextDropShadow = Text(root);
 		map.mapTitleSlideOnOff = Slide(root);
 		map.inventorySlideOnOff = Slide(root);
-		Engine.AddScene(root);
 		return map;
 	}
 
@@ -360,48 +388,42 @@ public class FlowTests
 	public void CourseMapShowsLockStatesAndPlaysPaidAndCoinCourses()
 	{
 		Game.Reset();
-		CourseSelectMap map = null;
-		Action<string> menuScene = (string level) => map = BuildMenuScene();
-		Engine.onLevelLoaded += menuScene;
-		try
+		using (Levels levels = new Levels())
 		{
 			NewTurn(0);
+			CourseSelectMap map = levels.Map;
+			int ui = LayerMask.NameToLayer(Constants.Layers.UI);
+
+			// Free, green fee and locked, with prices from the config.
+			map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_001));
+			Assert.Equal(ui, map.playButton.layer);
+			Assert.NotEqual(ui, map.coinsUnlockButton.layer);
+			map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_003));
+			Assert.Equal(ui, map.purchaseButton.layer);
+			Assert.Equal(ui, map.starUnlockButton.layer);
+			Assert.NotEqual(ui, map.playButton.layer);
+			Assert.Equal("$1.99", map.priceText.text);
+			Assert.Equal("2", map.starText.text);
+
+			// Buying the course: the host is asked for its SKU; once the inventory holds it, it plays.
+			map.AttemptPurchaseAndPlay();
+			Assert.Contains("iosfreeminigolfcoursewinter", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientPurchaseCommodity)));
+			Assert.NotEqual(ui, map.playButton.layer);
+			Game.FromHost("{'Message':1002,'Config':{'Inventory':{'LineItems':[{'CommodityId':7,'CommodityName':'Winter','CommodityMappedValue':8,'Quantity':1},{'CommodityId':2,'CommodityName':'Coin','Quantity':425}]}}}");
+			Assert.Equal(ui, map.playButton.layer);
+
+			map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_002));
+			Assert.Equal(ui, map.coinsUnlockButton.layer);
+			Assert.Equal("75", map.coinText.text);
+			// The green fee is paid from the coins held, then the course starts.
+			map.AttempCoinsAndPlay();
+			Game.Frames(3);
+			Assert.NotNull(Game.WaitForSent((int)BridgeMessage.RequestClientAdjustInventory));
+			Assert.Equal(425 - 75, PlayerBag.GetCoinsCount());
+			Assert.Equal((int)CourseData.CourseID.Course_002, GameState.Config.CourseID);
+			Assert.Contains("\"CoinsSpent\":75", JsonWriter.Serialize(Game.Sent()));
+			Assert.Equal(FlowState.VersusScreen, State);
 		}
-		finally
-		{
-			Engine.onLevelLoaded -= menuScene;
-		}
-		int ui = LayerMask.NameToLayer(Constants.Layers.UI);
-
-		// Free, green fee and locked, with prices from the config.
-		map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_001));
-		Assert.Equal(ui, map.playButton.layer);
-		Assert.NotEqual(ui, map.coinsUnlockButton.layer);
-		map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_003));
-		Assert.Equal(ui, map.purchaseButton.layer);
-		Assert.Equal(ui, map.starUnlockButton.layer);
-		Assert.NotEqual(ui, map.playButton.layer);
-		Assert.Equal("$1.99", map.priceText.text);
-		Assert.Equal("2", map.starText.text);
-
-		// Buying the course: the host is asked for its SKU; once the inventory holds it, it plays.
-		map.AttemptPurchaseAndPlay();
-		Assert.Contains("iosfreeminigolfcoursewinter", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientPurchaseCommodity)));
-		Assert.NotEqual(ui, map.playButton.layer);
-		Game.FromHost("{'Message':1002,'Config':{'Inventory':{'LineItems':[{'CommodityId':8,'Quantity':1},{'CommodityId':2,'CommodityName':'Coin','Quantity':425}]}}}");
-		Assert.Equal(ui, map.playButton.layer);
-
-		map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_002));
-		Assert.Equal(ui, map.coinsUnlockButton.layer);
-		Assert.Equal("75", map.coinText.text);
-		// The green fee is paid from the coins held, then the course starts.
-		map.AttempCoinsAndPlay();
-		Game.Frames(3);
-		Assert.NotNull(Game.WaitForSent((int)BridgeMessage.RequestClientAdjustInventory));
-		Assert.Equal(425 - 75, PlayerBag.GetCoinsCount());
-		Assert.Equal((int)CourseData.CourseID.Course_002, GameState.Config.CourseID);
-		Assert.Equal(75, GameState.State.EventGameStart().CoinsSpent);
-		Assert.Equal(FlowState.VersusScreen, State);
 	}
 
 	[Fact]
@@ -457,7 +479,10 @@ public class FlowTests
 	public void TutorialAndNewUserGamesPreselectTheirCourse()
 	{
 		Game.Reset();
-		NewTurn(0, "'Message':1000", "'Message':1008");
+		using (new Levels())
+		{
+			NewTurn(0, "'Message':1000", "'Message':1008");
+		}
 		Assert.Equal(new List<string> { "tutorial1", "tutorial2", "tutorial3", "tutorial4" }, GameState.Config.CourseHoles);
 		Assert.Equal(FlowState.PlayerOnHole, State);
 		Assert.Equal("HUDTutorial", Menu);
