@@ -289,17 +289,29 @@ public class FlowTests
 		Assert.NotNull(Game.WaitForSent((int)BridgeMessage.CommandClientPromptUpgrade));
 	}
 
+	/// <summary>The sample two-player turn with each player's played holes scored (points).</summary>
+	private static void FinishedGame(int status, int devicePoints, int otherPoints)
+	{
+		NewTurn(0, "'DeviceGameStatus':1", "'DeviceGameStatus':" + status,
+			"{'PlayerId':'" + DevicePlayer + "','PersistedPlayerState':{'Scores':[]}", "{'PlayerId':'" + DevicePlayer + "','PersistedPlayerState':{'PlayedHoles':[{'holeCompleted':true,'totalScore':" + devicePoints + "}]}",
+			"{'PlayerId':'" + OtherPlayer + "','PersistedPlayerState':{'Scores':[]}", "{'PlayerId':'" + OtherPlayer + "','PersistedPlayerState':{'PlayedHoles':[{'holeCompleted':true,'totalScore':" + otherPoints + "}]}");
+	}
+
 	[Fact]
-	public void WinnerIsDecidedByResignationOrATie()
+	public void WinnerIsDecidedByPointsResignationOrATie()
 	{
 		Game.Reset();
-		NewTurn(0, "'DeviceGameStatus':1", "'DeviceGameStatus':8");
-		Assert.Equal(OtherPlayer, GameState.Results.WinningPlayerId);
+		FinishedGame((int)WBDeviceGameStatus.WBDeviceGameStatusDeviceWon, 12, 9);
 		Assert.Equal(FlowState.FinalResults, State);
-		NewTurn(0, "'DeviceGameStatus':1", "'DeviceGameStatus':9");
 		Assert.Equal(DevicePlayer, GameState.Results.WinningPlayerId);
-		// No points on either side: a tie.
-		NewTurn(0, "'DeviceGameStatus':1", "'DeviceGameStatus':7");
+		FinishedGame((int)WBDeviceGameStatus.WBDeviceGameStatusDeviceLost, 5, 9);
+		Assert.Equal(OtherPlayer, GameState.Results.WinningPlayerId);
+		// Resignation decides, whatever the points.
+		FinishedGame((int)WBDeviceGameStatus.WBDeviceGameStatusDeviceResigned, 12, 9);
+		Assert.Equal(OtherPlayer, GameState.Results.WinningPlayerId);
+		FinishedGame((int)WBDeviceGameStatus.WBDeviceGameStatusOpponentResigned, 5, 9);
+		Assert.Equal(DevicePlayer, GameState.Results.WinningPlayerId);
+		FinishedGame((int)WBDeviceGameStatus.WBDeviceGameStatusTied, 9, 9);
 		Assert.Equal((int)WBDeviceGameStatus.WBDeviceGameStatusTied, GameState.Results.DeviceGameStatus);
 		Assert.Equal("-1", GameState.Results.WinningPlayerId);
 	}
@@ -423,6 +435,54 @@ public class FlowTests
 			Assert.Equal((int)CourseData.CourseID.Course_002, GameState.Config.CourseID);
 			Assert.Contains("\"CoinsSpent\":75", JsonWriter.Serialize(Game.Sent()));
 			Assert.Equal(FlowState.VersusScreen, State);
+		}
+	}
+
+	/// <summary>The results screen's retry window, as its prefab holds it.</summary>
+	private static RetryWindow BuildRetryWindow()
+	{
+		GameObject root = GameObject.CreatePrefab("RetryWindow");
+		RetryWindow window = root.AddComponent<RetryWindow>();
+		window.slideOnOff = Slide(root);
+		window.player1Winning = Child(root, "Player1Winning");
+		window.player1Losing = Child(root, "Player1Losing");
+		window.player2Losing = Child(root, "Player2Losing");
+		window.playersTied = Child(root, "PlayersTied");
+		window.scoreDifference = new TextMesh[] { Text(root) };
+		Engine.AddScene(root);
+		return window;
+	}
+
+	[Fact]
+	public void RetryOfTheLastHoleAwardsThePointsGained()
+	{
+		Game.Reset();
+		using (Levels levels = new Levels())
+		{
+			// The device player's turn on the game's one hole: the last hole.
+			NewTurn(0, "'PersistedGameState':{'GameSettings':", "'PersistedGameState':{'CourseID':6,'CourseHoles':['Figure8'],'GameSettings':");
+			ContinueTo(FlowState.PlayerOnHole);
+			levels.SinkBall();
+			GolfPlayer player = GameState.Config.CurrentPlayer;
+			int score = GameState.GetTotalScoreOfPlayer(player, true);
+			Assert.True(score > 0);
+
+			// The results screen offers the retry; without a "Repeats" item one is bought first.
+			RetryWindow window = BuildRetryWindow();
+			window.StartCoroutine(window.ShowWindow(GameState));
+			Game.Frames(1);
+			Assert.Equal(LayerMask.NameToLayer(Constants.Layers.UI), window.player1Winning.layer);
+			window.AttemptRetryPreviousHole();
+			Assert.Contains("1001", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientPurchaseCommodity)));
+			Game.FromHost("{'Message':1002,'Config':{'Inventory':{'LineItems':[{'CommodityId':1001,'CommodityKey':'Repeats','Quantity':1}]}}}");
+			Assert.True(window.RetryHole);
+			Assert.Equal(score, GameState.State.PreRetryScore);
+			Assert.Empty(GameState.State.InProgressHoles);
+			Assert.NotNull(Game.WaitForSent((int)BridgeMessage.RequestClientAdjustInventory));
+
+			// The hole is played again.
+			ContinueTo(FlowState.PlayerOnHole);
+			Assert.Equal("Figure8", GolfFlowController.GetLoadedLevelName());
 		}
 	}
 
