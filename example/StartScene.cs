@@ -63,17 +63,25 @@ public static class StartScene
 		menuManager.menusPrefabs = menuPrefabs.ToArray();
 		roots.Add(menus);
 
-		GameObject swing = Root("GolfSwingInput", typeof(GolfSwingInput));
+		GameObject swing = Root("GolfSwingInput", typeof(GolfSwingInput), typeof(Surface));
 		swing.tag = Constants.Tags.GolfSwingInput;
+		GolfSwingInput swingInput = swing.GetComponent<GolfSwingInput>();
+		swingInput.clubSurface = swing.GetComponent<Surface>();
 		roots.Add(swing);
 
 		GameObject flow = Root("GolfFlowController", typeof(GolfFlowController));
 		flow.tag = Constants.Tags.FlowController;
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject golfer = Child(flow, "Golfer" + (i + 1));
-			golfer.AddComponent<Golfer>();
-			Ball(golfer);
+			GameObject go = Child(flow, "Golfer" + (i + 1));
+			Golfer golfer = go.AddComponent<Golfer>();
+			golfer.golfSwingInput = swingInput;
+			golfer.turnRecorder = go.AddComponent<TurnRecorder>();
+			golfer.turnReplayer = go.AddComponent<TurnReplayer>();
+			golfer.turnReplayer.golfer = golfer;
+			golfer.ball = Ball(go).GetComponent<Ball>();
+			golfer.ball.turnRecorder = golfer.turnRecorder;
+			Placeholders.Fill(golfer);
 		}
 		roots.Add(flow);
 
@@ -88,14 +96,25 @@ public static class StartScene
 		Ball ball = go.AddComponent<Ball>();
 		ball.ballCollider = go.AddComponent<SphereCollider>();
 		ball.ballRigidbody = go.AddComponent<Rigidbody>();
+		ball.ballSurface = go.AddComponent<Surface>();
 		ball.ballOnHoleEdge = go.AddComponent<BallOnHoleEdge>();
+		ball.ballOnHoleEdge.ball = ball;
 		ball.ballOnHoleEnter = go.AddComponent<BallOnHoleEnter>();
+		ball.ballOnHoleEnter.ball = ball;
+		ball.ballOnHoleEnter.scaleTransform = go.transform;
 		ball.ballOnSurface = go.AddComponent<BallOnSurface>();
 		ball.ballOnWaterSurface = go.AddComponent<BallOnWaterEnter>();
 		ball.ballOnSandSurface = go.AddComponent<BallOnSandEnter>();
 		ball.ballOnSandSurface.sandTrailManager = go.AddComponent<TrailManager>();
 		ball.ballTrailManager = go.AddComponent<TrailManager>();
 		ball.speedTrailManager = go.AddComponent<TrailManager>();
+		foreach (TrailManager trailManager in go.GetComponents<TrailManager>())
+		{
+			Placeholders.Fill(trailManager);
+		}
+		ball.rotationFromLinearVelocity = go.AddComponent<RotationFromLinearVelocity>();
+		ball.rotationFromLinearVelocity.body = ball.ballRigidbody;
+		ball.rotationFromLinearVelocity.radius = ball.ballCollider.radius;
 		ball.golfer = golfer.GetComponent<Golfer>();
 		Placeholders.Fill(ball);
 		return go;

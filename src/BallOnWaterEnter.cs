@@ -5,5 +5,20 @@ using UnityEngine;
 /// </summary>
 public class BallOnWaterEnter : MonoBehaviour
 {
-    public int SkimThisShotCount;
+	public int SkimThisShotCount;
+	
+	void Awake()
+	{
+		Golfer.onSwingTaken += OnShot;
+	}
+	
+	void OnDestroy()
+	{
+		Golfer.onSwingTaken -= OnShot;
+	}
+	
+	void OnShot()
+	{
+		SkimThisShotCount = 0;
+	}
 }

@@ -1,6 +1,8 @@
 /// <summary>
-/// The club a swing is taken with.
+/// The club a swing is taken with: the ordinary club, or the power club the golfer was given
+/// for the next shot.
 /// </summary>
+[System.Serializable]
 public class Club
 {
     /// <summary>

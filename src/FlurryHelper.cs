@@ -1,15 +1,15 @@
 /// <summary>
-/// Sends the mulligan analytics events.
+/// Sends the mulligan analytics events to the host as Flurry events.
 /// </summary>
 public static class FlurryHelper
 {
     public static void SendMulliganFreeUsed()
     {
-        // TODO(skeleton)
+        Cymetec.Bridge.SendFlurryAnalyticsEvent("MulliganFreeUsed");
     }
 
     public static void SendMulliganPaidUsed()
     {
-        // TODO(skeleton)
+        Cymetec.Bridge.SendFlurryAnalyticsEvent("MulliganPaidUsed");
     }
 }

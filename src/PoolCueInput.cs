@@ -1023,18 +1023,18 @@ public class PoolCueInput : MonoBehaviour
 	{
 		if (clubType == ClubType.PitchingWedge)
 		{
-			return pitchingWedgeMaxForceScalar;
+			return pitchingWedgeSensitivity;
 		}
-		return putterMaxForceScalar;
+		return putterSensitivity;
 	}
 	
 	private float GetClubMaxForceScalar()
 	{
 		if (clubType == ClubType.PitchingWedge)
 		{
-			return pitchingWedgeSensitivity;
+			return pitchingWedgeMaxForceScalar;
 		}
-		return putterSensitivity;
+		return putterMaxForceScalar;
 	}
 	
 	void AddAfterTouch(HitParameters hitParameters, List<SwingPoint> swing)

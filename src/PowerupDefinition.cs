@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A powerup's hint settings: when its hint shows and the prefabs that show it.
+/// A powerup's hint settings: when its hint shows and the prefabs that show it, and the callout
+/// shown when the powerup is used.
 /// </summary>
 public class PowerupDefinition : MonoBehaviour
 {
@@ -13,9 +14,10 @@ public class PowerupDefinition : MonoBehaviour
     public PowerupHintWhen hintWhen;
     public GameObject hintPrefab;
     public GameObject extraHelpPrefab;
+    public GameObject calloutPrefab;
 
     public void SpawnCallout()
     {
-        // TODO(skeleton)
+        Callout.SpawnCallout(calloutPrefab);
     }
 }

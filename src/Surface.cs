@@ -1,8 +1,11 @@
+using UnityEngine;
+
 /// <summary>
-/// A kind of surface (ball, club, hole, ground); a pair of them picks the response to a
-/// collision.
+/// A kind of surface (ball, club, hole, ground) on the object that has it. A collision between
+/// two surfaces is reported to both objects (SurfaceCollisionManager), where the sound,
+/// animation and achievement triggers set up for it respond.
 /// </summary>
-public class Surface
+public class Surface : MonoBehaviour
 {
     public struct SurfacePair
     {
@@ -16,5 +19,5 @@ public class Surface
         }
     }
 
-    public SurfaceSettings settings;
+    public SurfaceSettings settings = new SurfaceSettings();
 }

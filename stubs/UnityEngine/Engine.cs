@@ -486,14 +486,16 @@ namespace UnityEngine
 						DestroyComponent(component);
 					}
 				}
-				go.transform.destroyed = true;
-				go.destroyed = true;
+				// Taken out of its lists before it reads as destroyed: a destroyed object equals
+				// every other destroyed one, so List.Remove would take the first of those instead.
 				if (go.transform.parent != null)
 				{
 					go.transform.SetParentKeepLocal(null);
 				}
 				scene.Remove(go);
 				go.inScene = false;
+				go.transform.destroyed = true;
+				go.destroyed = true;
 				return;
 			}
 			Component comp = target as Component;
@@ -530,8 +532,8 @@ namespace UnityEngine
 				awoken.Remove(behaviour);
 				pendingStart.Remove(behaviour);
 			}
-			component.destroyed = true;
 			component.owner.components.Remove(component);
+			component.destroyed = true;
 		}
 
 		internal static void LoadLevel(string name)
