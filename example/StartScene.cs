@@ -24,9 +24,21 @@ public static class StartScene
 	{
 		List<GameObject> roots = new List<GameObject>();
 
-		roots.Add(Root("InitialisationController", typeof(InitialisationController)));
+		GameObject initialisation = Root("InitialisationController", typeof(InitialisationController));
+		roots.Add(initialisation);
 		roots.Add(Root("InputManager", typeof(InputManager)));
-		roots.Add(Root("UIElementManager", typeof(UIElementManager)));
+		roots.Add(Root("PauseGameControl", typeof(PauseGameControl)));
+
+		// The UI camera draws the UI layers; UIElementManager finds the elements under touches with it.
+		GameObject uiCamera = Root("UICamera", typeof(Camera));
+		uiCamera.tag = Constants.Tags.UICamera;
+		uiCamera.transform.position = new Vector3(0f, 0f, -10f);
+		uiCamera.camera.orthographic = true;
+		uiCamera.camera.cullingMask = LayerMask.GetMask("UI", "Buttons UI");
+		roots.Add(uiCamera);
+		GameObject elements = Root("UIElementManager", typeof(UIElementManager));
+		elements.GetComponent<UIElementManager>().uiCameras = new Camera[] { uiCamera.camera };
+		roots.Add(elements);
 		roots.Add(Root("DeltaRealtimeUpdater", typeof(DeltaRealtimeUpdater)));
 
 		GameObject dynamicBin = Root("DynamicBin", typeof(DynamicBin));
@@ -60,6 +72,7 @@ public static class StartScene
 		}
 		menuPrefabs.Find((GameObject m) => m.name == "HUDGameplay").AddComponent<HUDMessage>();
 		menuPrefabs.Find((GameObject m) => m.name == "CourseInfoScreen").AddComponent<CourseInfoMenu>();
+		menuPrefabs.Find((GameObject m) => m.name == "CourseSelectMapScreen").AddComponent<BackButtonHandler>();
 		menuManager.menusPrefabs = menuPrefabs.ToArray();
 		roots.Add(menus);
 
@@ -76,6 +89,26 @@ public static class StartScene
 			Ball(golfer);
 		}
 		roots.Add(flow);
+
+		// The managers are the InitialisationController's persistent objects: its Awake keeps them
+		// (under itself, DontDestroyOnLoad) across level loads.
+		List<InitialisationParameters> persistent = new List<InitialisationParameters>();
+		foreach (GameObject root in roots)
+		{
+			if (root != initialisation)
+			{
+				InitialisationParameters parameters = Child(initialisation, "InitialiseParameters_" + root.name).AddComponent<InitialisationParameters>();
+				parameters.prefab = root;
+				parameters.Instance = root;
+				parameters.uniquelyTagged = root.tag != "Untagged";
+				persistent.Add(parameters);
+			}
+		}
+		initialisation.GetComponent<InitialisationController>().initialisationOrder = persistent.ToArray();
+
+		// A level load builds no scene content, but each of the game's scenes holds an
+		// InitialisationController, whose Start raises the post-load events again.
+		Engine.onLevelLoaded += (string level) => Engine.AddScene(Root("InitialisationController", typeof(InitialisationController)));
 
 		Engine.AddScene(roots.ToArray());
 		return roots.ToArray();

@@ -448,7 +448,7 @@ public class CourseSelectMap : MonoBehaviour
     }
     
     /// <summary>
-    /// Turns on any button element that is Off, then uses layers to decide which ones react.
+    /// Turns on any button element that is Disabled, then uses layers to decide which ones react.
     /// Anything on the Disabled layer does not take input.
     /// </summary>
     private void UpdateCourseSelectButtons(MapIcon mapIcon)

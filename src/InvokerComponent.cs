@@ -5,8 +5,10 @@ using UnityEngine;
 /// </summary>
 public class InvokerComponent : MonoBehaviour
 {
-    public void Fire()
-    {
-        // TODO(skeleton)
-    }
+	public Invoker invoker = new Invoker("Invoker", false);
+
+	public void Fire()
+	{
+		invoker.Fire(false);
+	}
 }

@@ -74,7 +74,7 @@ public class SlideOnOff : MonoBehaviour
 					// turn off
 					gameObject.transform.parent = null; // don't reset the parent unless not poooled
 					// This runs every frame while disabling is true. Once the object is inactive,
-					// Update stops, so it runs once.
+					// Update stops, so it runs once; SlideOn clears the flag for the next showing.
 					gameObject.SetActiveRecursivelyNoAlloc(false);
 				}else {
 					ObjectPoolManager.DestroyPooled( gameObject );
@@ -140,9 +140,10 @@ public class SlideOnOff : MonoBehaviour
 			
 	public float SlideOn()
 	{
-		// kill any other automatic slide offs that are pending
+		// kill any other automatic slide offs that are pending, and the disable of an earlier slide off
 		CancelInvoke();
 		realTimeSlideOffTimer = 0.0f;
+		disabling = false;
 		
 		// check an animation is there
 		if( animation[slideOnName] == null ) {

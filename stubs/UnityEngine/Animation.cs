@@ -233,7 +233,11 @@ namespace UnityEngine
 					other.enabled = false;
 				}
 			}
-			state.time = state.speed < 0f ? state.length : 0f;
+			// As in Unity, a state that is already playing is not rewound.
+			if (!state.playing)
+			{
+				state.time = state.speed < 0f ? state.length : 0f;
+			}
 			state.enabled = true;
 			state.playing = true;
 			if (!playing.Contains(this))

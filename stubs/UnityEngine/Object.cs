@@ -175,7 +175,8 @@ namespace UnityEngine
 		public override bool Equals(object other)
 		{
 			Object obj = other as Object;
-			if (other != null && obj == null)
+			// Not a UnityEngine.Object at all; a destroyed one still compares (as null), as in Unity.
+			if (other != null && ReferenceEquals(obj, null))
 			{
 				return false;
 			}
