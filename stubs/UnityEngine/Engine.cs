@@ -486,16 +486,14 @@ namespace UnityEngine
 						DestroyComponent(component);
 					}
 				}
-				// Taken out of its lists before it reads as destroyed: a destroyed object equals
-				// every other destroyed one, so List.Remove would take the first of those instead.
+				go.transform.destroyed = true;
+				go.destroyed = true;
 				if (go.transform.parent != null)
 				{
 					go.transform.SetParentKeepLocal(null);
 				}
 				scene.Remove(go);
 				go.inScene = false;
-				go.transform.destroyed = true;
-				go.destroyed = true;
 				return;
 			}
 			Component comp = target as Component;
@@ -532,8 +530,8 @@ namespace UnityEngine
 				awoken.Remove(behaviour);
 				pendingStart.Remove(behaviour);
 			}
-			component.owner.components.Remove(component);
 			component.destroyed = true;
+			component.owner.components.Remove(component);
 		}
 
 		internal static void LoadLevel(string name)
