@@ -149,8 +149,26 @@ public static class StartScene
 		ball.rotationFromLinearVelocity.body = ball.ballRigidbody;
 		ball.rotationFromLinearVelocity.radius = ball.ballCollider.radius;
 		ball.golfer = golfer.GetComponent<Golfer>();
+		CoursePieceReceivers(go, ball);
 		Placeholders.Fill(ball);
 		return go;
+	}
+
+	/// <summary>The ball's receivers of the course pieces' messages, and the gem magnet's reach.</summary>
+	private static void CoursePieceReceivers(GameObject go, Ball ball)
+	{
+		go.AddComponent<BallOnDeathTriggerEnter>().ball = ball;
+		BallOnOutOfBounds outOfBounds = go.AddComponent<BallOnOutOfBounds>();
+		outOfBounds.ball = ball;
+		Placeholders.Fill(outOfBounds);
+		go.AddComponent<BallOnBoostPad>().ball = ball;
+		go.AddComponent<BallOnFakeGravityTrigger>().ball = ball;
+		go.AddComponent<BallOnForceTrigger>().ball = ball;
+		go.AddComponent<BallOnCameraFocusEnter>();
+		go.AddComponent<BallOnTokenEnter>().ball = ball;
+		ball.gemMagnetEffectPrefab = GameObject.CreatePrefab("GemMagnetEffect");
+		ball.gemMagnetEffectPrefab.AddComponent<SphereCollider>().isTrigger = true;
+		ball.gemMagnetEffectPrefab.AddComponent<BallOnTokenEnter>().pullTowards = true;
 	}
 
 	private static GameObject Root(string name, params Type[] components)

@@ -69,8 +69,8 @@ public class CannonTrigger : PortalTrigger
     {
         Golfer.onSwingTaken += ResetShotsThisSwing;
         Ball.onBallFinishedSimulating += AwardAchievement;
-        // On a hole finish the shot count goes to both achievements, and to CannonShots also when
-        // the ball stops.
+        // On a hole finish the shot count goes to both achievements, otherwise to CannonShots when
+        // the ball stops; the count is awarded once, by whichever cannon hears first.
         Hole.onHoleFinished += AwardAchievementHoleFinished;
         GolfFlowController.onRestoreHole += ResetShotsThisSwing;
         GolfFlowController.onResetHole += ResetShotsThisSwing;
@@ -108,6 +108,7 @@ public class CannonTrigger : PortalTrigger
         if (cannonShotsThisShot > 0)
         {
             AchievementHelper.AwardAchievement("CannonShots", cannonShotsThisShot);
+            cannonShotsThisShot = 0;
         }
     }
 

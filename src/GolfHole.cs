@@ -22,6 +22,8 @@ public class GolfHole
     public int bonusTokens;
     public int coinTokens;
     public List<PointsToken.CollectionType> allTokensCollected = new List<PointsToken.CollectionType>();
+    // The states of the hole's objects (PersistentState) changed on it, by object path.
+    public Dictionary<string, int> persistentStates = new Dictionary<string, int>();
 
     public void HoleComplete(bool previousHoleWasHoleInOne)
     {

@@ -1,15 +1,50 @@
+using UnityEngine;
+
 /// <summary>
-/// The pirate ship's achievements for a putt and for the bonus gem.
+/// The pirate ship's deck: while a ball is on board, hitting it from there (a putt from the ship)
+/// and collecting a bonus gem there earn the ship's achievements.
 /// </summary>
-public class OnPirateShipEnter
+public class OnPirateShipEnter : MonoBehaviour
 {
+    static bool ballOnShip = false;
+
+    void OnTriggerEnter(Collider collider)
+    {
+        if (collider.attachedRigidbody != null)
+        {
+            ballOnShip = true;
+        }
+    }
+
+    void OnTriggerExit(Collider collider)
+    {
+        if (collider.attachedRigidbody != null)
+        {
+            ballOnShip = false;
+        }
+    }
+
+    /// <summary>
+    /// A ball on board when the ship's hole is unloaded is not on board in the next hole.
+    /// </summary>
+    void OnDestroy()
+    {
+        ballOnShip = false;
+    }
+
     public static void CheckPuttAchievement()
     {
-        // TODO(skeleton)
+        if (ballOnShip)
+        {
+            AchievementHelper.AwardAchievement(Constants.AchievementMetrics.PuttShip, 1);
+        }
     }
 
     public static void CheckBonusGemAcheivement()
     {
-        // TODO(skeleton)
+        if (ballOnShip)
+        {
+            AchievementHelper.AwardAchievement(Constants.AchievementMetrics.BonusGemFromShip, 1);
+        }
     }
 }

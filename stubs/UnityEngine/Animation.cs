@@ -192,6 +192,18 @@ namespace UnityEngine
 			return state != null && state.playing;
 		}
 
+		/// <summary>An instantiated copy has the original's clips, as in Unity.</summary>
+		internal void CopyClipsFrom(Animation original)
+		{
+			foreach (AnimationState state in original.states)
+			{
+				AddClip(state.clip, state.name);
+			}
+			clip = original.clip;
+			playAutomatically = original.playAutomatically;
+			wrapMode = original.wrapMode;
+		}
+
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			states.RemoveAll((AnimationState s) => s.name == newName);

@@ -88,6 +88,10 @@ namespace UnityEngine
 				{
 					Serialization.CopyFields(from, (Component)pair.Value, map);
 				}
+				if (from is Animation)
+				{
+					((Animation)pair.Value).CopyClipsFrom((Animation)from);
+				}
 			}
 			Transform root = clone.transform;
 			root.localScale = source.transform.localScale;
