@@ -75,24 +75,17 @@ public class FlowTests
 	}
 
 	/// <summary>
-	/// The engine's part of loading levels: each level's objects are created when it loads. Every
-	/// scene holds an InitialisationController (its Start raises the post-load events), MenuScene the
-	/// course map, and a hole scene the hole with its flag and cup; SinkBall then reports the current
-	/// ball entering the cup, as physics would.
+	/// The engine's part of the hole scenes: when a hole's level loads (or is loaded already: Reset
+	/// cleared its objects) the hole with its flag and cup is created; SinkBall then reports the
+	/// current ball entering the cup, as physics would.
 	/// </summary>
 	private sealed class Levels : IDisposable
 	{
 		private HoleTrigger cup;
 
-		public CourseSelectMap Map { get; private set; }
-
-		/// <summary>
-		/// The level loaded already gets its objects back (Game.Reset cleared them); its post-load
-		/// has run.
-		/// </summary>
 		public Levels()
 		{
-			Build(GolfFlowController.GetLoadedLevelName(), false);
+			Build(GolfFlowController.GetLoadedLevelName());
 			Engine.onLevelLoaded += Build;
 		}
 
@@ -103,34 +96,21 @@ public class FlowTests
 
 		private void Build(string level)
 		{
-			Build(level, true);
-		}
-
-		private void Build(string level, bool loading)
-		{
-			GameObject scene = GameObject.CreatePrefab(level);
-			if (loading)
+			if (!HoleDataManager.HasHoleDataForSceneName(level))
 			{
-				scene.AddComponent<InitialisationController>();
+				return;
 			}
-			if (level == "MenuScene")
-			{
-				Map = BuildMenuScene(scene);
-			}
-			else if (HoleDataManager.HasHoleDataForSceneName(level))
-			{
-				GameObject flag = GameObject.CreatePrefab("Flag");
-				flag.AddComponent<HoleFlag>();
-				Hole hole = Child(scene, "Hole").AddComponent<Hole>();
-				hole.flagPrefab = flag;
-				GameObject cupObject = Child(hole.gameObject, "Cup");
-				cupObject.AddComponent<SphereCollider>().isTrigger = true;
-				cup = cupObject.AddComponent<HoleTrigger>();
-				cup.hole = hole;
-				cup.radius = 0.1f;
-				Child(scene, "StartingBox").tag = Constants.Tags.StartingBox;
-			}
-			Engine.AddScene(scene);
+			GameObject flag = GameObject.CreatePrefab("Flag");
+			flag.AddComponent<HoleFlag>();
+			GameObject hole = GameObject.CreatePrefab(level);
+			hole.AddComponent<Hole>().flagPrefab = flag;
+			GameObject cupObject = Child(hole, "Cup");
+			cupObject.AddComponent<SphereCollider>().isTrigger = true;
+			cup = cupObject.AddComponent<HoleTrigger>();
+			cup.hole = hole.GetComponent<Hole>();
+			cup.radius = 0.1f;
+			Child(hole, "StartingBox").tag = Constants.Tags.StartingBox;
+			Engine.AddScene(hole);
 		}
 
 		public void SinkBall()
@@ -316,54 +296,11 @@ public class FlowTests
 		Assert.Equal("-1", GameState.Results.WinningPlayerId);
 	}
 
-	/// <summary>
-	/// MenuScene's objects, as the engine loads them: the course menu on the course map, a locator
-	/// for each map location, the map camera, and the map's buttons, texts and sliding title.
-	/// </summary>
-	private static CourseSelectMap BuildMenuScene(GameObject scene)
-	{
-		GameObject root = Child(scene, "CourseSelectMap");
-		CourseSelectMap map = root.AddComponent<CourseSelectMap>();
-		CourseMenu menu = root.AddComponent<CourseMenu>();
-		menu.courseSelectMap = map;
-		menu.mapIconPrefab = GameObject.CreatePrefab("MapIcon").AddComponent<MapIcon>();
-		foreach (CourseData.CourseMapLocations location in Enum.GetValues(typeof(CourseData.CourseMapLocations)))
-		{
-			GameObject locator = Child(root, location.ToString());
-			locator.AddComponent<MapIconLocator>().courseLocationID = location;
-			locator.transform.position = new Vector3((int)location, 0f, 0f);
-		}
-		GameObject mapCamera = Child(root, "MapCamera");
-		mapCamera.AddComponent<Camera>().orthographic = true;
-		mapCamera.tag = Constants.Tags.MapCamera;
-		map.movementNode = map.scaleNode = root.transform;
-		map.bridgeHelper = root.AddComponent<CymetecBridgeHelper>();
-		map.playButton = Button(root, out map.playUIElement);
-		map.coinsUnlockButton = Button(root, out map.coinsUnlockUIElement);
-		map.purchaseButton = Button(root, out map.purchaseUIElement);
-		map.starUnlockButton = Button(root, out map.starUnlockUIElement);
-		map.priceText = Text(root);
-		map.coinText = Text(root);
-		map.starText = Text(root);
-		map.titleText = Text(root);
-		map.titleTextDropShadow = Text(root);
-		map.mapTitleSlideOnOff = Slide(root);
-		map.inventorySlideOnOff = Slide(root);
-		return map;
-	}
-
 	private static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = GameObject.CreatePrefab(name);
 		child.transform.parent = parent.transform;
 		return child;
-	}
-
-	private static GameObject Button(GameObject parent, out UIElement element)
-	{
-		GameObject button = Child(parent, "Button");
-		element = button.AddComponent<UIElement>();
-		return button;
 	}
 
 	private static TextMesh Text(GameObject parent)
@@ -400,42 +337,39 @@ public class FlowTests
 	public void CourseMapShowsLockStatesAndPlaysPaidAndCoinCourses()
 	{
 		Game.Reset();
-		using (Levels levels = new Levels())
-		{
-			NewTurn(0);
-			CourseSelectMap map = levels.Map;
-			int ui = LayerMask.NameToLayer(Constants.Layers.UI);
+		NewTurn(0);
+		CourseSelectMap map = UIMenuManager.GetInstance().GetMenu("CourseSelectMapScreen").GetComponent<CourseSelectMap>();
+		int ui = LayerMask.NameToLayer(Constants.Layers.UI);
 
-			// Free, green fee and locked, with prices from the config.
-			map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_001));
-			Assert.Equal(ui, map.playButton.layer);
-			Assert.NotEqual(ui, map.coinsUnlockButton.layer);
-			map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_003));
-			Assert.Equal(ui, map.purchaseButton.layer);
-			Assert.Equal(ui, map.starUnlockButton.layer);
-			Assert.NotEqual(ui, map.playButton.layer);
-			Assert.Equal("$1.99", map.priceText.text);
-			Assert.Equal("2", map.starText.text);
+		// Free, green fee and locked, with prices from the config.
+		map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_001));
+		Assert.Equal(ui, map.playButton.layer);
+		Assert.NotEqual(ui, map.coinsUnlockButton.layer);
+		map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_003));
+		Assert.Equal(ui, map.purchaseButton.layer);
+		Assert.Equal(ui, map.starUnlockButton.layer);
+		Assert.NotEqual(ui, map.playButton.layer);
+		Assert.Equal("$1.99", map.priceText.text);
+		Assert.Equal("2", map.starText.text);
 
-			// Buying the course: the host is asked for its SKU; once the inventory holds it, it plays.
-			map.AttemptPurchaseAndPlay();
-			Assert.Contains("iosfreeminigolfcoursewinter", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientPurchaseCommodity)));
-			Assert.NotEqual(ui, map.playButton.layer);
-			Game.FromHost("{'Message':1002,'Config':{'Inventory':{'LineItems':[{'CommodityId':7,'CommodityName':'Winter','CommodityMappedValue':8,'Quantity':1},{'CommodityId':2,'CommodityName':'Coin','Quantity':425}]}}}");
-			Assert.Equal(ui, map.playButton.layer);
+		// Buying the course: the host is asked for its SKU; once the inventory holds it, it plays.
+		map.AttemptPurchaseAndPlay();
+		Assert.Contains("iosfreeminigolfcoursewinter", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientPurchaseCommodity)));
+		Assert.NotEqual(ui, map.playButton.layer);
+		Game.FromHost("{'Message':1002,'Config':{'Inventory':{'LineItems':[{'CommodityId':7,'CommodityName':'Winter','CommodityMappedValue':8,'Quantity':1},{'CommodityId':2,'CommodityName':'Coin','Quantity':425}]}}}");
+		Assert.Equal(ui, map.playButton.layer);
 
-			map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_002));
-			Assert.Equal(ui, map.coinsUnlockButton.layer);
-			Assert.Equal("75", map.coinText.text);
-			// The green fee is paid from the coins held, then the course starts.
-			map.AttempCoinsAndPlay();
-			Game.Frames(3);
-			Assert.NotNull(Game.WaitForSent((int)BridgeMessage.RequestClientAdjustInventory));
-			Assert.Equal(425 - 75, PlayerBag.GetCoinsCount());
-			Assert.Equal((int)CourseData.CourseID.Course_002, GameState.Config.CourseID);
-			Assert.Contains("\"CoinsSpent\":75", JsonWriter.Serialize(Game.Sent()));
-			Assert.Equal(FlowState.VersusScreen, State);
-		}
+		map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_002));
+		Assert.Equal(ui, map.coinsUnlockButton.layer);
+		Assert.Equal("75", map.coinText.text);
+		// The green fee is paid from the coins held, then the course starts.
+		map.AttempCoinsAndPlay();
+		Game.Frames(3);
+		Assert.NotNull(Game.WaitForSent((int)BridgeMessage.RequestClientAdjustInventory));
+		Assert.Equal(425 - 75, PlayerBag.GetCoinsCount());
+		Assert.Equal((int)CourseData.CourseID.Course_002, GameState.Config.CourseID);
+		Assert.Contains("\"CoinsSpent\":75", JsonWriter.Serialize(Game.Sent()));
+		Assert.Equal(FlowState.VersusScreen, State);
 	}
 
 	/// <summary>The results screen's retry window, as its prefab holds it.</summary>

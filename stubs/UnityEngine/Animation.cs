@@ -192,6 +192,18 @@ namespace UnityEngine
 			return state != null && state.playing;
 		}
 
+		/// <summary>An instantiated copy has the original's clips, as in Unity.</summary>
+		internal void CopyClipsFrom(Animation original)
+		{
+			foreach (AnimationState state in original.states)
+			{
+				AddClip(state.clip, state.name);
+			}
+			clip = original.clip;
+			playAutomatically = original.playAutomatically;
+			wrapMode = original.wrapMode;
+		}
+
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			states.RemoveAll((AnimationState s) => s.name == newName);
@@ -233,7 +245,11 @@ namespace UnityEngine
 					other.enabled = false;
 				}
 			}
-			state.time = state.speed < 0f ? state.length : 0f;
+			// As in Unity, a state that is already playing is not rewound.
+			if (!state.playing)
+			{
+				state.time = state.speed < 0f ? state.length : 0f;
+			}
 			state.enabled = true;
 			state.playing = true;
 			if (!playing.Contains(this))

@@ -88,6 +88,10 @@ namespace UnityEngine
 				{
 					Serialization.CopyFields(from, (Component)pair.Value, map);
 				}
+				if (from is Animation)
+				{
+					((Animation)pair.Value).CopyClipsFrom((Animation)from);
+				}
 			}
 			Transform root = clone.transform;
 			root.localScale = source.transform.localScale;
@@ -175,7 +179,8 @@ namespace UnityEngine
 		public override bool Equals(object other)
 		{
 			Object obj = other as Object;
-			if (other != null && obj == null)
+			// Not a UnityEngine.Object at all; a destroyed one still compares (as null), as in Unity.
+			if (other != null && ReferenceEquals(obj, null))
 			{
 				return false;
 			}
