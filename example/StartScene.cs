@@ -64,14 +64,6 @@ public static class StartScene
 		Prefabs.Load("Courses.json", courses.GetComponent<CourseDataManager>());
 		roots.Add(courses);
 
-		// The course map's camera draws the map's icons.
-		GameObject mapCamera = Root("MapCamera", typeof(Camera));
-		mapCamera.tag = Constants.Tags.MapCamera;
-		mapCamera.transform.position = new Vector3(0f, 0f, -10f);
-		mapCamera.camera.orthographic = true;
-		mapCamera.camera.cullingMask = LayerMask.GetMask(Constants.Layers.Map);
-		roots.Add(mapCamera);
-
 		GameObject menus = Root("UIMenuManager", typeof(UIMenuManager));
 		UIMenuManager menuManager = menus.GetComponent<UIMenuManager>();
 		menuManager.menuTransform = menus.transform;
@@ -85,9 +77,7 @@ public static class StartScene
 		GameObject hud = menuPrefabs.Find((GameObject m) => m.name == "HUDGameplay");
 		hud.AddComponent<HUDMessage>().recycleOnNewTouch = Child(hud, "HoleBanner").AddComponent<RecycleOnNewTouch>();
 		Placeholders.Fill(menuPrefabs.Find((GameObject m) => m.name == "CourseInfoScreen").AddComponent<CourseInfoMenu>());
-		GameObject courseMap = menuPrefabs.Find((GameObject m) => m.name == "CourseSelectMapScreen");
-		courseMap.AddComponent<BackButtonHandler>();
-		CourseMap(courseMap);
+		menuPrefabs.Find((GameObject m) => m.name == "CourseSelectMapScreen").AddComponent<BackButtonHandler>();
 		menuManager.menusPrefabs = menuPrefabs.ToArray();
 		roots.Add(menus);
 
@@ -135,62 +125,6 @@ public static class StartScene
 
 		Engine.AddScene(roots.ToArray());
 		return roots.ToArray();
-	}
-
-	/// <summary>
-	/// The course selection map on its menu: a locator for each map location, where the course menu
-	/// puts the courses' icons, and the map's buttons, texts and sliding title and inventory.
-	/// </summary>
-	private static void CourseMap(GameObject menu)
-	{
-		CourseSelectMap map = menu.AddComponent<CourseSelectMap>();
-		CourseMenu courseMenu = menu.AddComponent<CourseMenu>();
-		courseMenu.courseSelectMap = map;
-		courseMenu.mapIconPrefab = Root("MapIcon", typeof(MapIcon)).GetComponent<MapIcon>();
-		map.bridgeHelper = menu.AddComponent<CymetecBridgeHelper>();
-		map.movementNode = map.scaleNode = Child(menu, "Map").transform;
-		foreach (CourseData.CourseMapLocations location in Enum.GetValues(typeof(CourseData.CourseMapLocations)))
-		{
-			GameObject locator = Child(map.movementNode.gameObject, location.ToString());
-			locator.AddComponent<MapIconLocator>().courseLocationID = location;
-			locator.transform.localPosition = new Vector3((int)location % 4, (int)location / 4, 0f);
-		}
-		map.playButton = MapButton(menu, "Play", out map.playUIElement);
-		map.coinsUnlockButton = MapButton(menu, "CoinsUnlock", out map.coinsUnlockUIElement);
-		map.purchaseButton = MapButton(menu, "Purchase", out map.purchaseUIElement);
-		map.starUnlockButton = MapButton(menu, "StarUnlock", out map.starUnlockUIElement);
-		map.priceText = MapText(menu, "Price");
-		map.coinText = MapText(menu, "Coins");
-		map.starText = MapText(menu, "Stars");
-		map.titleText = MapText(menu, "Title");
-		map.titleTextDropShadow = MapText(menu, "TitleDropShadow");
-		map.mapTitleSlideOnOff = MapSlide(menu, "MapTitle");
-		map.inventorySlideOnOff = MapSlide(menu, "Inventory");
-	}
-
-	private static GameObject MapButton(GameObject menu, string name, out UIElement element)
-	{
-		GameObject button = Child(menu, name);
-		button.AddComponent<BoxCollider>();
-		element = button.AddComponent<UIElement>();
-		return button;
-	}
-
-	private static TextMesh MapText(GameObject menu, string name)
-	{
-		GameObject text = Child(menu, name);
-		text.AddComponent<MeshRenderer>();
-		return text.AddComponent<TextMesh>();
-	}
-
-	private static SlideOnOff MapSlide(GameObject menu, string name)
-	{
-		GameObject slide = Child(menu, name);
-		SlideOnOff slideOnOff = slide.AddComponent<SlideOnOff>();
-		slideOnOff.slideOn = new AnimationClip();
-		slideOnOff.slideOn.name = name + "On";
-		slide.AddComponent<Animation>().AddClip(slideOnOff.slideOn, slideOnOff.slideOn.name);
-		return slideOnOff;
 	}
 
 	private static GameObject Ball(GameObject golfer)

@@ -75,13 +75,15 @@ public class FlowTests
 	}
 
 	/// <summary>
-	/// The engine's part of the hole scenes: when a hole's level loads (or is loaded already: Reset
-	/// cleared its objects) the hole with its flag and cup is created; SinkBall then reports the
-	/// current ball entering the cup, as physics would.
+	/// The engine's part of loading levels: a level's objects are created when it loads (or now, if
+	/// it is loaded already: Reset cleared them). MenuScene holds the course map; a hole scene the
+	/// starting box, and the hole with its flag and its cup ahead of the box.
 	/// </summary>
 	private sealed class Levels : IDisposable
 	{
 		private HoleTrigger cup;
+
+		public CourseSelectMap Map { get; private set; }
 
 		public Levels()
 		{
@@ -96,39 +98,158 @@ public class FlowTests
 
 		private void Build(string level)
 		{
-			if (!HoleDataManager.HasHoleDataForSceneName(level))
+			GameObject scene = GameObject.CreatePrefab(level);
+			if (level == "MenuScene")
 			{
-				return;
+				Map = CourseMap(scene);
 			}
-			GameObject flag = GameObject.CreatePrefab("Flag");
-			flag.AddComponent<HoleFlag>();
-			GameObject hole = GameObject.CreatePrefab(level);
-			hole.AddComponent<Hole>().flagPrefab = flag;
-			GameObject cupObject = Child(hole, "Cup");
-			cupObject.AddComponent<SphereCollider>().isTrigger = true;
-			cup = cupObject.AddComponent<HoleTrigger>();
-			cup.hole = hole.GetComponent<Hole>();
-			cup.radius = 0.1f;
-			Child(hole, "StartingBox").tag = Constants.Tags.StartingBox;
-			Engine.AddScene(hole);
+			else if (HoleDataManager.HasHoleDataForSceneName(level))
+			{
+				GameObject flag = GameObject.CreatePrefab("Flag");
+				HoleFlag holeFlag = flag.AddComponent<HoleFlag>();
+				holeFlag.animationNode = flag.AddComponent<Animation>();
+				holeFlag.standAnimation = Clip(holeFlag.animationNode, "Stand");
+				holeFlag.raiseAnimation = Clip(holeFlag.animationNode, "Raise");
+				GameObject hole = Child(scene, "Hole");
+				hole.transform.position = Vector3.forward * 6f;
+				hole.AddComponent<Hole>().flagPrefab = flag;
+				cup = Child(hole, "Cup").AddComponent<HoleTrigger>();
+				cup.hole = hole.GetComponent<Hole>();
+				cup.holeSurface = cup.gameObject.AddComponent<Surface>();
+				GameObject box = Child(scene, "StartingBox");
+				box.tag = Constants.Tags.StartingBox;
+				box.AddComponent<BoxCollider>().size = new Vector3(4f, 0.2f, 4f);
+				box.AddComponent<BallPlacement>();
+			}
+			Engine.AddScene(scene);
 		}
 
-		public void SinkBall()
+		/// <summary>
+		/// The player touches the starting box to place the ball and swipes up the screen to hit
+		/// it; physics stops it short each time but the last, which it carries into the cup. The
+		/// flow goes on once the hole's score has shown.
+		/// </summary>
+		public void PlayHole(int shots)
 		{
-			cup.SendMessage("OnTriggerEnter", GameState.CurrentGolfer.Ball.collider);
-			Game.Frames(3);
+			Camera.main.transform.position = new Vector3(0f, 10f, 0f);
+			Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+			Vector3 box = Camera.main.WorldToScreenPoint(Vector3.zero);
+			Swipe(new Vector2(box.x, box.y));
+			Ball ball = GameState.CurrentGolfer.Ball;
+			for (int i = 0; i < shots; i++)
+			{
+				Swipe(new Vector2(480f, 200f), new Vector2(480f, 250f), new Vector2(480f, 300f), new Vector2(480f, 328f));
+				Game.Frames(2);
+				if (i < shots - 1)
+				{
+					Rest(ball);
+				}
+			}
+			ball.transform.position = cup.transform.position;
+			cup.SendMessage("OnTriggerEnter", ball.collider);
+			Engine.RunSeconds(3f);
 		}
 	}
 
-	/// <summary>The host's part at the end of a turn: the turn moved on to the other player.</summary>
+	private static AnimationClip Clip(Animation animation, string name)
+	{
+		AnimationClip clip = new AnimationClip();
+		clip.name = name;
+		clip.length = 1f;
+		animation.AddClip(clip, name);
+		return clip;
+	}
+
+	/// <summary>One finger down on the first point, moved through the others, up on the last.</summary>
+	private static void Swipe(params Vector2[] points)
+	{
+		for (int i = 0; i < points.Length; i++)
+		{
+			TouchPhase phase = i == 0 ? TouchPhase.Began : (i == points.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved);
+			Input.SetTouches(new Touch { fingerId = 1, position = points[i], phase = phase });
+			Game.Frames(1);
+		}
+		Input.SetTouches();
+		Game.Frames(1);
+	}
+
+	/// <summary>Physics brings the ball to rest where it is.</summary>
+	private static void Rest(Ball ball)
+	{
+		ball.ballRigidbody.velocity = Vector3.zero;
+		Engine.RunSeconds(1f);
+	}
+
+	/// <summary>
+	/// MenuScene's course map: the course menu, a locator for each map location, the map camera, and
+	/// the map's buttons, texts and sliding title and inventory.
+	/// </summary>
+	private static CourseSelectMap CourseMap(GameObject scene)
+	{
+		CourseSelectMap map = scene.AddComponent<CourseSelectMap>();
+		CourseMenu menu = scene.AddComponent<CourseMenu>();
+		menu.courseSelectMap = map;
+		menu.mapIconPrefab = GameObject.CreatePrefab("MapIcon").AddComponent<MapIcon>();
+		foreach (CourseData.CourseMapLocations location in Enum.GetValues(typeof(CourseData.CourseMapLocations)))
+		{
+			GameObject locator = Child(scene, location.ToString());
+			locator.AddComponent<MapIconLocator>().courseLocationID = location;
+			locator.transform.position = new Vector3((int)location, 0f, 0f);
+		}
+		GameObject mapCamera = Child(scene, "MapCamera");
+		mapCamera.AddComponent<Camera>().orthographic = true;
+		mapCamera.tag = Constants.Tags.MapCamera;
+		map.movementNode = map.scaleNode = scene.transform;
+		map.bridgeHelper = scene.AddComponent<CymetecBridgeHelper>();
+		map.playButton = Child(scene, "Play");
+		map.playUIElement = map.playButton.AddComponent<UIElement>();
+		map.coinsUnlockButton = Child(scene, "CoinsUnlock");
+		map.coinsUnlockUIElement = map.coinsUnlockButton.AddComponent<UIElement>();
+		map.purchaseButton = Child(scene, "Purchase");
+		map.purchaseUIElement = map.purchaseButton.AddComponent<UIElement>();
+		map.starUnlockButton = Child(scene, "StarUnlock");
+		map.starUnlockUIElement = map.starUnlockButton.AddComponent<UIElement>();
+		map.priceText = Text(scene);
+		map.coinText = Text(scene);
+		map.starText = Text(scene);
+		map.titleText = Text(scene);
+		map.titleTextDropShadow = Text(scene);
+		map.mapTitleSlideOnOff = Slide(scene);
+		map.inventorySlideOnOff = Slide(scene);
+		return map;
+	}
+
+	/// <summary>
+	/// The host's part at the end of a turn (as LocalPlay does it): the game's saved state takes the
+	/// turn's copy, the player's scorecard its completed holes, and the turn passes on.
+	/// </summary>
 	private static void NextTurnFromHost(Dictionary<string, object> endTurn)
 	{
-		OptimizedTurnConfig config = (OptimizedTurnConfig)JsonReader.Deserialize(JsonWriter.Serialize(endTurn["Config"]), typeof(OptimizedTurnConfig));
-		OptimizedTurnResults results = (OptimizedTurnResults)JsonReader.Deserialize(JsonWriter.Serialize(endTurn["Results"]), typeof(OptimizedTurnResults));
+		Dictionary<string, object> config = (Dictionary<string, object>)endTurn["Config"];
+		Dictionary<string, object> results = (Dictionary<string, object>)endTurn["Results"];
+		Dictionary<string, object> saved = (Dictionary<string, object>)config["PersistedGameState"];
+		foreach (KeyValuePair<string, object> copy in (Dictionary<string, object>)((Dictionary<string, object>)results["UpdateGameState"])["Copy"])
+		{
+			saved[copy.Key] = copy.Value;
+		}
+		object[] played = (object[])((Dictionary<string, object>)((Dictionary<string, object>)results["UpdatePlayerState"])["Aggregate"])["PlayedHoles"];
+		foreach (Dictionary<string, object> player in (object[])config["Players"])
+		{
+			bool turn = (bool)player["IsPlayersTurn"];
+			if (turn)
+			{
+				Dictionary<string, object> card = (Dictionary<string, object>)player["PersistedPlayerState"];
+				List<object> holes = new List<object>((object[])card["PlayedHoles"]);
+				holes.AddRange(played);
+				card["PlayedHoles"] = holes;
+			}
+			player["IsPlayersTurn"] = !turn;
+			player["IsDevice"] = !(bool)player["IsDevice"];
+		}
+		config["CurrentTurnIndex"] = Convert.ToInt32(config["CurrentTurnIndex"]) + 1;
 		Dictionary<string, object> next = new Dictionary<string, object>();
 		next["Message"] = (int)BridgeMessage.CommandUnityNewTurn;
-		next["Config"] = LocalPlay.ProgressGame(config, results);
-		Game.Host.Clear();
+		next["Config"] = config;
 		Game.FromHost(JsonWriter.Serialize(next));
 	}
 
@@ -156,8 +277,7 @@ public class FlowTests
 			// The game's first turn replays nothing: the first hole is played at once.
 			ContinueTo(FlowState.PlayerOnHole);
 			Assert.Equal("HUDGameplay", Menu);
-			levels.SinkBall();
-			Continue();
+			levels.PlayHole(1);
 			// A hole ahead of the opponent ends the turn.
 			Assert.Equal(FlowState.HoleResultsTurnOver, State);
 			Assert.Equal("ResultsScreen", Menu);
@@ -178,18 +298,18 @@ public class FlowTests
 			Assert.Equal(FlowState.VersusScreen, State);
 			ContinueTo(FlowState.ReplayHole);
 			Assert.Equal(DevicePlayer, GameState.CurrentGolfer.GolfPlayer.PlayerId);
-			Continue();
+			Assert.Equal(holeList[0], GolfFlowController.GetLoadedLevelName());
+			// The replay goes on by itself once the replayed shot has come to rest.
+			Engine.RunSeconds(2f);
+			Rest(GameState.CurrentGolfer.Ball);
 			Assert.Equal(FlowState.PlayerOnHole, State);
 			Assert.Equal(OtherPlayer, GameState.CurrentGolfer.GolfPlayer.PlayerId);
-			Assert.Equal(holeList[0], GolfFlowController.GetLoadedLevelName());
-			levels.SinkBall();
-			Continue();
+			levels.PlayHole(1);
 			Assert.Equal(FlowState.HoleResults, State);
 			Continue();
 			Assert.Equal(FlowState.PlayerOnHole, State);
 			Assert.Equal(holeList[1], GolfFlowController.GetLoadedLevelName());
-			levels.SinkBall();
-			Continue();
+			levels.PlayHole(1);
 			Assert.Equal(FlowState.HoleResultsTurnOver, State);
 		}
 	}
@@ -245,8 +365,7 @@ public class FlowTests
 			// The one player plays every hole and is marked the winner at the end.
 			Tournament("'Metadata':{'Holes':'Figure8'},");
 			ContinueTo(FlowState.PlayerOnHole);
-			levels.SinkBall();
-			Continue();
+			levels.PlayHole(1);
 			Assert.Equal(FlowState.FinalResults, State);
 			Assert.Equal("9283285", GameState.Results.WinningPlayerId);
 		}
@@ -337,8 +456,12 @@ public class FlowTests
 	public void CourseMapShowsLockStatesAndPlaysPaidAndCoinCourses()
 	{
 		Game.Reset();
-		NewTurn(0);
-		CourseSelectMap map = UIMenuManager.GetInstance().GetMenu("CourseSelectMapScreen").GetComponent<CourseSelectMap>();
+		CourseSelectMap map;
+		using (Levels levels = new Levels())
+		{
+			NewTurn(0);
+			map = levels.Map;
+		}
 		int ui = LayerMask.NameToLayer(Constants.Layers.UI);
 
 		// Free, green fee and locked, with prices from the config.
@@ -396,10 +519,9 @@ public class FlowTests
 			// The device player's turn on the game's one hole: the last hole.
 			NewTurn(0, "'PersistedGameState':{'GameSettings':", "'PersistedGameState':{'CourseID':6,'CourseHoles':['Figure8'],'GameSettings':");
 			ContinueTo(FlowState.PlayerOnHole);
-			levels.SinkBall();
-			GolfPlayer player = GameState.Config.CurrentPlayer;
-			int score = GameState.GetTotalScoreOfPlayer(player, true);
-			Assert.True(score > 0);
+			levels.PlayHole(2);
+			Assert.Equal(FlowState.HoleResultsTurnOver, State);
+			int score = GameState.GetTotalScoreOfPlayer(GameState.Config.CurrentPlayer, true);
 
 			// The results screen offers the retry; without a "Repeats" item one is bought first.
 			RetryWindow window = BuildRetryWindow();
@@ -410,13 +532,19 @@ public class FlowTests
 			Assert.Contains("1001", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientPurchaseCommodity)));
 			Game.FromHost("{'Message':1002,'Config':{'Inventory':{'LineItems':[{'CommodityId':1001,'CommodityKey':'Repeats','Quantity':1}]}}}");
 			Assert.True(window.RetryHole);
-			Assert.Equal(score, GameState.State.PreRetryScore);
 			Assert.Empty(GameState.State.InProgressHoles);
 			Assert.NotNull(Game.WaitForSent((int)BridgeMessage.RequestClientAdjustInventory));
 
-			// The hole is played again.
+			// The hole played again in one shot fewer: the points gained are awarded.
 			ContinueTo(FlowState.PlayerOnHole);
-			Assert.Equal("Figure8", GolfFlowController.GetLoadedLevelName());
+			levels.PlayHole(1);
+			int gained = GameState.GetTotalScoreOfPlayer(GameState.Config.CurrentPlayer, true) - score;
+			Assert.True(gained > 0);
+			Game.Host.Clear();
+			window.StartCoroutine(window.ShowWindow(GameState));
+			Game.Frames(1);
+			Assert.Contains("RetryImprovement", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientTrackAchievementProgress)));
+			Assert.Contains("\"Quantity\":" + gained, JsonWriter.Serialize(Game.Sent()));
 		}
 	}
 
