@@ -285,13 +285,14 @@ public class FlowTests
 
 			GolfFlowController.SendResultsToBridge();
 			Dictionary<string, object> endTurn = Game.WaitForSent((int)BridgeMessage.CommandClientEndTurn);
-			Assert.NotNull(endTurn);
+			Assert.Single((Array)((Dictionary<string, object>)endTurn["Results"])["Scores"]);
 
 			// The other player's first turn: course info, versus, the replay of the opponent's hole,
 			// then holes while no one is ahead of them.
 			NextTurnFromHost(endTurn);
 			Assert.Equal(FlowState.CourseInfo, State);
 			Assert.Equal("CourseInfoScreen", Menu);
+			Assert.Equal("Simple Summer", UIMenuManager.GetInstance().GetMenu("CourseInfoScreen").GetComponent<CourseInfoMenu>().courseNameText.text);
 			Assert.Equal(OtherPlayer, GameState.Config.CurrentPlayer.PlayerId);
 			GolfFlowController.ContinueCourseAsSecondPlayer();
 			Game.Frames(3);
@@ -388,10 +389,14 @@ public class FlowTests
 		Assert.NotNull(Game.WaitForSent((int)BridgeMessage.CommandClientPromptUpgrade));
 	}
 
-	/// <summary>The sample two-player turn with each player's played holes scored (points).</summary>
+	/// <summary>
+	/// The sample two-player turn with the game's status, one hole (Figure8) and each player's
+	/// played holes scored (points; none for a player given less than 0).
+	/// </summary>
 	private static void FinishedGame(int status, int devicePoints, int otherPoints)
 	{
 		NewTurn(0, "'DeviceGameStatus':1", "'DeviceGameStatus':" + status,
+			"'PersistedGameState':{'GameSettings':", "'PersistedGameState':{'CourseID':6,'CourseHoles':['Figure8'],'GameSettings':",
 			"{'PlayerId':'" + DevicePlayer + "','PersistedPlayerState':{'Scores':[]}", "{'PlayerId':'" + DevicePlayer + "','PersistedPlayerState':{'PlayedHoles':[{'holeCompleted':true,'totalScore':" + devicePoints + "}]}",
 			"{'PlayerId':'" + OtherPlayer + "','PersistedPlayerState':{'Scores':[]}", "{'PlayerId':'" + OtherPlayer + "','PersistedPlayerState':{'PlayedHoles':[{'holeCompleted':true,'totalScore':" + otherPoints + "}]}");
 	}
@@ -413,6 +418,20 @@ public class FlowTests
 		FinishedGame((int)WBDeviceGameStatus.WBDeviceGameStatusTied, 9, 9);
 		Assert.Equal((int)WBDeviceGameStatus.WBDeviceGameStatusTied, GameState.Results.DeviceGameStatus);
 		Assert.Equal("-1", GameState.Results.WinningPlayerId);
+
+		// A game finished in play: the last hole's points decide.
+		using (Levels levels = new Levels())
+		{
+			NewTurn(0, "'PersistedGameState':{'GameSettings':", "'PersistedGameState':{'CourseID':6,'CourseHoles':['Figure8'],'GameSettings':",
+				"{'PlayerId':'" + OtherPlayer + "','PersistedPlayerState':{'Scores':[]}", "{'PlayerId':'" + OtherPlayer + "','PersistedPlayerState':{'PlayedHoles':[{'holeCompleted':true,'totalScore':300}]}");
+			ContinueTo(FlowState.ReplayHole);
+			Engine.RunSeconds(2f);
+			Assert.Equal(FlowState.PlayerOnHole, State);
+			levels.PlayHole(1);
+			Assert.Equal(FlowState.FinalResults, State);
+			Assert.Equal(DevicePlayer, GameState.Results.WinningPlayerId);
+			Assert.Equal((int)WBDeviceGameStatus.WBDeviceGameStatusDeviceWon, GameState.Results.DeviceGameStatus);
+		}
 	}
 
 	private static GameObject Child(GameObject parent, string name)
@@ -532,6 +551,7 @@ public class FlowTests
 			Assert.Contains("1001", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientPurchaseCommodity)));
 			Game.FromHost("{'Message':1002,'Config':{'Inventory':{'LineItems':[{'CommodityId':1001,'CommodityKey':'Repeats','Quantity':1}]}}}");
 			Assert.True(window.RetryHole);
+			Assert.Equal(score, GameState.State.PreRetryScore);
 			Assert.Empty(GameState.State.InProgressHoles);
 			Assert.NotNull(Game.WaitForSent((int)BridgeMessage.RequestClientAdjustInventory));
 
