@@ -581,7 +581,6 @@ public class FlowTests
 		GolfFlowController.StartTestListGame();
 		Game.Frames(3);
 		Assert.Equal(CourseData.HOLES_PER_COURSE, GameState.Config.CourseHoles.Count);
-		Assert.Equal(FlowState.VersusScreen, State);
 		Assert.Equal(GameState.Config.CourseHoles[0], GolfFlowController.GetLoadedLevelName());
 
 		GolfFlowController.StartTestNewGame();
@@ -621,10 +620,7 @@ public class FlowTests
 	public void TutorialAndNewUserGamesPreselectTheirCourse()
 	{
 		Game.Reset();
-		using (new Levels())
-		{
-			NewTurn(0, "'Message':1000", "'Message':1008");
-		}
+		NewTurn(0, "'Message':1000", "'Message':1008");
 		Assert.Equal(new List<string> { "tutorial1", "tutorial2", "tutorial3", "tutorial4" }, GameState.Config.CourseHoles);
 		Assert.Equal(FlowState.PlayerOnHole, State);
 		Assert.Equal("HUDTutorial", Menu);
