@@ -77,7 +77,7 @@ public class FlowTests
 	/// <summary>
 	/// The engine's part of loading levels: a level's objects are created when it loads (or now, if
 	/// it is loaded already: Reset cleared them). MenuScene holds the course map; a hole scene the
-	/// starting box, and the hole with its flag and its cup ahead of the box.
+	/// starting box, the TokenManager, and the hole with its flag and its cup ahead of the box.
 	/// </summary>
 	private sealed class Levels : IDisposable
 	{
@@ -120,6 +120,7 @@ public class FlowTests
 				box.tag = Constants.Tags.StartingBox;
 				box.AddComponent<BoxCollider>().size = new Vector3(4f, 0.2f, 4f);
 				box.AddComponent<BallPlacement>();
+				Child(scene, "TokenManager").AddComponent<TokenManager>();
 			}
 			Engine.AddScene(scene);
 		}
@@ -536,7 +537,8 @@ public class FlowTests
 		using (Levels levels = new Levels())
 		{
 			// The device player's turn on the game's one hole: the last hole.
-			NewTurn(0, "'PersistedGameState':{'GameSettings':", "'PersistedGameState':{'CourseID':6,'CourseHoles':['Figure8'],'GameSettings':");
+			NewTurn(0, "'PersistedGameState':{'GameSettings':", "'PersistedGameState':{'CourseID':6,'CourseHoles':['Figure8'],'GameSettings':",
+				"'Commodity':[", "'Commodity':[{'Quantity':1,'Price':'0.99','MappedValue':1001,'Name':'Repeats','DenominationCommodityName':'US Dollar','Sku':'retrysku'},");
 			ContinueTo(FlowState.PlayerOnHole);
 			levels.PlayHole(2);
 			Assert.Equal(FlowState.HoleResultsTurnOver, State);
@@ -548,7 +550,7 @@ public class FlowTests
 			Game.Frames(1);
 			Assert.Equal(LayerMask.NameToLayer(Constants.Layers.UI), window.player1Winning.layer);
 			window.AttemptRetryPreviousHole();
-			Assert.Contains("1001", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientPurchaseCommodity)));
+			Assert.Contains("retrysku", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientPurchaseCommodity)));
 			Game.FromHost("{'Message':1002,'Config':{'Inventory':{'LineItems':[{'CommodityId':1001,'CommodityKey':'Repeats','Quantity':1}]}}}");
 			Assert.True(window.RetryHole);
 			Assert.Equal(score, GameState.State.PreRetryScore);
@@ -560,11 +562,10 @@ public class FlowTests
 			levels.PlayHole(1);
 			int gained = GameState.GetTotalScoreOfPlayer(GameState.Config.CurrentPlayer, true) - score;
 			Assert.True(gained > 0);
-			Game.Host.Clear();
 			window.StartCoroutine(window.ShowWindow(GameState));
 			Game.Frames(1);
-			Assert.Contains("RetryImprovement", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientTrackAchievementProgress)));
-			Assert.Contains("\"Quantity\":" + gained, JsonWriter.Serialize(Game.Sent()));
+			string award = Game.Host.WaitFor((string message) => message.Contains("RetryImprovement"), 5000);
+			Assert.Contains("\"Quantity\":" + gained, award);
 		}
 	}
 
