@@ -44,6 +44,7 @@ public static class StartScene
 		music.musicSource = Child(audio, "Music").AddComponent<AudioSource>();
 		music.oneShotSoundSource = Child(audio, "OneShots").AddComponent<AudioSource>();
 		Placeholders.Fill(music);
+		audio.GetComponent<AudioController>().volumeControl.musicController = music;
 		roots.Add(audio);
 
 		roots.Add(Root("CourseDataManager", typeof(CourseDataManager)));
