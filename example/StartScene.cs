@@ -24,9 +24,21 @@ public static class StartScene
 	{
 		List<GameObject> roots = new List<GameObject>();
 
-		roots.Add(Root("InitialisationController", typeof(InitialisationController)));
+		GameObject initialisation = Root("InitialisationController", typeof(InitialisationController));
+		roots.Add(initialisation);
 		roots.Add(Root("InputManager", typeof(InputManager)));
-		roots.Add(Root("UIElementManager", typeof(UIElementManager)));
+		roots.Add(Root("PauseGameControl", typeof(PauseGameControl)));
+
+		// The UI camera draws the UI layers; UIElementManager finds the elements under touches with it.
+		GameObject uiCamera = Root("UICamera", typeof(Camera));
+		uiCamera.tag = Constants.Tags.UICamera;
+		uiCamera.transform.position = new Vector3(0f, 0f, -10f);
+		uiCamera.camera.orthographic = true;
+		uiCamera.camera.cullingMask = LayerMask.GetMask("UI", "Buttons UI");
+		roots.Add(uiCamera);
+		GameObject elements = Root("UIElementManager", typeof(UIElementManager));
+		elements.GetComponent<UIElementManager>().uiCameras = new Camera[] { uiCamera.camera };
+		roots.Add(elements);
 		roots.Add(Root("DeltaRealtimeUpdater", typeof(DeltaRealtimeUpdater)));
 
 		GameObject dynamicBin = Root("DynamicBin", typeof(DynamicBin));
@@ -61,22 +73,51 @@ public static class StartScene
 		}
 		menuPrefabs.Find((GameObject m) => m.name == "HUDGameplay").AddComponent<HUDMessage>();
 		menuPrefabs.Find((GameObject m) => m.name == "CourseInfoScreen").AddComponent<CourseInfoMenu>();
+		menuPrefabs.Find((GameObject m) => m.name == "CourseSelectMapScreen").AddComponent<BackButtonHandler>();
 		menuManager.menusPrefabs = menuPrefabs.ToArray();
 		roots.Add(menus);
 
-		GameObject swing = Root("GolfSwingInput", typeof(GolfSwingInput));
+		GameObject swing = Root("GolfSwingInput", typeof(GolfSwingInput), typeof(Surface));
 		swing.tag = Constants.Tags.GolfSwingInput;
+		GolfSwingInput swingInput = swing.GetComponent<GolfSwingInput>();
+		swingInput.clubSurface = swing.GetComponent<Surface>();
 		roots.Add(swing);
 
 		GameObject flow = Root("GolfFlowController", typeof(GolfFlowController));
 		flow.tag = Constants.Tags.FlowController;
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject golfer = Child(flow, "Golfer" + (i + 1));
-			golfer.AddComponent<Golfer>();
-			Ball(golfer);
+			GameObject go = Child(flow, "Golfer" + (i + 1));
+			Golfer golfer = go.AddComponent<Golfer>();
+			golfer.golfSwingInput = swingInput;
+			golfer.turnRecorder = go.AddComponent<TurnRecorder>();
+			golfer.turnReplayer = go.AddComponent<TurnReplayer>();
+			golfer.turnReplayer.golfer = golfer;
+			golfer.ball = Ball(go).GetComponent<Ball>();
+			golfer.ball.turnRecorder = golfer.turnRecorder;
+			Placeholders.Fill(golfer);
 		}
 		roots.Add(flow);
+
+		// The managers are the InitialisationController's persistent objects: its Awake keeps them
+		// (under itself, DontDestroyOnLoad) across level loads.
+		List<InitialisationParameters> persistent = new List<InitialisationParameters>();
+		foreach (GameObject root in roots)
+		{
+			if (root != initialisation)
+			{
+				InitialisationParameters parameters = Child(initialisation, "InitialiseParameters_" + root.name).AddComponent<InitialisationParameters>();
+				parameters.prefab = root;
+				parameters.Instance = root;
+				parameters.uniquelyTagged = root.tag != "Untagged";
+				persistent.Add(parameters);
+			}
+		}
+		initialisation.GetComponent<InitialisationController>().initialisationOrder = persistent.ToArray();
+
+		// A level load builds no scene content, but each of the game's scenes holds an
+		// InitialisationController, whose Start raises the post-load events again.
+		Engine.onLevelLoaded += (string level) => Engine.AddScene(Root("InitialisationController", typeof(InitialisationController)));
 
 		Engine.AddScene(roots.ToArray());
 		return roots.ToArray();
@@ -89,17 +130,46 @@ public static class StartScene
 		Ball ball = go.AddComponent<Ball>();
 		ball.ballCollider = go.AddComponent<SphereCollider>();
 		ball.ballRigidbody = go.AddComponent<Rigidbody>();
+		ball.ballSurface = go.AddComponent<Surface>();
 		ball.ballOnHoleEdge = go.AddComponent<BallOnHoleEdge>();
+		ball.ballOnHoleEdge.ball = ball;
 		ball.ballOnHoleEnter = go.AddComponent<BallOnHoleEnter>();
+		ball.ballOnHoleEnter.ball = ball;
+		ball.ballOnHoleEnter.scaleTransform = go.transform;
 		ball.ballOnSurface = go.AddComponent<BallOnSurface>();
 		ball.ballOnWaterSurface = go.AddComponent<BallOnWaterEnter>();
 		ball.ballOnSandSurface = go.AddComponent<BallOnSandEnter>();
 		ball.ballOnSandSurface.sandTrailManager = go.AddComponent<TrailManager>();
 		ball.ballTrailManager = go.AddComponent<TrailManager>();
 		ball.speedTrailManager = go.AddComponent<TrailManager>();
+		foreach (TrailManager trailManager in go.GetComponents<TrailManager>())
+		{
+			Placeholders.Fill(trailManager);
+		}
+		ball.rotationFromLinearVelocity = go.AddComponent<RotationFromLinearVelocity>();
+		ball.rotationFromLinearVelocity.body = ball.ballRigidbody;
+		ball.rotationFromLinearVelocity.radius = ball.ballCollider.radius;
 		ball.golfer = golfer.GetComponent<Golfer>();
+		CoursePieceReceivers(go, ball);
 		Placeholders.Fill(ball);
 		return go;
+	}
+
+	/// <summary>The ball's receivers of the course pieces' messages, and the gem magnet's reach.</summary>
+	private static void CoursePieceReceivers(GameObject go, Ball ball)
+	{
+		go.AddComponent<BallOnDeathTriggerEnter>().ball = ball;
+		BallOnOutOfBounds outOfBounds = go.AddComponent<BallOnOutOfBounds>();
+		outOfBounds.ball = ball;
+		Placeholders.Fill(outOfBounds);
+		go.AddComponent<BallOnBoostPad>().ball = ball;
+		go.AddComponent<BallOnFakeGravityTrigger>().ball = ball;
+		go.AddComponent<BallOnForceTrigger>().ball = ball;
+		go.AddComponent<BallOnCameraFocusEnter>();
+		go.AddComponent<BallOnTokenEnter>().ball = ball;
+		ball.gemMagnetEffectPrefab = GameObject.CreatePrefab("GemMagnetEffect");
+		ball.gemMagnetEffectPrefab.AddComponent<SphereCollider>().isTrigger = true;
+		ball.gemMagnetEffectPrefab.AddComponent<BallOnTokenEnter>().pullTowards = true;
 	}
 
 	private static GameObject Root(string name, params Type[] components)
