@@ -1,10 +1,12 @@
+using System;
 using System.Collections.Generic;
+using Cymetec;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Music and sound settings, the camera's zoom and focus with the HUD's zoom icon, achievements
-/// and the tutorial's steps.
+/// Music and sound settings, the camera's zoom and focus with the HUD's zoom icon and star counter,
+/// achievements in play and in replay, and the tutorial's zoom and mulligan steps.
 /// </summary>
 public class PresentationTests
 {
@@ -15,7 +17,92 @@ public class PresentationTests
 
 	static MusicController Music()
 	{
-		return (MusicController)Object.FindObjectOfType(typeof(MusicController));
+		return (MusicController)UnityEngine.Object.FindObjectOfType(typeof(MusicController));
+	}
+
+	/// <summary>A new turn from the host (the first sample turn), its golfer on a hole.</summary>
+	static Golfer NewTurn(bool tutorial)
+	{
+		Game.Reset();
+		Game.FromHost(Game.Flow.GetGameBlob(0).Replace("'TutorialType':0", "'TutorialType':0,'IsTutorial':" + tutorial.ToString().ToLower()));
+		Golfer golfer = Golfer.GetCurrentGolfer();
+		golfer.turnRecorder.InitialiseNewHole();
+		return golfer;
+	}
+
+	/// <summary>The hole's starting box; the player touches it to place the ball, the camera straight above.</summary>
+	static void PlaceBall()
+	{
+		GameObject box = new GameObject("StartingBox", typeof(BoxCollider), typeof(BallPlacement));
+		box.tag = Constants.Tags.StartingBox;
+		box.GetComponent<BoxCollider>().size = new Vector3(4f, 0.2f, 4f);
+		new GameObject("TokenManager", typeof(TokenManager));
+		Camera.main.transform.position = new Vector3(0f, 10f, 0f);
+		Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+		Tap();
+	}
+
+	static void Touch(params Vector2[] points)
+	{
+		for (int i = 0; i < points.Length; i++)
+		{
+			TouchPhase phase = i == 0 ? TouchPhase.Began : (i == points.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved);
+			Input.SetTouches(new Touch { fingerId = 1, tapCount = 1, position = points[i], phase = phase });
+			Game.Frames(1);
+		}
+		Input.SetTouches();
+		Game.Frames(1);
+	}
+
+	static void Tap()
+	{
+		Touch(new Vector2(480f, 320f), new Vector2(480f, 320f));
+	}
+
+	/// <summary>A swing up the screen; the physics engine's part then rolls the ball to a stop there.</summary>
+	static void ShootTo(Ball ball, Vector3 position)
+	{
+		Touch(new Vector2(480f, 200f), new Vector2(480f, 250f), new Vector2(480f, 300f), new Vector2(480f, 328f));
+		ball.transform.position = position;
+		ball.ballRigidbody.velocity = Vector3.zero;
+		Game.Frames(30);
+	}
+
+	/// <summary>A tutorial message of the hole's scene, hidden until shown.</summary>
+	static TutorialMessageParameters Message(string name)
+	{
+		GameObject go = new GameObject(name, typeof(TutorialMessageParameters));
+		go.SetActive(false);
+		return go.GetComponent<TutorialMessageParameters>();
+	}
+
+	/// <summary>The hole's camera rig around the start scene's camera, looking along +z.</summary>
+	static CameraZoomControl HoleCamera(CameraControlParameters parameters)
+	{
+		GameObject handParent = GameObject.CreatePrefab("HelpHandParent");
+		handParent.tag = Constants.Tags.CameraHelpHandParent;
+		GameObject rig = GameObject.CreatePrefab("CameraZoom");
+		CameraZoomControl zoom = rig.AddComponent<CameraZoomControl>();
+		zoom.parameters = parameters;
+		zoom.cameraPositionNode = parameters.transform;
+		zoom.helpHandTransform = GameObject.CreatePrefab("HelpHand").transform;
+		zoom.helpHandTransform.parent = rig.transform;
+		zoom.zoomOutHelp = rig.AddComponent<HelpTapMe>();
+		zoom.zoomOutHelp.helpAssetPrefab = GameObject.CreatePrefab("ZoomOutHelp");
+		zoom.zoomInHelp = rig.AddComponent<HelpTapMe>();
+		zoom.zoomInHelp.helpAssetPrefab = GameObject.CreatePrefab("ZoomInHelp");
+		parameters.ZoomLevel = parameters.ZoomLevelTarget = 0.5f;
+		parameters.transform.rotation = Quaternion.identity;
+		parameters.gameCamera.fieldOfView = 60f;
+		parameters.gameCamera.orthographicSize = 5f;
+		CameraControlParameters.SetZoomState(CameraControlParameters.ZoomState.ZoomedIn);
+		Engine.AddScene(handParent, rig);
+		Game.Frames(1);
+		// Zoomed in the camera node is straight behind the focus, zoomed out close beside it, so
+		// framing the focus takes a wider view zoomed out.
+		parameters.targetPosition = parameters.focusPositionBuffered + new Vector3(0f, 0f, -20f);
+		parameters.zoomedOutFocus = parameters.focusPositionBuffered + new Vector3(0f, -2f, -3f);
+		return zoom;
 	}
 
 	[Fact]
@@ -63,43 +150,17 @@ public class PresentationTests
 		Assert.Equal(1f, AudioListener.volume);
 	}
 
-	/// <summary>The hole's camera rig around the start scene's camera, and the HUD's zoom icon.</summary>
-	static ZoomStateDisplay HoleCamera(CameraControlParameters parameters)
-	{
-		GameObject handParent = GameObject.CreatePrefab("HelpHandParent");
-		handParent.tag = Constants.Tags.CameraHelpHandParent;
-		GameObject rig = GameObject.CreatePrefab("CameraZoom");
-		CameraZoomControl zoom = rig.AddComponent<CameraZoomControl>();
-		zoom.parameters = parameters;
-		zoom.cameraPositionNode = parameters.transform;
-		zoom.helpHandTransform = GameObject.CreatePrefab("HelpHand").transform;
-		zoom.helpHandTransform.parent = rig.transform;
-		zoom.zoomOutHelp = rig.AddComponent<HelpTapMe>();
-		zoom.zoomInHelp = rig.AddComponent<HelpTapMe>();
-		GameObject icon = GameObject.CreatePrefab("ZoomIcon");
-		ZoomStateDisplay display = icon.AddComponent<ZoomStateDisplay>();
-		display.zoomPlus = new GameObject("Plus", typeof(MeshRenderer)).renderer;
-		display.zoomMinus = new GameObject("Minus", typeof(MeshRenderer)).renderer;
-		parameters.ZoomLevel = parameters.ZoomLevelTarget = 0.5f;
-		Engine.AddScene(handParent, rig, icon);
-		Game.Frames(1);
-		// Zoomed in the camera node is straight behind the ball, zoomed out close beside it, so
-		// framing the ball takes a wider view zoomed out.
-		parameters.targetPosition = parameters.focusPositionBuffered + new Vector3(0f, 0f, -20f);
-		parameters.zoomedOutFocus = parameters.focusPositionBuffered + new Vector3(0f, -2f, -3f);
-		return display;
-	}
-
 	[Fact]
 	public void ScrollZoomsTheCameraWhileZoomedInAndTheIconOffersTheOtherZoom()
 	{
 		Game.Reset();
 		CameraControlParameters parameters = Camera.main.GetComponent<CameraControlParameters>();
-		float sizePerFov = parameters.gameCamera.orthographicSize / parameters.gameCamera.fieldOfView;
-		ZoomStateDisplay display = HoleCamera(parameters);
-		CameraControlParameters.SetZoomState(CameraControlParameters.ZoomState.ZoomedIn);
+		ZoomStateDisplay display = new GameObject("ZoomIcon").AddComponent<ZoomStateDisplay>();
+		display.zoomPlus = new GameObject("Plus", typeof(MeshRenderer)).renderer;
+		display.zoomMinus = new GameObject("Minus", typeof(MeshRenderer)).renderer;
+		HoleCamera(parameters);
 		Assert.True(display.zoomMinus.enabled && !display.zoomPlus.enabled);
-		Game.Frames(2);
+		Game.Frames(1);
 		float fov = parameters.gameCamera.fieldOfView;
 
 		Input.SetAxis("Scroll", 0.05f);
@@ -109,7 +170,7 @@ public class PresentationTests
 		Assert.InRange(parameters.ZoomLevel, 0f, 0.45f);
 		Assert.Equal(parameters.ZoomLevel, parameters.ZoomLevelTarget);
 		Assert.True(parameters.gameCamera.fieldOfView < fov);
-		Assert.Equal(sizePerFov, parameters.gameCamera.orthographicSize / parameters.gameCamera.fieldOfView, 4);
+		Assert.Equal(5f / 60f, parameters.gameCamera.orthographicSize / parameters.gameCamera.fieldOfView, 4);
 
 		// Zoomed out, the level holds its target and scrolling does nothing.
 		CameraControlParameters.SetZoomState(CameraControlParameters.ZoomState.ZoomedOut);
@@ -119,6 +180,29 @@ public class PresentationTests
 		Game.Frames(2);
 		Input.SetAxis("Scroll", 0f);
 		Assert.Equal(1f, parameters.ZoomLevel);
+		CameraControlParameters.SetZoomState(CameraControlParameters.ZoomState.ZoomedIn);
+	}
+
+	[Fact]
+	public void TheZoomedOutViewFramesTheFocusZonesTheBallIsIn()
+	{
+		Ball ball = NewTurn(false).Ball;
+		PlaceBall();
+		CameraControlParameters parameters = Camera.main.GetComponent<CameraControlParameters>();
+		HoleCamera(parameters);
+		CameraControlParameters.SetZoomState(CameraControlParameters.ZoomState.ZoomedOut);
+		parameters.ZoomLevelTarget = 1f;
+		Game.Frames(30);
+		float fov = parameters.gameCamera.fieldOfView;
+
+		GameObject zone = new GameObject("FocusZone", typeof(BoxCollider), typeof(CameraFocusTrigger));
+		zone.transform.position = parameters.focusPositionBuffered + new Vector3(6f, 0f, 0f);
+		zone.SendMessage("OnTriggerEnter", ball.collider);
+		Game.Frames(1);
+		Assert.True(parameters.gameCamera.fieldOfView > fov + 10f);
+		zone.SendMessage("OnTriggerExit", ball.collider);
+		Game.Frames(30);
+		Assert.Equal(fov, parameters.gameCamera.fieldOfView, 1);
 		CameraControlParameters.SetZoomState(CameraControlParameters.ZoomState.ZoomedIn);
 	}
 
@@ -133,5 +217,103 @@ public class PresentationTests
 		Engine.AddScene(hud);
 		Game.FromHost("{'Message':1002,'Config':{'Inventory':{'LineItems':[{'CommodityId':9,'CommodityName':'Star','CommodityMappedValue':0,'CommodityKey':'Stars','Quantity':16}]}}}");
 		Assert.Equal("16", stars.starDisplayText.text);
+	}
+
+	[Fact]
+	public void APieceAwardsItsMetricForTheGameInPlayButNotWhileTheHoleIsReplayed()
+	{
+		Golfer golfer = NewTurn(false);
+		GameObject cactus = new GameObject("Cactus", typeof(BoxCollider), typeof(BallTrigger), typeof(HitCactusAchievement));
+		golfer.StartReplay("HUDReplay", golfer.turnRecorder.GetCurrentHole());
+		cactus.SendMessage("OnTriggerEnter", golfer.Ball.collider);
+		Game.Frames(100);
+		Assert.False(TurnReplayer.IsFullReplayRunning());
+
+		cactus.SendMessage("OnTriggerEnter", golfer.Ball.collider);
+		Dictionary<string, object> results = (Dictionary<string, object>)Game.WaitForSent((int)BridgeMessage.CommandClientTrackAchievementProgress)["Results"];
+		Assert.Equal("7e02fb2c-873a-4b12-812e-d51d441b7ddb", results["GameId"]);
+		Assert.Equal("HitCactus", results["Metric"]);
+		Assert.Equal(1, Convert.ToInt32(results["Quantity"]));
+		System.Threading.Thread.Sleep(100);
+		Assert.Single(Game.Sent(), (Dictionary<string, object> m) => Convert.ToInt32(m["Message"]) == (int)BridgeMessage.CommandClientTrackAchievementProgress);
+	}
+
+	[Fact]
+	public void TheZoomTutorialWaitsForAZoomOutThenInAndThenLetsTheCameraPan()
+	{
+		NewTurn(true);
+		PlaceBall();
+		CameraZoomControl zoom = HoleCamera(Camera.main.GetComponent<CameraControlParameters>());
+		zoom.tutorialGoalZoomOut = Message("ZoomOut");
+		zoom.tutorialGoalZoomOut.hideOnTap = false;
+		zoom.tutorialGoalZoomIn = Message("ZoomIn");
+		zoom.tutorialGoalZoomIn.hideOnTap = false;
+		TutorialActivator tutorial = new GameObject("Tutorial").AddComponent<TutorialActivator>();
+		tutorial.cameraZoomTutorial = tutorial.cameraPanDisabled = true;
+		Game.Frames(2);
+		Assert.True(zoom.tutorialGoalZoomOut.gameObject.activeSelf);
+
+		Input.SetAxis("Scroll", -0.5f);
+		Game.Frames(10);
+		Assert.False(zoom.tutorialGoalZoomOut.gameObject.activeSelf);
+		Assert.True(zoom.tutorialGoalZoomIn.gameObject.activeSelf);
+		Assert.True(TutorialActivator.IsCameraPanDisabled());
+
+		Input.SetAxis("Scroll", 0.5f);
+		Game.Frames(10);
+		Input.SetAxis("Scroll", 0f);
+		Assert.False(TutorialMessageManager.IsCurrentlyDisplayingMessage());
+		Assert.False(TutorialActivator.IsCameraZoomTutorialActive());
+		Assert.False(TutorialActivator.IsCameraPanDisabled());
+	}
+
+	/// <summary>The HUD's mulligan button, with the tutorial messages it shows after a use.</summary>
+	static Mulligan MulliganButton(params TutorialMessageParameters[] afterUse)
+	{
+		GameObject go = GameObject.CreatePrefab("Mulligan");
+		PowerupButton button = go.AddComponent<PowerupButton>();
+		button.uiElement = go.AddComponent<UIElement>();
+		button.freeBadge = go.AddComponent<MeshRenderer>();
+		GameObject window = GameObject.CreatePrefab("MulliganWindow");
+		window.transform.parent = go.transform;
+		button.purchaseWindow = window.AddComponent<PowerupPurchaseWindow>();
+		button.purchaseWindow.coins = window.AddComponent<TextMesh>();
+		button.purchaseWindow.nameDisplay = window.AddComponent<TextMesh>();
+		button.purchaseWindow.coinIcon = window.AddComponent<MeshRenderer>();
+		Mulligan mulligan = go.AddComponent<Mulligan>();
+		mulligan.hudButton = button;
+		mulligan.powerupDefinition = go.AddComponent<PowerupDefinition>();
+		mulligan.powerupDefinition.calloutPrefab = GameObject.CreatePrefab("MulliganCallout");
+		mulligan.afterUseTutorialMessage = afterUse;
+		button.powerup = mulligan;
+		Engine.AddScene(go);
+		return mulligan;
+	}
+
+	[Fact]
+	public void TheMulliganTutorialShowsItsMessagesOneTapAtATimeAndThenEnds()
+	{
+		Golfer golfer = NewTurn(true);
+		PlaceBall();
+		TutorialMessageParameters first = Message("First");
+		TutorialMessageParameters second = Message("Second");
+		Mulligan mulligan = MulliganButton(first, second);
+		TutorialActivator tutorial = new GameObject("Tutorial").AddComponent<TutorialActivator>();
+		ShootTo(golfer.Ball, new Vector3(0f, 0.6f, 3f));
+		Assert.False(mulligan.CanUse());
+
+		tutorial.mulliganTutorial = tutorial.mulliganButtonActive = true;
+		Assert.True(mulligan.CanUse());
+		mulligan.Use();
+		Game.Frames(60);
+		Assert.True(first.gameObject.activeSelf && !second.gameObject.activeSelf);
+		Tap();
+		Assert.True(!first.gameObject.activeSelf && second.gameObject.activeSelf);
+		Assert.True(TutorialActivator.IsMulliganTutorialActive());
+		Tap();
+		Game.Frames(20);
+		Assert.False(second.gameObject.activeSelf);
+		Assert.False(TutorialActivator.IsMulliganTutorialActive());
+		Assert.False(mulligan.CanUse());
 	}
 }
