@@ -1,6 +1,7 @@
 namespace Cymetec
 {
 	using System.Collections.Generic;
+	using UnityEngine;
 	
 	/// <summary>
 	/// Loads each player's avatar image and hands it to the game through Bridge.UpdateAvatar.
@@ -9,6 +10,10 @@ namespace Cymetec
 	public class AvatarManager
 	{
 		private static AvatarManager _sharedManager = null;
+		
+		// One entry per player index, with the load still running for it (null once finished).
+		private List<AvatarEntry> _avatars = new List<AvatarEntry>();
+		private List<WWW> _loads = new List<WWW>();
 		
 		/// <summary>
 		/// Created lazily, like AchievementsManager.SharedManager.
@@ -23,19 +28,63 @@ namespace Cymetec
 			return _sharedManager;
 		}
 		
+		/// <summary>
+		/// Finishes the loads that are done. An image that loads goes to the game; a file that
+		/// cannot be had, or is no image, leaves the entry's Tex null.
+		/// </summary>
 		public void Update()
 		{
-			// TODO(skeleton)
+			for (int i = 0; i < _loads.Count; i++)
+			{
+				WWW load = _loads[i];
+				
+				if (load == null || !load.isDone)
+					continue;
+				
+				// Cleared first, so a load is finished only once.
+				_loads[i] = null;
+				
+				Texture2D tex = new Texture2D(2, 2);
+				
+				if (!string.IsNullOrEmpty(load.error) || !tex.LoadImage(load.bytes))
+				{
+					Bridge.Util.Log("AvatarManager: no avatar in " + _avatars[i].File + " " + load.error);
+					continue;
+				}
+				
+				_avatars[i].Tex = tex;
+				Bridge.UpdateAvatar(_avatars[i], i);
+			}
 		}
 		
+		/// <summary>
+		/// Replaces the avatars with one entry per player, in the config's order, and starts
+		/// loading each player's image file.
+		/// </summary>
 		public void UpdateAvatars(List<Player> players)
 		{
-			// TODO(skeleton)
+			_avatars.Clear();
+			_loads.Clear();
+			
+			foreach (Player player in players)
+			{
+				AvatarEntry entry = new AvatarEntry();
+				entry.File = player.ImageUrl;
+				
+				_avatars.Add(entry);
+				_loads.Add(new WWW("file://" + player.ImageUrl));
+			}
 		}
 		
+		/// <summary>
+		/// Null before any players have been given, or for an index beyond them.
+		/// </summary>
 		public AvatarEntry GetAvatarForPlayerIndex(int playerIndex)
 		{
-			return null; // TODO(skeleton)
+			if (playerIndex < 0 || playerIndex >= _avatars.Count)
+				return null;
+			
+			return _avatars[playerIndex];
 		}
 	}
 }

@@ -407,12 +407,12 @@ namespace Cymetec
 		
 		public static void MaximizeOverlay()
 		{
-            SendMessageToClient(BridgeMessage.CommandClientMinimizeOverlay);
+            SendMessageToClient(BridgeMessage.CommandClientMaximizeOverlay);
 		}
 		
 		public static void MinimizeOverlay()
 		{
-            SendMessageToClient(BridgeMessage.CommandClientMaximizeOverlay);
+            SendMessageToClient(BridgeMessage.CommandClientMinimizeOverlay);
 		}
 		
 		public static void ShowOverlay()
@@ -1181,9 +1181,9 @@ namespace Cymetec
             public const string ImplGameObjectName = "BridgeObject";
             
             /// <summary>
-            /// Outside the editor, a new object gets the Java implementation. In the editor, or
-            /// when the object already exists, a TCP implementation is added instead. The object
-            /// survives scene loads.
+            /// Outside the editor, a new object gets the native implementation of its device (C on
+            /// iOS, Java otherwise). In the editor, or when the object already exists, a TCP
+            /// implementation is added instead. The object survives scene loads.
             /// </summary>
             public static IBridgeImpl InstantiateImpl()
             {
@@ -1198,7 +1198,7 @@ namespace Cymetec
                     
                     if (!Application.isEditor)
                     {
-                        impl = go.AddComponent<JavaImpl>();
+                        impl = (Application.platform == RuntimePlatform.IPhonePlayer) ? (IBridgeImpl)go.AddComponent<CImpl>() : go.AddComponent<JavaImpl>();
                     }
                 }
                 

@@ -51,6 +51,8 @@ public class TCPServer
             _running = true;
             _listener = new TcpListener(IPAddress.Parse(LOCAL_IP), RECEIVE_PORT);
             _thread = new Thread(new ThreadStart(ListenForClients));
+            // A background thread: the listener does not keep the process alive once the game ends.
+            _thread.IsBackground = true;
             
             _listener.Start();
             _thread.Start();
@@ -70,6 +72,7 @@ public class TCPServer
     {
         TcpClient client = null;
         NetworkStream stream = null;
+        StreamReader reader = null;
         bool restart = false;
 
         try
@@ -87,22 +90,25 @@ public class TCPServer
                 {
                     client = _listener.AcceptTcpClient();
                     stream = client.GetStream();
+                    // One reader per client, so lines that arrive in the same read are all kept.
+                    reader = new StreamReader(stream);
                 }
 
-                string msg = ReceiveMessage(stream);
+                string msg = ReceiveMessage(reader);
                 // Locked because the main thread dequeues from the same queue in GetCachedMessage.
                 lock (_cachedMessages)
                 {
                     _cachedMessages.Enqueue(msg);
                 }
 
-                // An empty line is still queued, then ends the loop and restarts the server.
-                if (msg.Length == 0)
+                // An empty line, or the end of the stream (null) when the client has gone, ends the
+                // loop and restarts the server.
+                if (string.IsNullOrEmpty(msg))
                 {
                     restart = true; // restart listener
                     // Leaves the loop through finally, which closes the socket, stops the server
                     // and then restarts it.
-                    throw new Exception();
+                    break;
                 }
             }
         }
@@ -276,13 +282,13 @@ public class TCPServer
     /// Blocks until a newline arrives and returns the line without it. Returns null at end of
     /// stream or when reading fails.
     /// </summary>
-    static string ReceiveMessage(NetworkStream stream)
+    static string ReceiveMessage(StreamReader reader)
     {
         string outputString = null;
 
         try
         {
-            StreamReader reader = new StreamReader(stream); // synchronous / blocking read
+            // synchronous / blocking read
             outputString = reader.ReadLine(); // read until new line character
             TCPLog("(RECEIVE) " + outputString);
         }

@@ -126,6 +126,7 @@ namespace UnityEngine
 
 		internal Component CreateComponent(Type type)
 		{
+			NativePlugins.Link(type.Assembly);
 			Component component = (Component)Activator.CreateInstance(type, true);
 			component.owner = this;
 			components.Add(component);

@@ -43,7 +43,7 @@ public class AchievementsManager
 	
 	public void RequestSummary()
 	{
-		Bridge.SharedImplementation().SendScriptString("{\"Message\": " + ((Int32)BridgeMessage.CommandUnityAchievementSummary) + "}", false);
+		Bridge.SharedImplementation().SendScriptString("{\"Message\": " + ((Int32)BridgeMessage.CommandClientRequestAchievementSummary) + "}", false);
 	}
 	
 	/// <summary>
