@@ -18,7 +18,7 @@ public class BridgeTests
 	public void TcpCarriesHostLinesBothInOneWriteAndTheReplies()
 	{
 		Game.Reset();
-		Bridge.GetConfiguration().ShowHarness = false;
+		Game.FromHost("{'Message':1015}");
 
 		// Two lines in one write: the first shows the harness, the second does not parse.
 		Game.FromHost("{'Message':1014}\nnot a message");
@@ -44,12 +44,12 @@ public class BridgeTests
 	public void JavaImplJoinsChunksUntilDoneAndSendsThroughJni()
 	{
 		Game.Reset();
-		Bridge.GetConfiguration().ShowHarness = true;
 		using (Device device = new Device(RuntimePlatform.Android))
 		{
 			Assert.IsType<JavaImpl>(Bridge.SharedImplementation());
 
-			// The Java side hands a message on in pieces, as UnitySendMessage calls.
+			// The Java side hands a message on in pieces, as UnitySendMessage calls, and ends it with "DONE".
+			device.FromHost("{'Message':1014}", "DONE");
 			device.FromHost("{'Message':", "1015}");
 			Assert.True(Bridge.GetConfiguration().ShowHarness);
 			device.FromHost("DONE");
@@ -89,7 +89,6 @@ public class BridgeTests
 
 		Game.FromHost("{'Message':1014}");
 		Harness("Game Flow", "New Turn");
-		Game.Frames(2);
 
 		Assert.Equal("7e02fb2c-873a-4b12-812e-d51d441b7ddb", Game.Flow.GetTurnConfig().GameId);
 		Assert.Equal(2, Game.Flow.GetTurnConfig().GetPlayers().Count);
@@ -185,7 +184,7 @@ public class BridgeTests
 		return Game.Sent().FindAll((Dictionary<string, object> m) => Array.IndexOf(numbers, Convert.ToInt32(m["Message"])) >= 0);
 	}
 
-	/// <summary>Presses the harness's buttons in turn, each in its own frame, from its first page.</summary>
+	/// <summary>Presses the harness's buttons in turn from its first page, each in its own frame; then shows the page they led to.</summary>
 	private static void Harness(params string[] labels)
 	{
 		GUI.Press("<--- Back");
@@ -195,6 +194,7 @@ public class BridgeTests
 			GUI.Press(label);
 			Game.Frames(1);
 		}
+		Game.Frames(1);
 	}
 
 	/// <summary>

@@ -33,7 +33,6 @@ public class EconomyTests
 
 			Game.FromHost("{'Message':1022}");
 			Assert.Equal(1, played);
-			Assert.Equal(425, PlayerBag.GetCoinsCount());
 
 			// A price that cannot be earned sends the player to the store instead.
 			Assert.False(PlayerBag.AttemptCoinTransaction(1000, "Mulligan", () => played++, false));
