@@ -238,6 +238,27 @@ public class PresentationTests
 		Assert.Single(Game.Sent(), (Dictionary<string, object> m) => Convert.ToInt32(m["Message"]) == (int)BridgeMessage.CommandClientTrackAchievementProgress);
 	}
 
+	static string Achievement(int status)
+	{
+		return "{'Id':16,'Title':'Yoga','MetricQuantity':11,'MetricProgress':11,'Status':" + status + ",'Metric':'Yoga','Scope':2,'RewardQuantity':25,'RewardType':2,'RewardCommodityId':2,'ValidTo':'','InternalMetric':'','Order':0,'CoinPrice':0}";
+	}
+
+	/// <summary>The mini goals are on once the host's summary holds goals; one is reached when the host completes one after the turn asked for the summary.</summary>
+	[Fact]
+	public void MiniGoalsComeFromTheSummaryAndAreReachedWhenTheHostCompletesOne()
+	{
+		NewTurn(false);
+		Game.FromHost("{'Message':1017,'Config':{'Achievements':[]}}");
+		Assert.False(AchievementHelper.AreMinigoalsActivated());
+		Game.FromHost("{'Message':1017,'Config':{'Achievements':[" + Achievement(0) + "]}}");
+		Assert.True(AchievementHelper.AreMinigoalsActivated());
+		Assert.False(AchievementHelper.HasAchievedGoal());
+		Game.FromHost("{'Message':1016,'Config':{'Achievement':" + Achievement(2) + "}}");
+		Assert.True(AchievementHelper.HasAchievedGoal());
+		NewTurn(false);
+		Assert.False(AchievementHelper.HasAchievedGoal());
+	}
+
 	[Fact]
 	public void TheZoomTutorialWaitsForAZoomOutThenInAndThenLetsTheCameraPan()
 	{
