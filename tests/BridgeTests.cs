@@ -106,7 +106,7 @@ public class BridgeTests
 		Assert.Equal(new object[] { 14, 15 }, Sent(14, 15).ConvertAll((Dictionary<string, object> m) => m["Message"]));
 	}
 
-	[Fact(Skip = "GolfFlowController.NewTurn stops in PrepareGame until AudioController.volumeControl is there (issue 8b), before the bridge asks for the avatars")]
+	[Fact]
 	public void AvatarsLoadFromThePlayersFilesAndShowInTheHarness()
 	{
 		Game.Reset();

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using Cymetec;
 using HostStandIn;
 using JsonFx.Json;
 using UnityEngine;
@@ -17,6 +20,7 @@ using Xunit;
 public static class Game
 {
 	private static GameObject[] startScene;
+	private static int handled;
 
 	public static Host Host { get; private set; }
 
@@ -28,7 +32,11 @@ public static class Game
 		get { return GolfFlowController.SharedInstance(); }
 	}
 
-	/// <summary>Starts the game the first time; later clears the scene back to the start scene.</summary>
+	/// <summary>
+	/// Starts the game the first time. Later, stops what the previous test left running and lets
+	/// its frames run out (menu transitions, a level load under way), clears the scene back to the
+	/// start scene, and puts the start scene's shared state back as after boot.
+	/// </summary>
 	public static void Reset()
 	{
 		if (startScene == null)
@@ -38,8 +46,31 @@ public static class Game
 			Frames(5);
 			Host.WaitFor((string message) => true, 5000);
 			BootMessages = Host.Received();
+			Bridge.SharedImplementation().OnMessageReceived += (string message) => handled++;
+			return;
 		}
+		foreach (GameObject root in startScene)
+		{
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				behaviour.StopAllCoroutines();
+			}
+		}
+		Frames(60);
 		Engine.ClearScene(startScene);
+		while (PauseGameControl.Paused)
+		{
+			PauseGameControl.UnpauseStatic();
+		}
+		if (Golfer.GetCurrentGolfer() != null)
+		{
+			Golfer.GetCurrentGolfer().Deactivate();
+		}
+		TutorialMessageManager.HideMessage(null, true, true);
+		Bridge.GetConfiguration().ShowHarness = false;
+		typeof(Bridge).GetField("_platformReady", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		UIMenuManager.GetInstance().TransitionToMenu("TestLaunchScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear, UIMenuManager.TransitionOptions.BothInstant);
+		Frames(1);
 		Host.Clear();
 	}
 
@@ -48,15 +79,21 @@ public static class Game
 		Engine.RunFrames(count);
 	}
 
-	/// <summary>Sends a host message over the bridge's TCP link and runs frames while the game takes it.</summary>
+	/// <summary>
+	/// Sends a host message over the bridge's TCP link, runs frames until the bridge has handled
+	/// it, then a few more for what it started (a level load, say) to finish.
+	/// </summary>
 	public static void FromHost(string message)
 	{
+		int before = handled;
 		Host.Send(message);
-		for (int i = 0; i < 20; i++)
+		DateTime end = DateTime.UtcNow.AddSeconds(5);
+		while (handled == before && DateTime.UtcNow < end)
 		{
-			System.Threading.Thread.Sleep(15);
+			Thread.Sleep(5);
 			Frames(1);
 		}
+		Frames(10);
 	}
 
 	/// <summary>The messages the game has sent to the host since Reset, parsed.</summary>

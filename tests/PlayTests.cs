@@ -9,12 +9,16 @@ using Xunit;
 /// </summary>
 public class PlayTests
 {
-	/// <summary>A new turn from the host: the first sample turn, with two power balls in the player's bag.</summary>
+	/// <summary>
+	/// A new turn from the host: the first sample turn, with two power balls in the player's bag and
+	/// one mulligan a hole at 25 coins.
+	/// </summary>
 	static Golfer NewTurn()
 	{
 		Game.Reset();
 		Game.FromHost(Game.Flow.GetGameBlob(0).Replace("'Quantity':425}",
-			"'Quantity':425},{'CommodityId':11,'CommodityName':'Balls','CommodityMappedValue':1000,'CommodityKey':'Balls','Quantity':2}"));
+			"'Quantity':425},{'CommodityId':11,'CommodityName':'Balls','CommodityMappedValue':1000,'CommodityKey':'Balls','Quantity':2}")
+			.Replace("'GameSettings':{", "'GameSettings':{'PowerUps':[{'Cost':25,'UsePerHole':1}],"));
 		Golfer golfer = Golfer.GetCurrentGolfer();
 		golfer.turnRecorder.InitialiseNewHole();
 		return golfer;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Cymetec;
 using JsonFx.Json;
 using Xunit;
@@ -158,15 +157,10 @@ public class TurnDataTests
 		Assert.Equal("winter", ((Dictionary<string, object>)((object[])((Dictionary<string, object>)back["Config"])["Commodity"])[0])["Sku"]);
 	}
 
-	// Blocked: LocalPlay's next turn is built, but GolfFlowController.NewTurn then goes on into
-	// PrepareGame, which still meets skeletons of other issues (UIElementManager.GetInstance,
-	// AudioController's volumeControl) and throws out of Bridge.EndTurn.
-	[Fact(Skip = "GolfFlowController.PrepareGame needs UIElementManager and AudioController.volumeControl (issues 5, 8b)")]
+	[Fact]
 	public void EndTurnBeforeCoreReadyMovesTheTurnOnLocally()
 	{
 		Game.Reset();
-		// The tests share one bridge: put it back to before core ready, as after boot.
-		typeof(Bridge).GetField("_platformReady", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Game.FromHost(PlayedTurn);
 		GolfTurnConfig played = Config();
 

@@ -163,6 +163,7 @@ public class UITests
 		// The scene's data for this test: backgrounds, and half a second of animation each way.
 		first.menuBackground = loading;
 		goals.menuBackground = logo;
+		goals.keepCurrentBackground = false;
 		Animation animation = goals.gameObject.AddComponent<Animation>();
 		goals.animationComponent = animation;
 		goals.transitions = new UIMenu.UIMenuTransition[2];
