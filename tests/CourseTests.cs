@@ -53,8 +53,8 @@ public class CourseTests
 			GameObject flag = GameObject.CreatePrefab("Flag");
 			HoleFlag holeFlag = flag.AddComponent<HoleFlag>();
 			holeFlag.animationNode = flag.AddComponent<Animation>();
-			holeFlag.standAnimation = Clip(holeFlag.animationNode, "Stand");
-			holeFlag.raiseAnimation = Clip(holeFlag.animationNode, "Raise");
+			holeFlag.standAnimation = Game.Clip(holeFlag.animationNode, "Stand");
+			holeFlag.raiseAnimation = Game.Clip(holeFlag.animationNode, "Raise");
 			Hole hole = Child(scene, "Hole", Vector3.forward * 6f).AddComponent<Hole>();
 			hole.flagPrefab = flag;
 			cup = Child(hole.gameObject, "Cup", hole.transform.position).AddComponent<HoleTrigger>();
@@ -82,15 +82,6 @@ public class CourseTests
 		return go;
 	}
 
-	private static AnimationClip Clip(Animation animation, string name)
-	{
-		AnimationClip clip = new AnimationClip();
-		clip.name = name;
-		clip.length = 1f;
-		animation.AddClip(clip, name);
-		return clip;
-	}
-
 	/// <summary>A new turn from the host; the first hole of course 1 is played.</summary>
 	private static Course Play(Action<GameObject> pieces)
 	{
@@ -116,26 +107,13 @@ public class CourseTests
 		return course;
 	}
 
-	/// <summary>One finger down on the first point, moved through the others, up on the last.</summary>
-	private static void Swipe(params Vector2[] points)
-	{
-		for (int i = 0; i < points.Length; i++)
-		{
-			TouchPhase phase = i == 0 ? TouchPhase.Began : (i == points.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved);
-			Input.SetTouches(new Touch { fingerId = 1, position = points[i], phase = phase });
-			Game.Frames(1);
-		}
-		Input.SetTouches();
-		Game.Frames(1);
-	}
-
 	/// <summary>The player touches the starting box (the camera looks straight down on it) to place the ball.</summary>
 	private static Ball Place()
 	{
 		Camera.main.transform.position = new Vector3(0f, 10f, 0f);
 		Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 		Vector3 box = Camera.main.WorldToScreenPoint(Vector3.zero);
-		Swipe(new Vector2(box.x, box.y));
+		Game.Swipe(new Vector2(box.x, box.y));
 		Ball ball = GameState.CurrentGolfer.Ball;
 		Assert.True(ball.gameObject.activeSelf);
 		return ball;
@@ -144,7 +122,7 @@ public class CourseTests
 	/// <summary>A swipe up the screen hits the ball forward; it is simulating after the next physics step.</summary>
 	private static void Shoot(Ball ball)
 	{
-		Swipe(new Vector2(480f, 200f), new Vector2(480f, 250f), new Vector2(480f, 300f), new Vector2(480f, 328f));
+		Game.Swipe(new Vector2(480f, 200f), new Vector2(480f, 250f), new Vector2(480f, 300f), new Vector2(480f, 328f));
 		Game.Frames(2);
 		Assert.True(ball.BallSimulating);
 	}
@@ -322,7 +300,7 @@ public class CourseTests
 			cannon = Child(scene, "Cannon", new Vector3(0f, 0.6f, 2f)).AddComponent<CannonTrigger>();
 			cannon.cannonCollider = cannon.gameObject.AddComponent<BoxCollider>();
 			cannon.animationNode = cannon.gameObject.AddComponent<Animation>();
-			cannon.fireAnimation = Clip(cannon.animationNode, "Fire");
+			cannon.fireAnimation = Game.Clip(cannon.animationNode, "Fire");
 			cannon.waitNode = Child(cannon.gameObject, "Wait", new Vector3(0f, 1.6f, 2f)).transform;
 			cannon.exitNode = Child(cannon.gameObject, "Muzzle", new Vector3(0f, 2.6f, 6f)).transform;
 			cannon.travelSpeed = 10f;
@@ -445,7 +423,7 @@ public class CourseTests
 			GameObject sails = triggers.Find((AchievementTrigger t) => t is ThroughWindmillAchievement).gameObject;
 			windmill = sails.AddComponent<AnimationTrigger>();
 			windmill.source = sails.AddComponent<Animation>();
-			windmill.source.clip = Clip(windmill.source, "Turn");
+			windmill.source.clip = Game.Clip(windmill.source, "Turn");
 			ship = Child(scene, "PirateShip", Vector3.zero).AddComponent<OnPirateShipEnter>();
 		}))
 		{

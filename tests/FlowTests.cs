@@ -108,8 +108,8 @@ public class FlowTests
 				GameObject flag = GameObject.CreatePrefab("Flag");
 				HoleFlag holeFlag = flag.AddComponent<HoleFlag>();
 				holeFlag.animationNode = flag.AddComponent<Animation>();
-				holeFlag.standAnimation = Clip(holeFlag.animationNode, "Stand");
-				holeFlag.raiseAnimation = Clip(holeFlag.animationNode, "Raise");
+				holeFlag.standAnimation = Game.Clip(holeFlag.animationNode, "Stand");
+				holeFlag.raiseAnimation = Game.Clip(holeFlag.animationNode, "Raise");
 				GameObject hole = Child(scene, "Hole");
 				hole.transform.position = Vector3.forward * 6f;
 				hole.AddComponent<Hole>().flagPrefab = flag;
@@ -135,11 +135,11 @@ public class FlowTests
 			Camera.main.transform.position = new Vector3(0f, 10f, 0f);
 			Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 			Vector3 box = Camera.main.WorldToScreenPoint(Vector3.zero);
-			Swipe(new Vector2(box.x, box.y));
+			Game.Swipe(new Vector2(box.x, box.y));
 			Ball ball = GameState.CurrentGolfer.Ball;
 			for (int i = 0; i < shots; i++)
 			{
-				Swipe(new Vector2(480f, 200f), new Vector2(480f, 250f), new Vector2(480f, 300f), new Vector2(480f, 328f));
+				Game.Swipe(new Vector2(480f, 200f), new Vector2(480f, 250f), new Vector2(480f, 300f), new Vector2(480f, 328f));
 				Game.Frames(2);
 				if (i < shots - 1)
 				{
@@ -150,28 +150,6 @@ public class FlowTests
 			cup.SendMessage("OnTriggerEnter", ball.collider);
 			Engine.RunSeconds(3f);
 		}
-	}
-
-	private static AnimationClip Clip(Animation animation, string name)
-	{
-		AnimationClip clip = new AnimationClip();
-		clip.name = name;
-		clip.length = 1f;
-		animation.AddClip(clip, name);
-		return clip;
-	}
-
-	/// <summary>One finger down on the first point, moved through the others, up on the last.</summary>
-	private static void Swipe(params Vector2[] points)
-	{
-		for (int i = 0; i < points.Length; i++)
-		{
-			TouchPhase phase = i == 0 ? TouchPhase.Began : (i == points.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved);
-			Input.SetTouches(new Touch { fingerId = 1, position = points[i], phase = phase });
-			Game.Frames(1);
-		}
-		Input.SetTouches();
-		Game.Frames(1);
 	}
 
 	/// <summary>Physics brings the ball to rest where it is.</summary>

@@ -125,4 +125,64 @@ public static class Game
 		}
 		return null;
 	}
+
+	/// <summary>
+	/// What a hole's scene holds for play: the starting box (a touch on it places the ball) and the
+	/// TokenManager; the camera straight above the box, screen up along +z.
+	/// </summary>
+	public static void StartingBox()
+	{
+		GameObject box = new GameObject("StartingBox", typeof(BoxCollider), typeof(BallPlacement));
+		box.tag = Constants.Tags.StartingBox;
+		box.GetComponent<BoxCollider>().size = new Vector3(4f, 0.2f, 4f);
+		new GameObject("TokenManager", typeof(TokenManager));
+		Camera.main.transform.position = new Vector3(0f, 10f, 0f);
+		Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+	}
+
+	/// <summary>An animation clip of a second, added to the animation under its name.</summary>
+	public static AnimationClip Clip(Animation animation, string name)
+	{
+		AnimationClip clip = new AnimationClip();
+		clip.name = name;
+		clip.length = 1f;
+		animation.AddClip(clip, name);
+		return clip;
+	}
+
+	/// <summary>One finger down on the first point, moved through the others, up on the last.</summary>
+	public static void Swipe(params Vector2[] points)
+	{
+		for (int i = 0; i < points.Length; i++)
+		{
+			TouchPhase phase = i == 0 ? TouchPhase.Began : (i == points.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved);
+			Input.SetTouches(new Touch { fingerId = 1, position = points[i], phase = phase });
+			Frames(1);
+		}
+		Input.SetTouches();
+		Frames(1);
+	}
+
+	/// <summary>The HUD's mulligan button, with the tutorial messages it shows after a use.</summary>
+	public static Mulligan MulliganButton(params TutorialMessageParameters[] afterUse)
+	{
+		GameObject go = GameObject.CreatePrefab("Mulligan");
+		PowerupButton button = go.AddComponent<PowerupButton>();
+		button.uiElement = go.AddComponent<UIElement>();
+		button.freeBadge = go.AddComponent<MeshRenderer>();
+		GameObject window = GameObject.CreatePrefab("MulliganWindow");
+		window.transform.parent = go.transform;
+		button.purchaseWindow = window.AddComponent<PowerupPurchaseWindow>();
+		button.purchaseWindow.coins = window.AddComponent<TextMesh>();
+		button.purchaseWindow.nameDisplay = window.AddComponent<TextMesh>();
+		button.purchaseWindow.coinIcon = window.AddComponent<MeshRenderer>();
+		Mulligan mulligan = go.AddComponent<Mulligan>();
+		mulligan.hudButton = button;
+		mulligan.powerupDefinition = go.AddComponent<PowerupDefinition>();
+		mulligan.powerupDefinition.calloutPrefab = GameObject.CreatePrefab("MulliganCallout");
+		mulligan.afterUseTutorialMessage = afterUse;
+		button.powerup = mulligan;
+		Engine.AddScene(go);
+		return mulligan;
+	}
 }

@@ -33,29 +33,9 @@ public class PlayTests
 	{
 		Golfer golfer = NewTurn();
 
-		GameObject box = new GameObject("StartingBox", typeof(BoxCollider), typeof(BallPlacement));
-		box.tag = Constants.Tags.StartingBox;
-		box.GetComponent<BoxCollider>().size = new Vector3(4f, 0.2f, 4f);
-		new GameObject("TokenManager", typeof(TokenManager));
-		// Straight down on the box, screen up along +z.
-		Camera.main.transform.position = new Vector3(0f, 10f, 0f);
-		Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-
-		Swipe(new Vector2(480f, 320f));
+		Game.StartingBox();
+		Game.Swipe(new Vector2(480f, 320f));
 		return golfer;
-	}
-
-	/// <summary>One finger down on the first point, moved through the others, up on the last.</summary>
-	static void Swipe(params Vector2[] points)
-	{
-		for (int i = 0; i < points.Length; i++)
-		{
-			TouchPhase phase = i == 0 ? TouchPhase.Began : (i == points.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved);
-			Input.SetTouches(new Touch { fingerId = 1, position = points[i], phase = phase });
-			Game.Frames(1);
-		}
-		Input.SetTouches();
-		Game.Frames(1);
 	}
 
 	/// <summary>Up the screen by a fifth of its height in three frames: 0.2 / 0.06 s * sensitivity 2.</summary>
@@ -63,7 +43,7 @@ public class PlayTests
 
 	static void SwipeUp()
 	{
-		Swipe(new Vector2(480f, 200f), new Vector2(480f, 250f), new Vector2(480f, 300f), new Vector2(480f, 328f));
+		Game.Swipe(new Vector2(480f, 200f), new Vector2(480f, 250f), new Vector2(480f, 300f), new Vector2(480f, 328f));
 	}
 
 	/// <summary>The physics engine's part: the hit ball rolls to a stop there.</summary>
@@ -126,7 +106,7 @@ public class PlayTests
 		Assert.False(golfer.Ball.gameObject.activeSelf);
 
 		golfer = StartHole();
-		Swipe(new Vector2(480f, 200f), new Vector2(480f, 210f));
+		Game.Swipe(new Vector2(480f, 200f), new Vector2(480f, 210f));
 		Game.Frames(2);
 		Assert.False(golfer.Ball.BallSimulating);
 		Assert.Empty(golfer.turnRecorder.GetCurrentHole().Shots);
@@ -187,36 +167,15 @@ public class PlayTests
 		// Five points 0.3 apart on the ground, one per frame, heading for the ball from 3.2 away:
 		// speed 1.2 / 0.08 s. The hit's direction is the swipe itself, 1.2 long.
 		Vector2[] swipe = { new Vector2(480f, 64f), new Vector2(480f, 88f), new Vector2(480f, 112f), new Vector2(480f, 136f), new Vector2(480f, 160f) };
-		Swipe(swipe);
+		Game.Swipe(swipe);
 		AssertNear(new Vector3(0f, 0f, 1.2f * 1.2f / 0.08f * 0.5f), ball.ballRigidbody.velocity);
 
 		ball.ballRigidbody.velocity = Vector3.zero;
 		input.clubType = PoolCueInput.ClubType.PitchingWedge;
 		Game.Frames(2);
-		Swipe(swipe);
+		Game.Swipe(swipe);
 		Assert.Equal(1.2f * 10f * 0.5f, ball.ballRigidbody.velocity.magnitude, 3);
 		Assert.True(ball.ballRigidbody.velocity.y > 5f);
-	}
-
-	static Mulligan MulliganButton()
-	{
-		GameObject go = GameObject.CreatePrefab("Mulligan");
-		PowerupButton button = go.AddComponent<PowerupButton>();
-		button.uiElement = go.AddComponent<UIElement>();
-		button.freeBadge = go.AddComponent<MeshRenderer>();
-		GameObject window = GameObject.CreatePrefab("MulliganWindow");
-		window.transform.parent = go.transform;
-		button.purchaseWindow = window.AddComponent<PowerupPurchaseWindow>();
-		button.purchaseWindow.coins = window.AddComponent<TextMesh>();
-		button.purchaseWindow.nameDisplay = window.AddComponent<TextMesh>();
-		button.purchaseWindow.coinIcon = window.AddComponent<MeshRenderer>();
-		Mulligan mulligan = go.AddComponent<Mulligan>();
-		mulligan.hudButton = button;
-		mulligan.powerupDefinition = go.AddComponent<PowerupDefinition>();
-		mulligan.powerupDefinition.calloutPrefab = GameObject.CreatePrefab("MulliganCallout");
-		button.powerup = mulligan;
-		Engine.AddScene(go);
-		return mulligan;
 	}
 
 	/// <summary>The player taps the mulligan's use button; it acts over a second and a bit.</summary>
@@ -231,7 +190,7 @@ public class PlayTests
 	{
 		Golfer golfer = StartHole();
 		Ball ball = golfer.Ball;
-		Mulligan mulligan = MulliganButton();
+		Mulligan mulligan = Game.MulliganButton();
 		Vector3 secondShotFrom = new Vector3(0f, 0.6f, 3f);
 		SwipeUp();
 		RollTo(ball, secondShotFrom);
@@ -257,13 +216,13 @@ public class PlayTests
 	public void AfterTheFreeOneAMulliganCostsCoins()
 	{
 		Golfer golfer = StartHole();
-		Mulligan mulligan = MulliganButton();
+		Mulligan mulligan = Game.MulliganButton();
 		SwipeUp();
 		RollTo(golfer.Ball, new Vector3(0f, 0.6f, 3f));
 		UseMulligan(mulligan);
 
 		golfer.turnRecorder.InitialiseNewHole();
-		Swipe(new Vector2(480f, 320f));
+		Game.Swipe(new Vector2(480f, 320f));
 		SwipeUp();
 		RollTo(golfer.Ball, new Vector3(0f, 0.6f, 3f));
 		Game.Host.Clear();
@@ -281,7 +240,7 @@ public class PlayTests
 		Vector3 first = ball.transform.position;
 		SwipeUp();
 		RollTo(ball, new Vector3(0f, 0.6f, 3f));
-		Swipe(new Vector2(480f, 200f), new Vector2(400f, 250f), new Vector2(300f, 300f), new Vector2(250f, 328f));
+		Game.Swipe(new Vector2(480f, 200f), new Vector2(400f, 250f), new Vector2(300f, 300f), new Vector2(250f, 328f));
 		RollTo(ball, new Vector3(-2f, 0.6f, 5f));
 		GolfHole hole = golfer.turnRecorder.GetCurrentHole();
 

@@ -33,12 +33,7 @@ public class PresentationTests
 	/// <summary>The hole's starting box; the player touches it to place the ball, the camera straight above.</summary>
 	static void PlaceBall()
 	{
-		GameObject box = new GameObject("StartingBox", typeof(BoxCollider), typeof(BallPlacement));
-		box.tag = Constants.Tags.StartingBox;
-		box.GetComponent<BoxCollider>().size = new Vector3(4f, 0.2f, 4f);
-		new GameObject("TokenManager", typeof(TokenManager));
-		Camera.main.transform.position = new Vector3(0f, 10f, 0f);
-		Camera.main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+		Game.StartingBox();
 		Tap();
 	}
 
@@ -288,29 +283,6 @@ public class PresentationTests
 		Assert.False(TutorialActivator.IsCameraPanDisabled());
 	}
 
-	/// <summary>The HUD's mulligan button, with the tutorial messages it shows after a use.</summary>
-	static Mulligan MulliganButton(params TutorialMessageParameters[] afterUse)
-	{
-		GameObject go = GameObject.CreatePrefab("Mulligan");
-		PowerupButton button = go.AddComponent<PowerupButton>();
-		button.uiElement = go.AddComponent<UIElement>();
-		button.freeBadge = go.AddComponent<MeshRenderer>();
-		GameObject window = GameObject.CreatePrefab("MulliganWindow");
-		window.transform.parent = go.transform;
-		button.purchaseWindow = window.AddComponent<PowerupPurchaseWindow>();
-		button.purchaseWindow.coins = window.AddComponent<TextMesh>();
-		button.purchaseWindow.nameDisplay = window.AddComponent<TextMesh>();
-		button.purchaseWindow.coinIcon = window.AddComponent<MeshRenderer>();
-		Mulligan mulligan = go.AddComponent<Mulligan>();
-		mulligan.hudButton = button;
-		mulligan.powerupDefinition = go.AddComponent<PowerupDefinition>();
-		mulligan.powerupDefinition.calloutPrefab = GameObject.CreatePrefab("MulliganCallout");
-		mulligan.afterUseTutorialMessage = afterUse;
-		button.powerup = mulligan;
-		Engine.AddScene(go);
-		return mulligan;
-	}
-
 	[Fact]
 	public void TheMulliganTutorialShowsItsMessagesOneTapAtATimeAndThenEnds()
 	{
@@ -318,7 +290,7 @@ public class PresentationTests
 		PlaceBall();
 		TutorialMessageParameters first = Message("First");
 		TutorialMessageParameters second = Message("Second");
-		Mulligan mulligan = MulliganButton(first, second);
+		Mulligan mulligan = Game.MulliganButton(first, second);
 		TutorialActivator tutorial = new GameObject("Tutorial").AddComponent<TutorialActivator>();
 		ShootTo(golfer.Ball, new Vector3(0f, 0.6f, 3f));
 		Assert.False(mulligan.CanUse());

@@ -69,10 +69,17 @@ namespace HostStandIn
 			}
 		}
 
-		/// <summary>Sends one host message as a line, connecting to the game first if need be.</summary>
+		/// <summary>
+		/// Sends one host message as a line, connecting to the game first if need be, or again if the
+		/// game has closed the link (it restarts its listener after an empty line).
+		/// </summary>
 		public void Send(string message)
 		{
-			if (connection == null || !connection.Connected)
+			if (connection != null && connection.Client.Poll(0, SelectMode.SelectRead) && connection.Available == 0)
+			{
+				Disconnect();
+			}
+			if (connection == null)
 			{
 				connection = new TcpClient();
 				connection.Connect(Address, GamePort);
