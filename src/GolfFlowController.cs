@@ -418,6 +418,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 
 	public void IAPWillDismiss()
 	{
+		Unpause();
 		UIElementManager.GetInstance().Flush();
 	}
 

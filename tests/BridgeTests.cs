@@ -41,6 +41,43 @@ public class BridgeTests
 	}
 
 	[Fact]
+	public void HostNotificationsReachTheGame()
+	{
+		Game.Reset();
+		Game.FromHost(Game.Flow.GetGameBlob(0).Replace("'UnReadMessageCount':0", "'UnReadMessageCount':2"));
+		TextMesh counter = new GameObject("ChatCounter", typeof(TextMesh), typeof(ChatCounterDisplay)).GetComponent<TextMesh>();
+		counter.GetComponent<ChatCounterDisplay>().countText = counter;
+		Game.Frames(1);
+		Assert.Equal("2", counter.text);
+		Game.FromHost("{'Message':1011}");
+		Assert.Equal("3", counter.text);
+
+		// An IAP pauses the game until it is dismissed.
+		Game.FromHost("{'Message':1018}");
+		Assert.True(PauseGameControl.Paused);
+		Game.FromHost("{'Message':1019}");
+		Assert.False(PauseGameControl.Paused);
+
+		Game.FromHost("{'Message':1006}");
+		Assert.Equal("LoadingScreen", UIMenuManager.GetInstance().GetCurrentMenu().name);
+		Game.FromHost("{'Message':1025}");
+		Assert.Equal("LogoScreen", UIMenuManager.GetInstance().GetCurrentMenu().name);
+
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			Game.FromHost("{'Message':1099}");
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Contains("Error: BridgeError(UNITY): ERROR OCCURED \"Bridge: ParseInteral: received invalid command\"", log.ToString());
+	}
+
+	[Fact]
 	public void JavaImplJoinsChunksUntilDoneAndSendsThroughJni()
 	{
 		Game.Reset();
