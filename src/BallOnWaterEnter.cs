@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The ball's response to water; counts the skims this shot.
+/// The ball's response to water: the skims of this shot, cleared when a shot is taken. Nothing on
+/// the course reports a skim, so the count stays 0.
 /// </summary>
 public class BallOnWaterEnter : MonoBehaviour
 {

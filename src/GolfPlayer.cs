@@ -8,10 +8,6 @@ public class GolfPlayer : Player
 {
     public ScoreCard ScoreCard = new ScoreCard();
 
-    public GolfPlayer()
-    {
-    }
-
     public GolfPlayer(OptimizedPlayer player) : base(player)
     {
         ScoreCard = GolfBridgeData.ReadPersisted<ScoreCard>(player.PersistedPlayerState);

@@ -23,12 +23,6 @@ public class GolfSwingInput : MonoBehaviour
     /// A shorter swipe, as a fraction of the screen height, is a tap and hits nothing.
     /// </summary>
     public float minSwipeDistance = 0.05f;
-    /// <summary>
-    /// The Power club gives its shot this many seconds of bonus power; the Chipper lifts its shot
-    /// by chipperAngle degrees.
-    /// </summary>
-    public float powerClubBonusTime = 4.0f;
-    public float chipperAngle = 45.0f;
 
     private static bool takingShot = false;
 
@@ -132,24 +126,14 @@ public class GolfSwingInput : MonoBehaviour
         Vector3 screenRight = Vector3.Cross(Vector3.up, screenUp);
         Vector3 direction = (screenRight.normalized * swipe.x + screenUp.normalized * swipe.y).normalized;
 
-        float bonusPowerTime = 0.0f;
-        if (club.powerClub == Club.PowerClub.Power)
-        {
-            bonusPowerTime = powerClubBonusTime;
-        }
-        else if (club.powerClub == Club.PowerClub.Chipper)
-        {
-            direction = Vector3.RotateTowards(direction, Vector3.up, Mathf.Deg2Rad * chipperAngle, 0);
-        }
-
         Vector3 hitForce = direction * force;
         Ball ball = golfer.Ball;
 
-        golfer.turnRecorder.RecordShot(ball.transform.position, hitForce, bonusPowerTime, club.powerClub);
+        golfer.turnRecorder.RecordShot(ball.transform.position, hitForce, 0.0f, club.powerClub);
         // A power club serves one shot.
         club.powerClub = Club.PowerClub.None;
         inputReady = false;
 
-        ball.Hit(hitForce, clubSurface, bonusPowerTime);
+        ball.Hit(hitForce, clubSurface, 0.0f);
     }
 }

@@ -15,6 +15,18 @@ public class ObjectPool : MonoBehaviour
 
 	private List<GameObject> available = new List<GameObject>(8);
 
+	/// <summary>
+	/// A pool placed in ObjectPoolManager's objectPoolPrefabs adds itself to the manager; a pool the
+	/// manager creates is added by the manager.
+	/// </summary>
+	void Awake()
+	{
+		if (Prefab != null)
+		{
+			ObjectPoolManager.AddPool(this, Prefab);
+		}
+	}
+
 	public void PreAllocate(GameObject prefab, int count)
 	{
 		Prefab = prefab;
@@ -51,7 +63,7 @@ public class ObjectPool : MonoBehaviour
 		instance.transform.rotation = rotation;
 		instance.SetActive(true);
 
-		// A reused instance has had its Start, so its RecycleObject is scheduled again here.
+		// Each hand-out schedules the instance's RecycleObject again.
 		RecycleObject recycleObject = instance.GetComponent<RecycleObject>();
 		if (recycleObject != null && recycleObject.recycleWhen != RecycleObject.RecycleWhen.Custom)
 		{

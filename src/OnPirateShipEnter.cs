@@ -8,6 +8,12 @@ public class OnPirateShipEnter : MonoBehaviour
 {
     static bool ballOnShip = false;
 
+    void Awake()
+    {
+        GolfFlowController.onResetHole += ClearBallOnShip;
+        BallPlacement.onPlacementReset += ClearBallOnShip;
+    }
+
     void OnTriggerEnter(Collider collider)
     {
         if (collider.attachedRigidbody != null)
@@ -28,6 +34,16 @@ public class OnPirateShipEnter : MonoBehaviour
     /// A ball on board when the ship's hole is unloaded is not on board in the next hole.
     /// </summary>
     void OnDestroy()
+    {
+        GolfFlowController.onResetHole -= ClearBallOnShip;
+        BallPlacement.onPlacementReset -= ClearBallOnShip;
+        ballOnShip = false;
+    }
+
+    /// <summary>
+    /// A ball taken back to be placed, or to a new hole, leaves the deck with no trigger exit.
+    /// </summary>
+    void ClearBallOnShip()
     {
         ballOnShip = false;
     }

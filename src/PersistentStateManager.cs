@@ -22,7 +22,7 @@ public static class PersistentStateManager
     public static void SaveStateChange(PersistentState state, int value)
     {
         GameState gameState = GolfFlowController.GetGameState();
-        if (gameState == null || gameState.State.LatestHole == null || TurnReplayer.IsAnyReplayRunning())
+        if (gameState == null || gameState.State.LatestHole == null || TurnReplayer.IsFullReplayRunning())
         {
             return;
         }

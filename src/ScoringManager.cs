@@ -9,9 +9,10 @@ using System.Collections;
 public static class ScoringManager
 {
     /// <summary>
-    /// Points by stroke count: a hole in one scores 1000, six strokes or more score 50.
+    /// Points by stroke count, on the scale of RetryWindow's thresholds: a hole in one scores 10000,
+    /// six strokes or more score 500.
     /// </summary>
-    private static readonly int[] STROKE_POINTS = { 0, 1000, 500, 300, 200, 100, 50 };
+    private static readonly int[] STROKE_POINTS = { 0, 10000, 5000, 3000, 2000, 1000, 500 };
     private const int HOLE_IN_ONE_MULTIPLIER = 2;
     /// <summary>
     /// Seconds the score shows before the game moves on from a finished hole.
@@ -53,7 +54,8 @@ public static class ScoringManager
 
         if (!TurnReplayer.IsFullReplayRunning())
         {
-            golfer.StartCoroutine(HoleEnded());
+            // On the flow controller, so that a new game stops it with the rest of the flow's work.
+            GolfFlowController.SharedInstance().StartCoroutine(HoleEnded());
         }
     }
 

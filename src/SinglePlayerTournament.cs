@@ -31,18 +31,23 @@ public class SinglePlayerTournament : GolfFlowController.FlowStateController
                 return FlowState.HoleResults;
             case FlowState.FinalResults:
                 return FlowState.PostTurnMiniGoalsScreen;
+            case FlowState.ReplayHoleFromScoreCard:
+                // A scorecard replay goes back to the results screen, the tournament's scorecard.
+                return currentState.GameComplete ? FlowState.FinalResults : FlowState.HoleResults;
         }
         return FlowState.EndOfTurn;
     }
 
     /// <summary>
-    /// As in a two-player game: the saved state, or the start, or the results of a finished turn.
+    /// As in a two-player game: the saved state, or the start, or the results of a finished turn, or
+    /// the results screen after a scorecard replay.
     /// </summary>
     public FlowState GetRestoredState(GameState currentState)
     {
         switch (currentState.State.FlowState)
         {
             case FlowState.None:
+            case FlowState.ReplayHoleFromScoreCard:
                 return GetNextState(currentState);
             case FlowState.EndOfTurn:
                 return FlowState.FinalResults;

@@ -36,8 +36,12 @@ public class StandardGame : GolfFlowController.FlowStateController
                 return FlowState.VersusScreen;
             case FlowState.VersusScreen:
             case FlowState.PreTurnScorecard:
-            case FlowState.ReplayHoleFromScoreCard:
                 return FlowState.PreTurnMiniGoalsScreen;
+            case FlowState.ReplayHoleFromScoreCard:
+                // The scorecard replay made the replayed golfer current; the scorecard is the
+                // current player's again.
+                currentState.SetCurrentGolfer(config.CurrentPlayer);
+                return FlowState.PreTurnScorecard;
             case FlowState.PreTurnMiniGoalsScreen:
                 // Before the turn's first hole the opponent's latest hole is replayed, with the
                 // opponent's golfer current for the replay.

@@ -42,10 +42,11 @@ public class TurnReplayer : MonoBehaviour
     }
 
     /// <summary>
-    /// A new game starts with no holes played in it yet.
+    /// Each new or restored turn starts with no holes played in it yet and no replay running.
     /// </summary>
     public void Initialise()
     {
+        StopReplay();
         history.Clear();
         replayingHole = null;
     }
@@ -133,6 +134,7 @@ public class TurnReplayer : MonoBehaviour
     IEnumerator ReplayHole(GolfHole hole)
     {
         Ball ball = golfer.Ball;
+        ball.ResetBall();
         bool spawned = false;
 
         for (int i = 0; i < hole.Shots.Count && !ball.IsBallSunk(); i++)
@@ -145,7 +147,6 @@ public class TurnReplayer : MonoBehaviour
 
             if (!spawned)
             {
-                ball.ResetBall();
                 ball.Spawn(shot.Position);
                 spawned = true;
             }
@@ -176,7 +177,7 @@ public class TurnReplayer : MonoBehaviour
 
         replayCoroutine = null;
         singleShotReplaying = false;
-        UIMenuManager.GetInstance().TransitionToMenu(hudMenuName, transitionType, UIMenuManager.StackOptions.Push);
+        UIMenuManager.GetInstance().TransitionToMenu(hudMenuName, transitionType, UIMenuManager.StackOptions.Pop);
     }
 
     /// <summary>

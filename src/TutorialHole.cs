@@ -2,7 +2,7 @@ using Cymetec;
 
 /// <summary>
 /// Analytics event sent when a tutorial hole ends. Each tutorial hole is its own event, named by
-/// the hole's number ("TutorialHole1"; the mulligan tutorial adds "TutorialHole4-DoOver").
+/// the hole's number ("TutorialHole1").
 /// </summary>
 public class TutorialHole : AnalyticsEvent
 {

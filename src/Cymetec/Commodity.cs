@@ -4,7 +4,8 @@ namespace Cymetec
 	{
 		public int Quantity;
 		public string IAPSku = string.Empty;
-		public string Sku { get { return IAPSku; } set { IAPSku = value; } } // the host's name for IAPSku
+		// The host's name for IAPSku.
+		public string Sku { get { return IAPSku; } set { IAPSku = value; } }
 		public int MappedValue;
 		public string Name = string.Empty;
 		public decimal Price;
