@@ -92,12 +92,7 @@ public class GolfTurnConfig : Bridge.TurnConfig
     /// </summary>
     public override List<Player> GetPlayers()
     {
-        List<Player> players = new List<Player>();
-        for (int i = 0; i < AllPlayers.Count; i++)
-        {
-            players.Add(AllPlayers[i]);
-        }
-        return players;
+        return new List<Player>(AllPlayers);
     }
 
     public int GetCourseIDCount()

@@ -87,10 +87,10 @@ public class StandardGame : GolfFlowController.FlowStateController
         {
             case FlowState.None:
                 return GetNextState(currentState);
+            case FlowState.ReplayHoleFromScoreCard:
+                return GetNextState(currentState);
             case FlowState.EndOfTurn:
                 return currentState.GameComplete ? FlowState.FinalResults : FlowState.HoleResultsTurnOver;
-            case FlowState.ReplayHoleFromScoreCard:
-                return FlowState.PreTurnScorecard;
         }
         return currentState.State.FlowState;
     }

@@ -44,12 +44,7 @@ namespace Cymetec
 		/// </summary>
 		public override List<Player> GetPlayers()
 		{
-			List<Player> players = new List<Player>();
-			for (int i = 0; i < Players.Count; i++)
-			{
-				players.Add(Players[i]);
-			}
-			return players;
+			return new List<Player>(Players);
 		}
 	}
 }

@@ -16,11 +16,11 @@ namespace UnityEngine
 	internal static class Messages
 	{
 		private const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		private static readonly Dictionary<string, MethodInfo> lifecycle = new Dictionary<string, MethodInfo>();
+		private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> lifecycle = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
 		internal static MethodInfo FindLifecycle(Type type, string name)
 		{
-			string key = type.FullName + "." + name;
+			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
 			MethodInfo method;
 			lock (lifecycle)
 			{
