@@ -21,12 +21,6 @@ namespace UnityEngine
 		Additive = 1
 	}
 
-	public enum PlayMode
-	{
-		StopSameLayer = 0,
-		StopAll = 4
-	}
-
 	public sealed class AnimationClip : Object
 	{
 		/// <summary>Settable in the stand-in, since there are no curves to measure.</summary>
@@ -34,92 +28,13 @@ namespace UnityEngine
 		public WrapMode wrapMode { get; set; }
 	}
 
-	public struct Keyframe
-	{
-		public float time;
-		public float value;
-		public float inTangent;
-		public float outTangent;
-
-		public Keyframe(float time, float value)
-		{
-			this.time = time;
-			this.value = value;
-			inTangent = 0f;
-			outTangent = 0f;
-		}
-
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.time = time;
-			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
-		}
-	}
-
+	/// <summary>No curve is built with keys here (a field's curve is created empty): it evaluates to 0, as an
+	/// empty curve does in Unity.</summary>
 	public sealed class AnimationCurve
 	{
-		private Keyframe[] keyframes;
-
-		public AnimationCurve(params Keyframe[] keys)
-		{
-			keyframes = keys == null ? new Keyframe[0] : (Keyframe[])keys.Clone();
-		}
-
-		public Keyframe[] keys
-		{
-			get { return (Keyframe[])keyframes.Clone(); }
-			set { keyframes = (Keyframe[])value.Clone(); }
-		}
-
-		public int length
-		{
-			get { return keyframes.Length; }
-		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		}
-
-		/// <summary>Hermite interpolation between the keys, clamped outside them.</summary>
 		public float Evaluate(float time)
 		{
-			if (keyframes.Length == 0)
-			{
-				return 0f;
-			}
-			if (time <= keyframes[0].time)
-			{
-				return keyframes[0].value;
-			}
-			Keyframe last = keyframes[keyframes.Length - 1];
-			if (time >= last.time)
-			{
-				return last.value;
-			}
-			for (int i = 0; i < keyframes.Length - 1; i++)
-			{
-				Keyframe a = keyframes[i];
-				Keyframe b = keyframes[i + 1];
-				if (time > b.time)
-				{
-					continue;
-				}
-				float dt = b.time - a.time;
-				float t = (time - a.time) / dt;
-				float t2 = t * t;
-				float t3 = t2 * t;
-				return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent + (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
-			}
-			return last.value;
+			return 0f;
 		}
 	}
 

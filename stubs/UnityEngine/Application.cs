@@ -43,11 +43,6 @@ namespace UnityEngine
 			get { return System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
 		}
 
-		public static string persistentDataPath
-		{
-			get { return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "UnityPersistentData"); }
-		}
-
 		public static int loadedLevel
 		{
 			get { return levels.IndexOf(levelName); }
@@ -106,7 +101,6 @@ namespace UnityEngine
 	{
 		public static int width = 960;
 		public static int height = 640;
-		public static float dpi = 326f;
 	}
 
 	public sealed class Caching

@@ -35,8 +35,6 @@ namespace UnityEngine
 		public float time { get; set; }
 		public bool loop { get; set; }
 		public bool mute { get; set; }
-		public bool playOnAwake { get; set; }
-
 		/// <summary>Not Unity API: the one-shot clips played on this source, newest last.</summary>
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
 

@@ -42,22 +42,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> cameras = new List<Camera>();
-				foreach (Object found in FindObjectsOfType(typeof(Camera)))
-				{
-					if (((Camera)found).enabled)
-					{
-						cameras.Add((Camera)found);
-					}
-				}
-				return cameras.ToArray();
-			}
-		}
-
 		public float pixelWidth
 		{
 			get { return Screen.width * rect.width; }

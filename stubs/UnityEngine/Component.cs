@@ -81,8 +81,6 @@ namespace UnityEngine
 		internal readonly List<CoroutineRunner> coroutines = new List<CoroutineRunner>();
 		internal readonly List<Engine.Invocation> invocations = new List<Engine.Invocation>();
 
-		public bool useGUILayout = true;
-
 		public static void print(object message)
 		{
 			Debug.Log(message);

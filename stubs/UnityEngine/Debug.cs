@@ -15,11 +15,6 @@ namespace UnityEngine
 
 	public sealed class Debug
 	{
-		public static bool isDebugBuild
-		{
-			get { return true; }
-		}
-
 		public static void Log(object message)
 		{
 			Application.Write(Convert.ToString(message), string.Empty, LogType.Log);

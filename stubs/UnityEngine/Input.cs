@@ -47,8 +47,6 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public Vector3 gravity { get; set; }
 		public Quaternion attitude { get; set; }
-		public Vector3 rotationRate { get; set; }
-
 		internal Gyroscope()
 		{
 			gravity = new Vector3(0f, 0f, -1f);
@@ -74,11 +72,6 @@ namespace UnityEngine
 		public static int touchCount
 		{
 			get { return touchList.Length; }
-		}
-
-		public static Touch GetTouch(int index)
-		{
-			return touchList[index];
 		}
 
 		public static Vector3 mousePosition
@@ -115,21 +108,6 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key)
 		{
 			return !heldThisFrame.Contains(key) && heldLastFrame.Contains(key);
-		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return GetKey(KeyCode.Mouse0 + button);
-		}
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			return GetKeyDown(KeyCode.Mouse0 + button);
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			return GetKeyUp(KeyCode.Mouse0 + button);
 		}
 
 		/// <summary>Not Unity API: the touches the device reports from the next frame on.</summary>

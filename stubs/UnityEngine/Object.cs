@@ -20,11 +20,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return instanceID;
-		}
-
 		public static void Destroy(Object obj)
 		{
 			Destroy(obj, 0f);
@@ -357,7 +352,7 @@ namespace UnityEngine
 			}
 			if (value is AnimationCurve)
 			{
-				return new AnimationCurve(((AnimationCurve)value).keys);
+				return new AnimationCurve();
 			}
 			if (IsSerializableClass(type))
 			{

@@ -62,14 +62,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string LayerToName(int layer)
-		{
-			lock (names)
-			{
-				return layer >= 0 && layer < names.Count ? names[layer] ?? string.Empty : string.Empty;
-			}
-		}
-
 		public static int GetMask(params string[] layerNames)
 		{
 			int result = 0;
@@ -145,11 +137,6 @@ namespace UnityEngine
 		public void MovePosition(Vector3 position)
 		{
 			transform.position = position;
-		}
-
-		public void MoveRotation(Quaternion rotation)
-		{
-			transform.rotation = rotation;
 		}
 	}
 

@@ -37,11 +37,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Color GetPixel(int x, int y)
-		{
-			return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-		}
-
 		public void Apply()
 		{
 		}
@@ -152,12 +147,6 @@ namespace UnityEngine
 			offsets[propertyName] = offset;
 		}
 
-		public Vector2 GetTextureOffset(string propertyName)
-		{
-			Vector2 offset;
-			return offsets.TryGetValue(propertyName, out offset) ? offset : Vector2.zero;
-		}
-
 		public void CopyPropertiesFromMaterial(Material source)
 		{
 			shader = source.shader;
@@ -219,11 +208,6 @@ namespace UnityEngine
 		{
 			get { return new Bounds(transform.position, transform.lossyScale); }
 		}
-
-		public bool isVisible
-		{
-			get { return enabled && gameObject.activeInHierarchy; }
-		}
 	}
 
 	public sealed class MeshRenderer : Renderer
@@ -239,11 +223,6 @@ namespace UnityEngine
 		public float endWidth { get; private set; }
 		public Color startColor { get; private set; }
 		public Color endColor { get; private set; }
-
-		public int positionCount
-		{
-			get { return positions.Length; }
-		}
 
 		public void SetWidth(float start, float end)
 		{
@@ -266,11 +245,6 @@ namespace UnityEngine
 		{
 			positions[index] = position;
 		}
-
-		public Vector3 GetPosition(int index)
-		{
-			return positions[index];
-		}
 	}
 
 	public sealed class TrailRenderer : Renderer
@@ -289,13 +263,11 @@ namespace UnityEngine
 	public sealed class LensFlare : Behaviour
 	{
 		public Color color { get; set; }
-		public float brightness { get; set; }
 	}
 
 	public class ParticleEmitter : Component
 	{
 		public float minEnergy { get; set; }
 		public float maxEnergy { get; set; }
-		public bool emit { get; set; }
 	}
 }

@@ -12,9 +12,6 @@
 #include <string.h>
 
 #define JNI_OK 0
-#define JNI_EDETACHED (-2)
-#define JNI_EVERSION (-3)
-#define JNI_VERSION_1_6 0x00010006
 
 #define BRIDGE_CLASS_NAME "com/tornevik/bridge/JavaBridge"
 
@@ -32,7 +29,6 @@ typedef struct Queue
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static Queue scripts;
 static Queue errors;
-static __thread int attached;
 
 static void queue_push(Queue *queue, const char *s)
 {
@@ -64,30 +60,6 @@ static char *queue_take(Queue *queue)
 /* JavaVM */
 
 int AttachCurrentThread(void)
-{
-	attached = 1;
-	return JNI_OK;
-}
-
-int AttachCurrentThreadAsDaemon(void)
-{
-	return AttachCurrentThread();
-}
-
-int DetachCurrentThread(void)
-{
-	attached = 0;
-	return JNI_OK;
-}
-
-int GetEnv(int version)
-{
-	if (version > JNI_VERSION_1_6)
-		return JNI_EVERSION;
-	return attached ? JNI_OK : JNI_EDETACHED;
-}
-
-int DestroyJavaVM(void)
 {
 	return JNI_OK;
 }

@@ -152,31 +152,12 @@ namespace UnityEngine
 			}
 		}
 
-		// Full projective transform of a point, divided by w.
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			float px = m00 * v.x + m01 * v.y + m02 * v.z + m03;
-			float py = m10 * v.x + m11 * v.y + m12 * v.z + m13;
-			float pz = m20 * v.x + m21 * v.y + m22 * v.z + m23;
-			float pw = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			pw = 1f / pw;
-			return new Vector3(px * pw, py * pw, pz * pw);
-		}
-
 		// Affine transform of a point (the bottom row is taken as 0 0 0 1).
 		public Vector3 MultiplyPoint3x4(Vector3 v)
 		{
 			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z + m03,
 							   m10 * v.x + m11 * v.y + m12 * v.z + m13,
 							   m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-
-		// Transform of a direction: no translation.
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z,
-							   m10 * v.x + m11 * v.y + m12 * v.z,
-							   m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
 		public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
