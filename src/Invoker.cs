@@ -22,7 +22,8 @@ public class Invoker
 		MethodInfo staticMethod;
 
 		/// <summary>
-		/// Finds the static callback once; a listener with a target needs nothing found.
+		/// Finds the static callback, its overload without parameters, once; a listener with a target
+		/// needs nothing found.
 		/// </summary>
 		public void Initialise()
 		{
@@ -33,7 +34,7 @@ public class Invoker
 			Type type = Type.GetType(staticClassName);
 			if (type != null)
 			{
-				staticMethod = type.GetMethod(methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+				staticMethod = type.GetMethod(methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			}
 		}
 

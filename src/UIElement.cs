@@ -237,8 +237,8 @@ public class UIElement : MonoBehaviour
 		
 		ChangeState (UIElementState.Active);
 		SendMessage ("OnInputDown", inputData, SendMessageOptions.DontRequireReceiver);
-		// Set after the message, so blockInput overrides whatever receivers wrote to processed.
-		inputData.processed = blockInput;
+		// Set after the message: blockInput adds to what receivers marked processed.
+		inputData.processed |= blockInput;
 	}
 	
 	public void InputUp (UIElementInputData inputData)
@@ -247,7 +247,7 @@ public class UIElement : MonoBehaviour
 
 		ChangeState (UIElementState.Hover);
 		SendMessage ("OnInputUp", inputData, SendMessageOptions.DontRequireReceiver);
-		inputData.processed = blockInput;
+		inputData.processed |= blockInput;
 	}
 	
 	public void InputCancel (UIElementInputData inputData)
@@ -256,7 +256,7 @@ public class UIElement : MonoBehaviour
 		
 		ChangeState (UIElementState.Normal);
 		SendMessage ("OnInputCanceled", inputData, SendMessageOptions.DontRequireReceiver);
-		inputData.processed = blockInput;
+		inputData.processed |= blockInput;
 	}
 	
 	public void InputHoverBegin (UIElementInputData inputData)
@@ -265,7 +265,7 @@ public class UIElement : MonoBehaviour
 
 		ChangeState (UIElementState.Hover);
 		SendMessage ("OnInputHoverBegin", inputData, SendMessageOptions.DontRequireReceiver);
-		inputData.processed = blockInput;
+		inputData.processed |= blockInput;
 	}
 	
 	public void InputHoverBegin (UIElement childElement)
@@ -291,7 +291,7 @@ public class UIElement : MonoBehaviour
 		lastUIElementInputData = new UIElementInputData (inputData);
 		
 		SendMessage ("OnInputMoved", inputData, SendMessageOptions.DontRequireReceiver);
-		inputData.processed = blockInput;
+		inputData.processed |= blockInput;
 	}
 
 	public void InputStationary (UIElementInputData inputData)
@@ -299,7 +299,7 @@ public class UIElement : MonoBehaviour
 		lastUIElementInputData = new UIElementInputData (inputData);
 		
 		SendMessage ("OnInputStationary", inputData, SendMessageOptions.DontRequireReceiver);
-		inputData.processed = blockInput;
+		inputData.processed |= blockInput;
 	}
 
 	public void InputTapped (UIElementInputData inputData)
@@ -307,7 +307,7 @@ public class UIElement : MonoBehaviour
 		lastUIElementInputData = new UIElementInputData (inputData);
 		
 		SendMessage ("OnInputTapped", inputData, SendMessageOptions.DontRequireReceiver);
-		inputData.processed = blockInput;
+		inputData.processed |= blockInput;
 	}
 	
 	public void Enable ()

@@ -202,17 +202,20 @@ public class UIElementManager : MonoBehaviour
 
 	/// <summary>
 	/// The element whose collider the screen point hits first, through the first UI camera that
-	/// hits one, then its parent elements; disabled elements are left out.
+	/// hits one, then its parent elements; disabled elements are left out. After the UI cameras
+	/// comes the loaded level's map camera, which pans and zooms the map's elements it draws.
 	/// </summary>
 	UIElement[] ElementsUnder(Vector3 screenPosition, out Camera cam, out RaycastHit hit)
 	{
 		hit = new RaycastHit();
 		cam = null;
-		if (uiCameras == null)
+		List<Camera> cameras = new List<Camera>(uiCameras ?? new Camera[0]);
+		GameObject mapCamera = CachedUniqueTagObjectMap.GetObject(Constants.Tags.MapCamera);
+		if (mapCamera != null)
 		{
-			return new UIElement[0];
+			cameras.Add(mapCamera.camera);
 		}
-		foreach (Camera uiCamera in uiCameras)
+		foreach (Camera uiCamera in cameras)
 		{
 			if (uiCamera == null || !uiCamera.enabled || !uiCamera.gameObject.activeInHierarchy)
 			{

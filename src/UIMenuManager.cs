@@ -246,11 +246,11 @@ public class UIMenuManager : MonoBehaviour
 	
 	/// <summary>
 	/// Maps a prefab reference to the instance in the directory by name; returns null for an
-	/// unregistered name and throws on a null argument.
+	/// unregistered name or no menu.
 	/// </summary>
 	private UIMenu GetUIMenuInstance(UIMenu menuOrPrefab)
 	{
-		if (this.menusDirectory.ContainsKey(menuOrPrefab.name))
+		if (menuOrPrefab != null && this.menusDirectory.ContainsKey(menuOrPrefab.name))
 		{
 			return this.menusDirectory[menuOrPrefab.name] as UIMenu;
 		}

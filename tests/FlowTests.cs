@@ -169,6 +169,9 @@ public class FlowTests
 		CourseMenu menu = scene.AddComponent<CourseMenu>();
 		menu.courseSelectMap = map;
 		menu.mapIconPrefab = GameObject.CreatePrefab("MapIcon").AddComponent<MapIcon>();
+		menu.mapIconPrefab.gameObject.layer = LayerMask.NameToLayer(Constants.Layers.Map);
+		menu.mapIconPrefab.gameObject.AddComponent<BoxCollider>();
+		menu.mapIconPrefab.gameObject.AddComponent<UIElement>();
 		foreach (CourseData.CourseMapLocations location in Enum.GetValues(typeof(CourseData.CourseMapLocations)))
 		{
 			GameObject locator = Child(scene, location.ToString());
@@ -177,6 +180,8 @@ public class FlowTests
 		}
 		GameObject mapCamera = Child(scene, "MapCamera");
 		mapCamera.AddComponent<Camera>().orthographic = true;
+		mapCamera.camera.cullingMask = LayerMask.GetMask(Constants.Layers.Map);
+		mapCamera.transform.position = new Vector3(0f, 0f, -10f);
 		mapCamera.tag = Constants.Tags.MapCamera;
 		map.movementNode = map.scaleNode = scene.transform;
 		map.bridgeHelper = scene.AddComponent<CymetecBridgeHelper>();
@@ -462,8 +467,16 @@ public class FlowTests
 		}
 		int ui = LayerMask.NameToLayer(Constants.Layers.UI);
 
+		// The map panned by a swipe; a tap where the free course's icon is drawn focuses on it.
+		Camera mapCamera = GameObject.FindWithTag(Constants.Tags.MapCamera).camera;
+		float x = mapCamera.transform.position.x;
+		Game.Swipe(new Vector2(200f, 500f), new Vector2(440f, 500f), new Vector2(680f, 500f));
+		Engine.RunSeconds(1f);
+		Assert.True(mapCamera.transform.position.x < x - 1f);
+		Vector3 icon = mapCamera.WorldToScreenPoint(Icon(CourseData.CourseID.Course_001).transform.position);
+		UITests.Tap(new Vector2(icon.x, icon.y));
+
 		// Free, green fee and locked, with prices from the config.
-		map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_001));
 		Assert.Equal(ui, map.playButton.layer);
 		Assert.NotEqual(ui, map.coinsUnlockButton.layer);
 		map.FocusOnCourseIcon(Icon(CourseData.CourseID.Course_003));

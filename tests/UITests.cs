@@ -57,7 +57,7 @@ public class UITests
 	}
 
 	/// <summary>A tap: down, up, then no touch.</summary>
-	static void Tap(Vector2 position)
+	internal static void Tap(Vector2 position)
 	{
 		Touch(TouchPhase.Began, position);
 		Touch(TouchPhase.Ended, position);
@@ -70,7 +70,8 @@ public class UITests
 	{
 		Game.Reset();
 		Receiver receiver = NewReceiver();
-		Engine.AddScene(Button(receiver, true).gameObject);
+		UIButton button = Button(receiver, true);
+		Engine.AddScene(button.gameObject);
 		Game.Frames(1);
 
 		Touch(TouchPhase.Began, Middle);
@@ -82,6 +83,18 @@ public class UITests
 		Touch(TouchPhase.Began, new Vector2(100f, 100f));
 		Assert.False(InputManager.inputData[0].processed);
 		Touch(TouchPhase.Ended, new Vector2(100f, 100f));
+		Assert.Equal(1, receiver.tapped);
+
+		// A blocker in front of the button, an element that passes input on, stops the tap.
+		GameObject blocker = GameObject.CreatePrefab("Blocker");
+		blocker.layer = button.gameObject.layer;
+		blocker.transform.parent = button.transform;
+		blocker.transform.localPosition = new Vector3(0f, 0f, -1f);
+		blocker.AddComponent<BoxCollider>();
+		blocker.AddComponent<UIElement>().blockInput = false;
+		blocker.AddComponent<UIBlockInput>();
+		Engine.AddScene(blocker);
+		Tap(Middle);
 		Assert.Equal(1, receiver.tapped);
 	}
 
@@ -176,7 +189,8 @@ public class UITests
 			goals.transitions[i] = new UIMenu.UIMenuTransition { direction = (UIMenu.UIMenuTransition.Direction)i, animations = new AnimationClip[] { clip } };
 		}
 		Receiver receiver = NewReceiver();
-		Engine.AddScene(Button(receiver, true).gameObject);
+		UIButton button = Button(receiver, true);
+		Engine.AddScene(button.gameObject);
 		try
 		{
 			menus.TransitionToMenu("TransiantScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear, UIMenuManager.TransitionOptions.BothInstant);
@@ -203,6 +217,15 @@ public class UITests
 			Assert.False(goals.gameObject.activeSelf || logo.gameObject.activeSelf);
 			menus.PopMenu();
 			Assert.Null(menus.GetCurrentMenu());
+
+			// Back pops to a menu without a background: the background goes as on a push.
+			menus.TransitionToMenu("VersusScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Push, UIMenuManager.TransitionOptions.BothInstant);
+			menus.TransitionToMenu("MiniGoalsScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Push, UIMenuManager.TransitionOptions.BothInstant);
+			button.onTappedEvent.listeners = new Invoker.Listener[] { new Invoker.Listener { target = menus.gameObject, methodName = "PopTransitionMenu" } };
+			Tap(Middle);
+			Assert.Equal("VersusScreen", menus.GetCurrentMenu().name);
+			Assert.False(logo.gameObject.activeSelf);
+			Assert.True(menus.Transitioning);
 		}
 		finally
 		{
@@ -238,26 +261,49 @@ public class UITests
 	}
 
 	[Fact]
-	public void PausesNestAndSwallowInputWhilePaused()
+	public void PauseButtonPausesAndPausesNestAndSwallowInputWhilePaused()
 	{
 		Game.Reset();
-		Receiver receiver = NewReceiver();
-		Engine.AddScene(Button(receiver, true).gameObject);
-		Game.Frames(1);
+		Receiver receiver = null;
+		GameObject scaffold = null;
+		// The loaded level's pause button, a listener naming PauseStatic (an overloaded static
+		// method), and a scaffold taken down after the button's post-load.
+		System.Action<string> level = (string name) =>
+		{
+			receiver = NewReceiver();
+			UIButton pause = Button(receiver, true);
+			pause.onTappedEvent.listeners = new Invoker.Listener[] { pause.onTappedEvent.listeners[0], new Invoker.Listener { staticClassName = "PauseGameControl", methodName = "PauseStatic" } };
+			scaffold = GameObject.CreatePrefab("Scaffold");
+			scaffold.AddComponent<DisableOnPostLoad>();
+			Engine.AddScene(pause.gameObject, scaffold);
+		};
+		Engine.onLevelLoaded += level;
+		try
+		{
+			Application.LoadLevel("PauseTestLevel");
+			Game.Frames(3);
+			Assert.True(scaffold == null);
+		}
+		finally
+		{
+			Engine.onLevelLoaded -= level;
+		}
 
-		PauseGameControl.PauseStatic();
+		Tap(Middle);
+		Assert.Equal(1, receiver.tapped);
+		Assert.True(PauseGameControl.Paused);
 		PauseGameControl.PauseStatic(false);
 		PauseGameControl.UnpauseStatic();
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(AudioListener.pause);
 		Tap(Middle);
-		Assert.Equal(0, receiver.tapped);
+		Assert.Equal(1, receiver.tapped);
 
 		PauseGameControl.UnpauseStatic();
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(AudioListener.pause);
 		Tap(Middle);
-		Assert.Equal(1, receiver.tapped);
+		Assert.Equal(2, receiver.tapped);
 	}
 
 	[Fact]
