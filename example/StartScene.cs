@@ -79,6 +79,15 @@ public static class StartScene
 		hud.AddComponent<HUDMessage>().recycleOnNewTouch = Child(hud, "HoleBanner").AddComponent<RecycleOnNewTouch>();
 		Placeholders.Fill(menuPrefabs.Find((GameObject m) => m.name == "CourseInfoScreen").AddComponent<CourseInfoMenu>());
 		menuPrefabs.Find((GameObject m) => m.name == "CourseSelectMapScreen").AddComponent<BackButtonHandler>();
+		// The results screen's retry window: blank panels and text, on screen until the player answers.
+		RetryWindow retry = Child(menuPrefabs.Find((GameObject m) => m.name == "ResultsScreen"), "RetryWindow").AddComponent<RetryWindow>();
+		retry.slideOnOff = retry.gameObject.AddComponent<SlideOnOff>();
+		retry.slideOnOff.automaticSlideOff = false;
+		Placeholders.Fill(retry.slideOnOff);
+		retry.gameObject.AddComponent<Animation>().AddClip(retry.slideOnOff.slideOn, "slideOn");
+		retry.animation.AddClip(retry.slideOnOff.slideOff, "slideOff");
+		retry.scoreDifference = new TextMesh[] { Child(retry.gameObject, "ScoreDifference").AddComponent<TextMesh>() };
+		Placeholders.Fill(retry);
 		menuManager.menusPrefabs = menuPrefabs.ToArray();
 		roots.Add(menus);
 

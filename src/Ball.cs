@@ -385,6 +385,7 @@ public class Ball : MonoBehaviour
 		bonusPowerTime = 0.0f;
 		inverseInitialBonusPowerTime = 1.0f;
 		initialSpeed = 0.0f;
+		ballSimulating = false;
 		ballRigidbody.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
 		ballRigidbody.isKinematic = true;
 		

@@ -70,12 +70,12 @@ public class BonusAndCoinTokenGroup : MonoBehaviour
 			else
 			{
 				holeIndex = gameState.GetCurrentHoleIndex(Golfer.GetCurrentGolfer().GolfPlayer);
-				seed += holeIndex;
 				if (gameState.State.FlowState == FlowState.ReplayHole )
 				{
 					// One iteration ago since the end of hole replay increments the hole index
-					seed--;
+					holeIndex--;
 				}
+				seed += holeIndex;
 			}
 			// A negative seed would give a negative modulo and match no spawner.
 			if (seed < 0)

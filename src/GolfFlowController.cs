@@ -951,6 +951,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		}
 		case FlowState.HoleResults:
 			uiManager.TransitionToMenu("ResultsScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
+			RetryWindow.Instance.StartCoroutine(RetryWindow.Instance.ShowWindow(gameState));
 			break;
 		case FlowState.HoleResultsTurnOver:
 			// Tutorial turns end on their own screens and return early, so theme music is not
@@ -964,9 +965,11 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 				return;
 			}
 			uiManager.TransitionToMenu("ResultsScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
+			RetryWindow.Instance.StartCoroutine(RetryWindow.Instance.ShowWindow(gameState));
 			break;
 		case FlowState.FinalResults:
 			uiManager.TransitionToMenu("ResultsScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
+			RetryWindow.Instance.StartCoroutine(RetryWindow.Instance.ShowWindow(gameState));
 			break;
 		}
 		if (!flag) {

@@ -60,6 +60,7 @@ public class Golfer : MonoBehaviour
         ball.golfer = this;
         ball.TurnRecorder = turnRecorder;
         ball.ResetBall();
+        SetAvatar(null);
     }
 
     public void Activate()

@@ -13,7 +13,7 @@ public class HitParameters
 
     public void Initialise(Vector3 hitDirection, float hitForce, float swingDistance, float afterTouchForce)
     {
-        this.hitDirection = hitDirection;
+        this.hitDirection = hitDirection.normalized;
         this.hitForce = hitForce;
         this.swingDistance = swingDistance;
         this.afterTouchForce = afterTouchForce;

@@ -98,9 +98,7 @@ public class RetryWindow : MonoBehaviour
 					{
 						int opponentScore = gameState.GetTotalScoreOfPlayer(otherPlayer, true);
 						
-						// A tie also counts as behind, so a finished tied game takes the
-						// player2Losing branch, not playersTied.
-						bool behind = score <= opponentScore;
+						bool behind = score < opponentScore;
 						bool tied = score == opponentScore;
 						
 						List<GolfHole> holes = gameState.GetAllGolfHolesOfPlayer(currentPlayer);

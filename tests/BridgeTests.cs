@@ -164,6 +164,12 @@ public class BridgeTests
 			Harness("Avatars");
 			Assert.Contains(loaded.Tex, GUI.shownTextures);
 			Assert.Contains("file = \"" + files[1] + "\"", GUI.shown);
+			Golfer golfer = GolfFlowController.GetGameState().golfers[0];
+			Assert.Same(loaded.Tex, golfer.avatarRenderer.material.mainTexture);
+
+			// A new game whose player has no image: the golfer shows none.
+			Game.FromHost(turn.Replace(png, png + ".missing"));
+			Assert.Null(golfer.avatarRenderer.material.mainTexture);
 		}
 		finally
 		{

@@ -77,11 +77,13 @@ public class FlowTests
 	/// <summary>
 	/// The engine's part of loading levels: a level's objects are created when it loads (or now, if
 	/// it is loaded already: Reset cleared them). MenuScene holds the course map; a hole scene the
-	/// starting box, the TokenManager, and the hole with its flag and its cup ahead of the box.
+	/// starting box, the TokenManager, three token spots for the bonus and coins, and the hole with
+	/// its flag and its cup ahead of the box.
 	/// </summary>
 	private sealed class Levels : IDisposable
 	{
 		private HoleTrigger cup;
+		private TokenSpawner[] spots;
 
 		public CourseSelectMap Map { get; private set; }
 
@@ -121,8 +123,30 @@ public class FlowTests
 				box.AddComponent<BoxCollider>().size = new Vector3(4f, 0.2f, 4f);
 				box.AddComponent<BallPlacement>();
 				Child(scene, "TokenManager").AddComponent<TokenManager>();
+				GameObject tokens = Child(scene, "Tokens");
+				spots = new TokenSpawner[] { Child(tokens, "Spot0").AddComponent<TokenSpawner>(), Child(tokens, "Spot1").AddComponent<TokenSpawner>(), Child(tokens, "Spot2").AddComponent<TokenSpawner>() };
+				BonusAndCoinTokenGroup group = tokens.AddComponent<BonusAndCoinTokenGroup>();
+				group.tokenCoinPrefab = GameObject.CreatePrefab("Coin");
+				group.bonusPrefab = GameObject.CreatePrefab("Bonus");
 			}
 			Engine.AddScene(scene);
+		}
+
+		/// <summary>The token spots that show a token, with the token, as "0:Coin 2:Bonus".</summary>
+		public string Tokens
+		{
+			get
+			{
+				List<string> shown = new List<string>();
+				for (int i = 0; i < spots.Length; i++)
+				{
+					if (spots[i].gameObject.activeSelf)
+					{
+						shown.Add(i + ":" + spots[i].tokenPrefab.name);
+					}
+				}
+				return string.Join(" ", shown.ToArray());
+			}
 		}
 
 		/// <summary>
@@ -256,6 +280,8 @@ public class FlowTests
 			// The game's first turn replays nothing: the first hole is played at once.
 			ContinueTo(FlowState.PlayerOnHole);
 			Assert.Equal("HUDGameplay", Menu);
+			// The hole's one coin (the config's count) and its bonus, on spots the game's id picks.
+			Assert.Equal("0:Coin 2:Bonus", levels.Tokens);
 			levels.PlayHole(1);
 			// A hole ahead of the opponent ends the turn.
 			Assert.Equal(FlowState.HoleResultsTurnOver, State);
@@ -279,6 +305,7 @@ public class FlowTests
 			ContinueTo(FlowState.ReplayHole);
 			Assert.Equal(DevicePlayer, GameState.CurrentGolfer.GolfPlayer.PlayerId);
 			Assert.Equal(holeList[0], GolfFlowController.GetLoadedLevelName());
+			Assert.Equal("0:Coin 2:Bonus", levels.Tokens);
 			// The replay goes on by itself once the replayed shot has come to rest.
 			Engine.RunSeconds(2f);
 			Rest(GameState.CurrentGolfer.Ball);
@@ -389,6 +416,9 @@ public class FlowTests
 		Assert.Equal(DevicePlayer, GameState.Results.WinningPlayerId);
 		FinishedGame((int)WBDeviceGameStatus.WBDeviceGameStatusDeviceLost, 5, 9);
 		Assert.Equal(OtherPlayer, GameState.Results.WinningPlayerId);
+		// The final results offer a retry of the last hole to a loser within reach, and to a tie as tied.
+		int ui = LayerMask.NameToLayer(Constants.Layers.UI);
+		Assert.Equal(ui, RetryWindow.Instance.player2Losing.layer);
 		// Resignation decides, whatever the points.
 		FinishedGame((int)WBDeviceGameStatus.WBDeviceGameStatusDeviceResigned, 12, 9);
 		Assert.Equal(OtherPlayer, GameState.Results.WinningPlayerId);
@@ -397,6 +427,8 @@ public class FlowTests
 		FinishedGame((int)WBDeviceGameStatus.WBDeviceGameStatusTied, 9, 9);
 		Assert.Equal((int)WBDeviceGameStatus.WBDeviceGameStatusTied, GameState.Results.DeviceGameStatus);
 		Assert.Equal("-1", GameState.Results.WinningPlayerId);
+		Assert.Equal(ui, RetryWindow.Instance.playersTied.layer);
+		Assert.NotEqual(ui, RetryWindow.Instance.player2Losing.layer);
 
 		// A game finished in play: the last hole's points decide.
 		using (Levels levels = new Levels())
@@ -493,21 +525,6 @@ public class FlowTests
 		Assert.Equal(FlowState.VersusScreen, State);
 	}
 
-	/// <summary>The results screen's retry window, as its prefab holds it.</summary>
-	private static RetryWindow BuildRetryWindow()
-	{
-		GameObject root = GameObject.CreatePrefab("RetryWindow");
-		RetryWindow window = root.AddComponent<RetryWindow>();
-		window.slideOnOff = Slide(root);
-		window.player1Winning = Child(root, "Player1Winning");
-		window.player1Losing = Child(root, "Player1Losing");
-		window.player2Losing = Child(root, "Player2Losing");
-		window.playersTied = Child(root, "PlayersTied");
-		window.scoreDifference = new TextMesh[] { Text(root) };
-		Engine.AddScene(root);
-		return window;
-	}
-
 	[Fact]
 	public void RetryOfTheLastHoleAwardsThePointsGained()
 	{
@@ -523,9 +540,7 @@ public class FlowTests
 			int score = GameState.GetTotalScoreOfPlayer(GameState.Config.CurrentPlayer, true);
 
 			// The results screen offers the retry; without a "Repeats" item one is bought first.
-			RetryWindow window = BuildRetryWindow();
-			window.StartCoroutine(window.ShowWindow(GameState));
-			Game.Frames(1);
+			RetryWindow window = RetryWindow.Instance;
 			Assert.Equal(LayerMask.NameToLayer(Constants.Layers.UI), window.player1Winning.layer);
 			window.AttemptRetryPreviousHole();
 			Assert.Contains("retrysku", JsonWriter.Serialize(Game.WaitForSent((int)BridgeMessage.CommandClientPurchaseCommodity)));
@@ -540,8 +555,6 @@ public class FlowTests
 			levels.PlayHole(1);
 			int gained = GameState.GetTotalScoreOfPlayer(GameState.Config.CurrentPlayer, true) - score;
 			Assert.True(gained > 0);
-			window.StartCoroutine(window.ShowWindow(GameState));
-			Game.Frames(1);
 			string award = Game.Host.WaitFor((string message) => message.Contains("RetryImprovement"), 5000);
 			Assert.Contains("\"Quantity\":" + gained, award);
 		}

@@ -96,6 +96,19 @@ public class PlayTests
 		AssertNear(placed, hole.Shots[0].Position);
 		AssertNear(SwipeForce, hole.Shots[0].HitForce);
 		AssertNear(placed, golfer.turnRecorder.LastPosition);
+
+		// The host's next turn comes while a shot still rolls: its first swipe hits the ball.
+		SwipeUp();
+		Game.Frames(2);
+		Game.FromHost(Game.Flow.GetGameBlob(0));
+		golfer = Golfer.GetCurrentGolfer();
+		golfer.turnRecorder.InitialiseNewHole();
+		Game.Swipe(new Vector2(480f, 320f));
+		Vector3 rolling = golfer.Ball.ballRigidbody.velocity;
+		SwipeUp();
+		Game.Frames(2);
+		AssertNear(SwipeForce, golfer.Ball.ballRigidbody.velocity - rolling);
+		Assert.Single(golfer.turnRecorder.GetCurrentHole().Shots);
 	}
 
 	[Fact]
@@ -165,17 +178,17 @@ public class PlayTests
 		Engine.AddScene(cue);
 
 		// Five points 0.3 apart on the ground, one per frame, heading for the ball from 3.2 away:
-		// speed 1.2 / 0.08 s. The hit's direction is the swipe itself, 1.2 long.
+		// speed 1.2 / 0.08 s, along the swipe.
 		Vector2[] swipe = { new Vector2(480f, 64f), new Vector2(480f, 88f), new Vector2(480f, 112f), new Vector2(480f, 136f), new Vector2(480f, 160f) };
 		Game.Swipe(swipe);
-		AssertNear(new Vector3(0f, 0f, 1.2f * 1.2f / 0.08f * 0.5f), ball.ballRigidbody.velocity);
+		AssertNear(new Vector3(0f, 0f, 1.2f / 0.08f * 0.5f), ball.ballRigidbody.velocity);
 
 		ball.ballRigidbody.velocity = Vector3.zero;
 		input.clubType = PoolCueInput.ClubType.PitchingWedge;
 		Game.Frames(2);
 		Game.Swipe(swipe);
-		Assert.Equal(1.2f * 10f * 0.5f, ball.ballRigidbody.velocity.magnitude, 3);
-		Assert.True(ball.ballRigidbody.velocity.y > 5f);
+		// Capped at 10 * 0.5, tilted up by the wedge's 75 degrees.
+		AssertNear(new Vector3(0f, Mathf.Sin(75f * Mathf.Deg2Rad), Mathf.Cos(75f * Mathf.Deg2Rad)) * 10f * 0.5f, ball.ballRigidbody.velocity);
 	}
 
 	/// <summary>The player taps the mulligan's use button; it acts over a second and a bit.</summary>
