@@ -188,7 +188,7 @@ public class PlayTests
 		Game.Frames(2);
 		Game.Swipe(swipe);
 		// Capped at 10 * 0.5, tilted up by the wedge's 75 degrees.
-		AssertNear(new Vector3(0f, Mathf.Sin(75f * Mathf.Deg2Rad), Mathf.Cos(75f * Mathf.Deg2Rad)) * 10f * 0.5f, ball.ballRigidbody.velocity);
+		AssertNear(new Vector3(0f, Mathf.Sin(75f * Mathf.Deg2Rad), (float)System.Math.Cos(75f * Mathf.Deg2Rad)) * 10f * 0.5f, ball.ballRigidbody.velocity);
 	}
 
 	/// <summary>The player taps the mulligan's use button; it acts over a second and a bit.</summary>
