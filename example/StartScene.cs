@@ -68,6 +68,7 @@ public static class StartScene
 		GameObject menus = Root("UIMenuManager", typeof(UIMenuManager));
 		UIMenuManager menuManager = menus.GetComponent<UIMenuManager>();
 		menuManager.menuTransform = menus.transform;
+		menuManager.hideAllOnStart = true;
 		List<GameObject> menuPrefabs = new List<GameObject>();
 		foreach (string menuName in MenuNames)
 		{
@@ -76,7 +77,9 @@ public static class StartScene
 			menuPrefabs.Add(menu);
 		}
 		GameObject hud = menuPrefabs.Find((GameObject m) => m.name == "HUDGameplay");
-		hud.AddComponent<HUDMessage>().recycleOnNewTouch = Child(hud, "HoleBanner").AddComponent<RecycleOnNewTouch>();
+		GameObject banner = Child(hud, "HoleBanner");
+		hud.AddComponent<HUDMessage>().recycleOnNewTouch = banner.AddComponent<RecycleOnNewTouch>();
+		Placeholders.Fill(banner.AddComponent<HoleNameDisplay>());
 		Placeholders.Fill(menuPrefabs.Find((GameObject m) => m.name == "CourseInfoScreen").AddComponent<CourseInfoMenu>());
 		menuPrefabs.Find((GameObject m) => m.name == "CourseSelectMapScreen").AddComponent<BackButtonHandler>();
 		menuManager.menusPrefabs = menuPrefabs.ToArray();
@@ -101,6 +104,7 @@ public static class StartScene
 			golfer.ball = Ball(go).GetComponent<Ball>();
 			golfer.ball.turnRecorder = golfer.turnRecorder;
 			Placeholders.Fill(golfer);
+			golfer.scoreBillboardPrefab.AddComponent<TextMesh>();
 		}
 		roots.Add(flow);
 
@@ -157,6 +161,7 @@ public static class StartScene
 		ball.golfer = golfer.GetComponent<Golfer>();
 		CoursePieceReceivers(go, ball);
 		Placeholders.Fill(ball);
+		ball.hideRenderers = new Renderer[] { ball.ballRenderer, ball.ballShadowRenderer };
 		return go;
 	}
 
@@ -168,7 +173,9 @@ public static class StartScene
 		outOfBounds.ball = ball;
 		Placeholders.Fill(outOfBounds);
 		go.AddComponent<BallOnBoostPad>().ball = ball;
-		go.AddComponent<BallOnFakeGravityTrigger>().ball = ball;
+		BallOnFakeGravityTrigger fakeGravity = go.AddComponent<BallOnFakeGravityTrigger>();
+		fakeGravity.ball = ball;
+		fakeGravity.groundLayers = LayerMask.GetMask("Ground");
 		go.AddComponent<BallOnForceTrigger>().ball = ball;
 		go.AddComponent<BallOnCameraFocusEnter>();
 		go.AddComponent<BallOnTokenEnter>().ball = ball;

@@ -7,5 +7,10 @@ public class BootTests
 	{
 		Game.Reset();
 		Assert.Contains(Game.BootMessages, (string m) => m.Contains("\"Message\":" + (int)Cymetec.BridgeMessage.CommandClientReady + ","));
+		// The launcher is the one menu on screen: the others are hidden, their buttons out of reach.
+		foreach (string menu in StartScene.MenuNames)
+		{
+			Assert.Equal(menu == "TestLaunchScreen", UIMenuManager.GetInstance().GetMenu(menu).gameObject.activeSelf);
+		}
 	}
 }

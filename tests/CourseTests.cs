@@ -133,6 +133,19 @@ public class CourseTests
 		ball.transform.position = position;
 	}
 
+	/// <summary>What physics reports when the ball meets the collider: a trigger enter if it is a trigger, else a collision.</summary>
+	private static void Meet(Ball ball, Collider other)
+	{
+		if (other.isTrigger)
+		{
+			other.SendMessage("OnTriggerEnter", ball.collider, SendMessageOptions.DontRequireReceiver);
+		}
+		else
+		{
+			other.SendMessage("OnCollisionEnter", new Collision(ball.collider, ball.ballRigidbody.velocity), SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
 	private static void Near(Vector3 expected, Vector3 actual)
 	{
 		Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", got " + actual);
@@ -171,6 +184,8 @@ public class CourseTests
 	{
 		using (Course course = Play(null))
 		{
+			// The hole's banner shows its name.
+			Assert.Equal(HoleDataManager.GetCurrentHoleData().holeName, UIMenuManager.GetInstance().GetMenu("HUDGameplay").GetComponentInChildren<HoleNameDisplay>().nameText.text);
 			Ball ball = Place();
 			Shoot(ball);
 			int finished = 0;
@@ -192,6 +207,8 @@ public class CourseTests
 			Assert.Equal(1, hole.GetTotalShotCount(false));
 			Assert.Equal(ScoringManager.GetScoreForHole(hole, true), hole.totalScore);
 			Assert.True(hole.totalScore > 0);
+			// The score shows over the hole in the golfer's billboard.
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)), (UnityEngine.Object text) => ((TextMesh)text).text == hole.totalScore.ToString());
 			HoleFlag flag = (HoleFlag)UnityEngine.Object.FindObjectOfType(typeof(HoleFlag));
 			Assert.True(flag.animationNode.IsPlaying("Raise"));
 			Assert.Contains("FinishHole:1", Metrics());
@@ -245,8 +262,10 @@ public class CourseTests
 				area.SendMessage("OnTriggerEnter", ball.collider);
 				Game.Frames(45);
 				Near(area.transform.position, ball.transform.position);
+				Assert.False(ball.IsVisible);
 				Game.Frames(10);
 				Near(start, ball.transform.position);
+				Assert.True(ball.IsVisible);
 				Assert.False(ball.BallSimulating);
 			}
 			Assert.Equal(1, GameState.State.EventHoleEnd().OutOfBounds);
@@ -255,10 +274,11 @@ public class CourseTests
 	}
 
 	[Fact]
-	public void BoostPadSetsTheBallsVelocityOncePerTurnAndAForceZonePushesIt()
+	public void BoostPadSetsTheBallsVelocityOncePerTurnAndForceAndSlopeZonesPushIt()
 	{
 		BoostPadTrigger pad = null;
 		ForceTrigger zone = null;
+		FakeGravityTrigger slope = null;
 		using (Course course = Play(delegate(GameObject scene)
 		{
 			pad = Child(scene, "BoostPad", new Vector3(0f, 0f, 2f)).AddComponent<BoostPadTrigger>();
@@ -267,6 +287,11 @@ public class CourseTests
 			pad.velocityDotBoostBonus = 0f;
 			zone = Child(scene, "Wind", new Vector3(0f, 0f, 4f)).AddComponent<ForceTrigger>();
 			zone.force = new Vector3(0f, 0f, 5f);
+			// A mound on the ground layer, its top on the course's middle line.
+			slope = Child(scene, "Mound", new Vector3(0f, -4.5f, 8f)).AddComponent<FakeGravityTrigger>();
+			slope.gameObject.layer = LayerMask.NameToLayer("Ground");
+			slope.gameObject.AddComponent<SphereCollider>().radius = 5f;
+			slope.force = 2f;
 		}))
 		{
 			Ball ball = Place();
@@ -288,6 +313,14 @@ public class CourseTests
 			Vector3 before = ball.ballRigidbody.velocity;
 			zone.SendMessage("OnTriggerStay", ball.collider);
 			Near(zone.force * Time.fixedDeltaTime, ball.ballRigidbody.velocity - before);
+
+			// On the mound's side, touching the ground, the ball is pushed downhill.
+			MoveTo(ball, new Vector3(1f, 0.6f, 8f));
+			ball.SendMessage("OnCollisionEnter", new Collision(slope.collider, Vector3.down));
+			slope.SendMessage("OnTriggerEnter", ball.collider);
+			before = ball.ballRigidbody.velocity;
+			Game.Frames(1);
+			Near(Vector3.right * slope.force * Time.fixedDeltaTime, ball.ballRigidbody.velocity - before);
 		}
 	}
 
@@ -349,6 +382,7 @@ public class CourseTests
 			{
 				GameObject token = GameObject.CreatePrefab(names[i] + "Token");
 				token.AddComponent<Token>().collectedEffect = GameObject.CreatePrefab("Sparkle");
+				token.AddComponent<SphereCollider>().isTrigger = true;
 				token.AddComponent(kinds[i]);
 				token.AddComponent<TokenTrigger>().tokenNode = token.GetComponent<Token>();
 				TokenSpawner spawner = Child(scene, names[i], new Vector3(i - 2f, 0.6f, 3f)).AddComponent<TokenSpawner>();
@@ -366,7 +400,7 @@ public class CourseTests
 			{
 				if (Vector3.Distance(token.transform.position, spawners["Gem2"].transform.position) > 0.1f)
 				{
-					token.SendMessage("OnTriggerEnter", ball.collider);
+					Meet(ball, token.collider);
 				}
 			}
 			Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(Token)));

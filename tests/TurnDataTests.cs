@@ -155,6 +155,11 @@ public class TurnDataTests
 			AssertKept(sent[part], back[part], part);
 		}
 		Assert.Equal("winter", ((Dictionary<string, object>)((object[])((Dictionary<string, object>)back["Config"])["Commodity"])[0])["Sku"]);
+
+		// The app going to the background sends the turn too.
+		Game.Host.Clear();
+		UnityEngine.Engine.ApplicationPause(true);
+		Assert.NotNull(Game.WaitForSent((int)BridgeMessage.CommandClientInterruptTurn));
 	}
 
 	[Fact]

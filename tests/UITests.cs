@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -283,5 +284,21 @@ public class UITests
 		Game.Frames(3);
 		Assert.True(popup.activeSelf);
 		Assert.True(slide.OnScreen());
+
+		// A level loads while it is on screen: it goes with the level, and nothing goes wrong.
+		TextWriter console = System.Console.Out;
+		StringWriter log = new StringWriter();
+		System.Console.SetOut(log);
+		try
+		{
+			Application.LoadLevel("NextLevel");
+			Game.Frames(2);
+		}
+		finally
+		{
+			System.Console.SetOut(console);
+		}
+		Assert.True(popup == null);
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 }

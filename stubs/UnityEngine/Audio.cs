@@ -27,6 +27,7 @@ namespace UnityEngine
 	public sealed class AudioSource : Behaviour
 	{
 		private static readonly List<AudioSource> sources = new List<AudioSource>();
+		[System.NonSerialized]
 		private bool playing;
 
 		public AudioClip clip { get; set; }

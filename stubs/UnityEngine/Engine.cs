@@ -213,7 +213,7 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Call(MonoBehaviour behaviour, string message, object argument)
 		{
-			MethodInfo method = Messages.FindLifecycle(behaviour.GetType(), message);
+			MethodInfo method = Messages.FindLifecycle(behaviour.GetType(), message, argument);
 			if (method == null)
 			{
 				return;
@@ -475,6 +475,8 @@ namespace UnityEngine
 			GameObject go = target as GameObject;
 			if (go != null)
 			{
+				// The whole hierarchy is disabled before any of its components is destroyed.
+				go.SetActive(false);
 				foreach (Transform child in go.transform.children.ToArray())
 				{
 					DestroyNow(child.gameObject);

@@ -18,7 +18,7 @@ namespace UnityEngine
 		private const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> lifecycle = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
-		internal static MethodInfo FindLifecycle(Type type, string name)
+		internal static MethodInfo FindLifecycle(Type type, string name, object value)
 		{
 			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
 			MethodInfo method;
@@ -26,7 +26,7 @@ namespace UnityEngine
 			{
 				if (!lifecycle.TryGetValue(key, out method))
 				{
-					method = FindMethod(type, name, null);
+					method = FindMethod(type, name, value);
 					lifecycle[key] = method;
 				}
 			}

@@ -243,7 +243,8 @@ namespace UnityEngine
 					{
 						continue;
 					}
-					if (field.IsPublic || field.IsDefined(typeof(SerializeField), true))
+					// A built-in component's settings are the engine's own fields: all of them.
+					if (field.IsPublic || field.IsDefined(typeof(SerializeField), true) || t.Assembly == typeof(Object).Assembly)
 					{
 						yield return field;
 					}
@@ -292,7 +293,7 @@ namespace UnityEngine
 			}
 			if (type == typeof(AnimationCurve) || IsSerializableClass(type))
 			{
-				object value = Activator.CreateInstance(type);
+				object value = type == typeof(AnimationCurve) ? new AnimationCurve() : Activator.CreateInstance(type);
 				FillDefaults(value, depth + 1);
 				return value;
 			}

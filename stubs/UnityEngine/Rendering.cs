@@ -176,6 +176,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		private Material sharedMaterialValue;
+		[System.NonSerialized]
 		private bool instanced;
 
 		public bool enabled { get; set; }
