@@ -77,6 +77,7 @@ public static class StartScene
 		}
 		GameObject hud = menuPrefabs.Find((GameObject m) => m.name == "HUDGameplay");
 		hud.AddComponent<HUDMessage>().recycleOnNewTouch = Child(hud, "HoleBanner").AddComponent<RecycleOnNewTouch>();
+		AchievementPopup(hud);
 		Placeholders.Fill(menuPrefabs.Find((GameObject m) => m.name == "CourseInfoScreen").AddComponent<CourseInfoMenu>());
 		menuPrefabs.Find((GameObject m) => m.name == "CourseSelectMapScreen").AddComponent<BackButtonHandler>();
 		menuManager.menusPrefabs = menuPrefabs.ToArray();
@@ -175,6 +176,30 @@ public static class StartScene
 		ball.gemMagnetEffectPrefab = GameObject.CreatePrefab("GemMagnetEffect");
 		ball.gemMagnetEffectPrefab.AddComponent<SphereCollider>().isTrigger = true;
 		ball.gemMagnetEffectPrefab.AddComponent<BallOnTokenEnter>().pullTowards = true;
+	}
+
+	/// <summary>
+	/// The HUD's achievement popup: its slide-on clip (a blank second long) and blank art and text
+	/// meshes, each text mesh with its renderer as in Unity.
+	/// </summary>
+	private static void AchievementPopup(GameObject hud)
+	{
+		GameObject go = Child(hud, "AchievementPopup");
+		go.AddComponent<AudioSource>();
+		SlideOnOff slideOnOff = go.AddComponent<SlideOnOff>();
+		slideOnOff.slideOn = new AnimationClip();
+		slideOnOff.slideOn.name = "AchievementPopupOn";
+		slideOnOff.slideOn.length = 1f;
+		go.AddComponent<Animation>().AddClip(slideOnOff.slideOn, slideOnOff.slideOn.name);
+		InGameAchievementNotificationUI popup = go.AddComponent<InGameAchievementNotificationUI>();
+		popup.animationNode = go.animation;
+		popup.slideOnOff = slideOnOff;
+		popup.uiAchievementTitle = new TextMesh[] { Child(go, "Title").AddComponent<TextMesh>() };
+		Placeholders.Fill(popup);
+		foreach (TextMesh text in go.GetComponentsInChildren<TextMesh>(true))
+		{
+			text.gameObject.AddComponent<MeshRenderer>();
+		}
 	}
 
 	private static GameObject Root(string name, params Type[] components)

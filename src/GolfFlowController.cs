@@ -431,6 +431,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 
 	public void CurrencyNotEarned()
 	{
+		PlayerBag.onEarned = null;
 	}
 
 	public void UpdatePlayerAvatar(Cymetec.Player player, Texture2D texture)
@@ -780,8 +781,11 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			GameEnd gameEnd = gameState.State.EventGameEnd();
 			gameEnd.CoinsHeldPostGame = PlayerBag.GetCoinsCount();
 			gameEnd.GameId = gameState.Config.GameId;
-			gameEnd.Player1Score = gameState.Config.CurrentPlayer.ScoreCard.CountPoints();
-			gameEnd.Player1Strokes = gameState.Config.CurrentPlayer.ScoreCard.CountStrokes();
+			// The player's holes of this turn count too, as in the winner decision.
+			ScoreCard scoreCard = new ScoreCard();
+			scoreCard.PlayedHoles = gameState.GetAllGolfHolesOfPlayer(gameState.Config.CurrentPlayer);
+			gameEnd.Player1Score = scoreCard.CountPoints();
+			gameEnd.Player1Strokes = scoreCard.CountStrokes();
 			if (gameState.NumPlayers > 1) {
 				gameEnd.Player2Score = gameState.Config.OtherPlayer.ScoreCard.CountPoints();
 				gameEnd.Player2Strokes = gameState.Config.OtherPlayer.ScoreCard.CountStrokes();
@@ -1034,11 +1038,16 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			// Par minus strokes, so par 3 in 5 strokes gives -2 and under par is positive.
 			holeEnd.DifferentialFromPar = currentHoleData.ParScore - latestHole.GetTotalShotCount(false);
 			holeEnd.NewUserGame = GetGameState().Config.TutorialType;
-			holeEnd.CoinsAvailable = GetGameState().CoinsAvailableOnCurrentHole();
+			holeEnd.CoinsAvailable = gameState.Config.GetHolePickupCountForIndex(latestHole.holeIndex) > 0;
 			// Counters that went negative are reported as 0.
 			holeEnd.OutOfBounds = Math.Max(0, holeEnd.OutOfBounds);
 			holeEnd.CoinsCollected = Math.Max(0, holeEnd.CoinsCollected);
 			holeEnd.Send();
+		}
+		else {
+			// A local game sends no HoleEnd: its values are cleared as a send would, so each hole
+			// counts its gems from 0.
+			gameState.State.EventHoleEnd().ResetValues();
 		}
 		if (TutorialActivator.IsTutorial()) {
 			TutorialHole tutorialHole = new TutorialHole(latestHole.holeIndex + 1);

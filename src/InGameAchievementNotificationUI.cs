@@ -35,6 +35,12 @@ public class InGameAchievementNotificationUI : MonoBehaviour
         animationName = animationNode.clip.name;
     }
 
+    // Start, once the bridge that the achievements manager listens to is up.
+    void Start()
+    {
+        AchievementsManager.SharedManager().OnAchievementCompleted += ShowAchievementPopup;
+    }
+
     public void ShowHeading(bool show)
     {
         if (uiHeading != null)

@@ -400,6 +400,52 @@ public class CourseTests
 	}
 
 	[Fact]
+	public void InALocalGameEachHoleCountsItsGemsForThePerHoleAward()
+	{
+		Action<GameObject> gems = delegate(GameObject scene)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject token = GameObject.CreatePrefab("GemToken");
+				token.AddComponent<Token>().collectedEffect = GameObject.CreatePrefab("Sparkle");
+				token.AddComponent<PointsToken>();
+				token.AddComponent<TokenTrigger>().tokenNode = token.GetComponent<Token>();
+				TokenSpawner spawner = Child(scene, "Gem" + i, new Vector3(i - 1f, 0.6f, 3f)).AddComponent<TokenSpawner>();
+				spawner.tokenPrefab = token;
+				spawner.persistentState = spawner.gameObject.AddComponent<PersistentState>();
+			}
+		};
+		Game.Reset();
+		using (Course course = new Course(gems))
+		{
+			// A local one-player game of two holes, played in one turn.
+			Game.FromHost(Game.Flow.GetGameBlob(7).Replace("'StartGameContext':'UnknownWBEnumValue'", "'StartGameContext':0")
+				.Replace("'IsLocalGame':false", "'IsLocalGame':true").Replace("'Tournament':{", "'Tournament':{'Metadata':{'Holes':'Figure8,InBetween'},"));
+			for (int hole = 0; hole < 2; hole++)
+			{
+				for (int i = 0; i < 3 && GameState.State.FlowState != FlowState.PlayerOnHole; i++)
+				{
+					GolfFlowController.ContinueGameFlow();
+					Game.Frames(3);
+				}
+				Ball ball = Place();
+				Shoot(ball);
+				foreach (Token token in UnityEngine.Object.FindObjectsOfType(typeof(Token)))
+				{
+					token.SendMessage("OnTriggerEnter", ball.collider);
+				}
+				Game.Frames(30);
+				ball.transform.position = course.cup.transform.position;
+				course.cup.SendMessage("OnTriggerEnter", ball.collider);
+				Engine.RunSeconds(3f);
+			}
+			List<string> metrics = Metrics();
+			Assert.Equal(2, metrics.FindAll((string metric) => metric == "CollectStars:3").Count);
+			Assert.DoesNotContain("5Stars1Hole:1", metrics);
+		}
+	}
+
+	[Fact]
 	public void AchievementTriggersSendTheirMetricWhenTheBallGoesThroughOrHitsThem()
 	{
 		List<AchievementTrigger> triggers = new List<AchievementTrigger>();

@@ -25,17 +25,37 @@ public class EconomyTests
 	{
 		NewTurn();
 		int played = 0;
+		const string Coins1500 = "{'Message':1002,'Config':{'Inventory':{'LineItems':[{'CommodityId':2,'CommodityMappedValue':0,'Quantity':1500}]}}}";
 		try
 		{
 			Assert.False(PlayerBag.AttemptCoinTransaction(1000, "Green fee", () => played++, true));
 			Assert.NotNull(Game.WaitForSent(23));
+
+			// Earned, but still short: asked again, nothing charged.
+			Game.Host.Clear();
+			Game.FromHost("{'Message':1022}");
+			Assert.NotNull(Game.WaitForSent(23));
 			Assert.Equal(0, played);
 
+			// With the coins there, the fee is charged once and its callback runs once.
+			Game.FromHost(Coins1500);
+			Game.Host.Clear();
+			Game.FromHost("{'Message':1022}");
+			Game.FromHost("{'Message':1022}");
+			Assert.Equal(1, played);
+			Assert.Equal(500, PlayerBag.GetCoinsCount());
+			Assert.Equal(-1000, InventoryCollected(Game.WaitForSent(7))["Quantity"]);
+			Assert.Single(Game.Sent(), (Dictionary<string, object> m) => Convert.ToInt32(m["Message"]) == 7);
+
+			// Not earned: the waiting transaction is dropped.
+			Assert.False(PlayerBag.AttemptCoinTransaction(1000, "Green fee", () => played++, true));
+			Game.FromHost("{'Message':1023}");
+			Game.FromHost(Coins1500);
 			Game.FromHost("{'Message':1022}");
 			Assert.Equal(1, played);
 
 			// A price that cannot be earned sends the player to the store instead.
-			Assert.False(PlayerBag.AttemptCoinTransaction(1000, "Mulligan", () => played++, false));
+			Assert.False(PlayerBag.AttemptCoinTransaction(2000, "Mulligan", () => played++, false));
 			Assert.NotNull(Game.WaitForSent(2));
 		}
 		finally

@@ -406,11 +406,31 @@ public class FlowTests
 			ContinueTo(FlowState.ReplayHole);
 			Engine.RunSeconds(2f);
 			Assert.Equal(FlowState.PlayerOnHole, State);
+			Game.Host.Clear();
 			levels.PlayHole(1);
 			Assert.Equal(FlowState.FinalResults, State);
 			Assert.Equal(DevicePlayer, GameState.Results.WinningPlayerId);
 			Assert.Equal((int)WBDeviceGameStatus.WBDeviceGameStatusDeviceWon, GameState.Results.DeviceGameStatus);
+
+			// The host hears the played values: the hole's (one with a coin) and the game's totals.
+			int points = GameState.State.LatestHole.totalScore;
+			Dictionary<string, object> holeEnd = Analytics("HoleEnd");
+			Assert.Equal(1, holeEnd["Strokes"]);
+			Assert.Equal(true, holeEnd["CoinsAvailable"]);
+			Dictionary<string, object> gameEnd = Analytics("GameEnd");
+			Assert.Equal(points, gameEnd["Player1Score"]);
+			Assert.Equal(1, gameEnd["Player1Strokes"]);
+			Assert.Equal(300, gameEnd["Player2Score"]);
+			Assert.Equal(points - 300, gameEnd["ScoreDifferential"]);
 		}
+	}
+
+	/// <summary>The values of the analytics event of this name that the host received.</summary>
+	private static Dictionary<string, object> Analytics(string name)
+	{
+		string sent = Game.Host.WaitFor((string message) => message.Contains("\"" + name + "\":{"), 5000);
+		Dictionary<string, object> results = (Dictionary<string, object>)((Dictionary<string, object>)JsonReader.Deserialize(sent))["Results"];
+		return (Dictionary<string, object>)((Dictionary<string, object>)((Dictionary<string, object>)results["Analytics"])["MixPanel"])[name];
 	}
 
 	private static GameObject Child(GameObject parent, string name)

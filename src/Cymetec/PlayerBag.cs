@@ -39,9 +39,9 @@ public class PlayerBag
         {
             if (canBeEarned)
             {
-                // The callback stays subscribed to onEarned, and each failed attempt adds it once
-                // more.
-                onEarned += successCallback;
+                // Once the host says the coins were earned, the transaction is attempted again
+                // (and asked for again if still short). Only the latest one waits.
+                onEarned = () => { onEarned = null; AttemptCoinTransaction(price, memo, successCallback, canBeEarned); };
                 Bridge.ShowBuyOrEarnCurrency();
             }
             else
