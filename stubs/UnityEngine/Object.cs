@@ -288,7 +288,7 @@ namespace UnityEngine
 			}
 			if (type == typeof(AnimationCurve) || IsSerializableClass(type))
 			{
-				object value = type == typeof(AnimationCurve) ? new AnimationCurve() : Activator.CreateInstance(type);
+				object value = Activator.CreateInstance(type);
 				FillDefaults(value, depth + 1);
 				return value;
 			}
