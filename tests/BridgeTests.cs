@@ -28,16 +28,22 @@ public class BridgeTests
 	}
 
 	[Fact]
-	public void TcpHostThatReconnectsIsStillHeard()
+	public void TcpHostThatSendsEachLineOnItsOwnConnectionIsHeard()
 	{
 		Game.Reset();
-		Game.FromHost("{'Message':1014}");
+
+		// Each line on a connection of its own, closed once sent: the game restarts its listener
+		// after each, and takes the lines only when frames run.
+		foreach (string line in new string[] { "{'Message':1003}", "{'Message':1003}", "not a message" })
+		{
+			Game.Host.Disconnect();
+			System.Threading.Thread.Sleep(200);
+			Game.Host.Send(line);
+		}
 		Game.Host.Disconnect();
-		System.Threading.Thread.Sleep(200);
 
-		Game.FromHost("{'Message':1015}");
-
-		Assert.False(Bridge.GetConfiguration().ShowHarness);
+		Assert.NotNull(Game.WaitForSent((int)BridgeMessage.CommandClientPromptInternalError));
+		Assert.Equal(2, Sent((int)BridgeMessage.CommandClientInterruptTurn).Count);
 	}
 
 	[Fact]
@@ -94,6 +100,12 @@ public class BridgeTests
 
 			Bridge.ShowIAP();
 			Assert.Equal((int)BridgeMessage.CommandClientShowIAP, Device.Message(Device.TakeScript()));
+
+			// A message that does not parse is answered with PromptInternalError; the next starts afresh.
+			device.FromHost("not json", "DONE");
+			Assert.Equal((int)BridgeMessage.CommandClientPromptInternalError, Device.Message(Device.TakeScript()));
+			device.FromHost("{'Message':1014}", "DONE");
+			Assert.True(Bridge.GetConfiguration().ShowHarness);
 		}
 	}
 
@@ -129,6 +141,13 @@ public class BridgeTests
 
 		Assert.Equal("7e02fb2c-873a-4b12-812e-d51d441b7ddb", Game.Flow.GetTurnConfig().GameId);
 		Assert.Equal(2, Game.Flow.GetTurnConfig().GetPlayers().Count);
+
+		// The sample tournament: one player, its course's holes chosen.
+		Harness("Game Flow", "Start Tournament");
+		GolfTurnConfig tournament = GolfFlowController.GetGameState().Config;
+		Assert.Equal("f6780cf8-4772-4bac-8757-ecb247a503c7", tournament.Tournament.Id);
+		Assert.Equal(1, tournament.NumPlayers);
+		Assert.Equal(CourseData.HOLES_PER_COURSE, tournament.CourseHoles.Count);
 	}
 
 	[Fact]
@@ -242,7 +261,9 @@ public class BridgeTests
 	private sealed class Device : IDisposable
 	{
 		private static readonly FieldInfo sharedBridge = typeof(Bridge).GetField("_sharedBridge", BindingFlags.NonPublic | BindingFlags.Static);
+		private static readonly FieldInfo sharedAchievements = typeof(AchievementsManager).GetField("_sharedMgr", BindingFlags.NonPublic | BindingFlags.Static);
 		private readonly object editorBridge = sharedBridge.GetValue(null);
+		private readonly object editorAchievements = sharedAchievements.GetValue(null);
 		private readonly GameObject editorObject = GameObject.Find(Bridge.ImplFactory.ImplGameObjectName);
 		private readonly GameObject deviceObject;
 
@@ -261,6 +282,9 @@ public class BridgeTests
 			Application.isEditor = false;
 			Application.platform = platform;
 			sharedBridge.SetValue(null, new Bridge(Game.Flow, Bridge.GetConfiguration()));
+			// The achievements manager listens to the device's bridge, as Bridge.Init sets it up.
+			sharedAchievements.SetValue(null, null);
+			AchievementsManager.SharedManager();
 			deviceObject = GameObject.Find(Bridge.ImplFactory.ImplGameObjectName);
 		}
 
@@ -284,6 +308,7 @@ public class BridgeTests
 			Application.isEditor = true;
 			Application.platform = RuntimePlatform.OSXEditor;
 			sharedBridge.SetValue(null, editorBridge);
+			sharedAchievements.SetValue(null, editorAchievements);
 			UnityEngine.Object.DestroyImmediate(deviceObject);
 			editorObject.name = Bridge.ImplFactory.ImplGameObjectName;
 		}

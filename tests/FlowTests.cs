@@ -48,13 +48,10 @@ public class FlowTests
 		Game.FromHost(message);
 	}
 
-	/// <summary>
-	/// The sample tournament (GetGameBlob(7)) with the given metadata; its start context, a name
-	/// the config's number cannot take, is left unknown (0).
-	/// </summary>
+	/// <summary>The sample tournament (GetGameBlob(7)) with the given metadata.</summary>
 	private static void Tournament(string metadata)
 	{
-		NewTurn(7, "'StartGameContext':'UnknownWBEnumValue'", "'StartGameContext':0", "'Tournament':{", "'Tournament':{" + metadata);
+		NewTurn(7, "'Tournament':{", "'Tournament':{" + metadata);
 	}
 
 	/// <summary>A screen's continue: the flow moves on, and frames run while a level loads.</summary>

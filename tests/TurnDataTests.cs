@@ -130,7 +130,7 @@ public class TurnDataTests
 	public void ATurnThatDoesNotParseAsksTheHostToShowAnInternalError()
 	{
 		Game.Reset();
-		Game.FromHost(Game.Flow.GetGameBlob(7));
+		Game.FromHost(Game.Flow.GetGameBlob(7).Replace("'StartGameContext':0", "'StartGameContext':'UnknownWBEnumValue'"));
 		Assert.NotNull(Game.WaitForSent((int)BridgeMessage.CommandClientPromptInternalError));
 	}
 

@@ -117,11 +117,12 @@ namespace Cymetec
 			{
 				BridgeLog("PassString: Completed Message = " + _message);
 				
-				if (OnMessageReceived != null)
-						OnMessageReceived(_message);
-
-				// Cleared after delivery so the next message starts empty.
+				// Cleared before delivery, so the next message starts empty even if a listener throws.
+				String message = _message;
 				_message = String.Empty;
+
+				if (OnMessageReceived != null)
+						OnMessageReceived(message);
 			}
 			else
 			{

@@ -31,7 +31,8 @@ public class TCPServer
     TcpListener _listener = null;
     Thread _thread = null;
     bool _running = false;
-    Queue<string> _cachedMessages = null;
+    // Kept across a restart, so lines read before the host closed the link are still taken.
+    static Queue<string> _cachedMessages = new Queue<string>();
 	
     /// <summary>
     /// Meant to be created only through Start, which stores the instance after this returns.
@@ -46,8 +47,6 @@ public class TCPServer
 
         try
         {
-            _cachedMessages = new Queue<string>();            
-
             _running = true;
             _listener = new TcpListener(IPAddress.Parse(LOCAL_IP), RECEIVE_PORT);
             _thread = new Thread(new ThreadStart(ListenForClients));
@@ -170,7 +169,7 @@ public class TCPServer
             return null;
         }
 		
-        Queue<string> queue = _sharedInstance._cachedMessages;
+        Queue<string> queue = _cachedMessages;
         lock (queue)
         {
             if (queue.Count > 0)
