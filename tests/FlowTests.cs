@@ -551,7 +551,8 @@ public class FlowTests
 		Assert.NotNull(Game.WaitForSent((int)BridgeMessage.RequestClientAdjustInventory));
 		Assert.Equal(425 - 75, PlayerBag.GetCoinsCount());
 		Assert.Equal((int)CourseData.CourseID.Course_002, GameState.Config.CourseID);
-		Assert.Contains("\"CoinsSpent\":75", JsonWriter.Serialize(Game.Sent()));
+		// GameStart comes on a connection of its own, which may land after the adjustment's.
+		Assert.NotNull(Game.Host.WaitFor((string message) => message.Contains("\"CoinsSpent\":75"), 5000));
 		Assert.Equal(FlowState.VersusScreen, State);
 	}
 

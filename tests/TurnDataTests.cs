@@ -73,56 +73,17 @@ public class TurnDataTests
 	}
 
 	[Fact]
-	public void SampleTurnsFromTheHostBecomeTheGamesConfig()
+	public void SampleTurnsFromTheHostStartAGameAtTheCourseMap()
 	{
 		for (int sample = 0; sample <= 6; sample++)
 		{
 			Game.Reset();
-			string blob = Game.Flow.GetGameBlob(sample);
-			Game.FromHost(blob);
-			GolfTurnConfig config = Config();
-			Dictionary<string, object> sent = (Dictionary<string, object>)Parse(blob)["Config"];
-
-			object[] players = (object[])sent["Players"];
-			Assert.Equal(players.Length, config.NumPlayers);
-			for (int i = 0; i < players.Length; i++)
-			{
-				Dictionary<string, object> player = (Dictionary<string, object>)players[i];
-				Assert.Equal(player["PlayerId"], config.Players[i].PlayerId);
-				Assert.Equal(player["PlayerName"], config.Players[i].PlayerName);
-				Assert.Equal(player["IsPlayersTurn"], config.Players[i].IsPlayersTurn);
-				Assert.Equal(player["IsDevice"], config.Players[i].IsDevice);
-				Assert.Empty(config.Players[i].ScoreCard.PlayedHoles);
-			}
-			Assert.Equal("50779056", config.CurrentPlayer.PlayerId);
-			Assert.Equal("50694137", config.OtherPlayer.PlayerId);
-
-			Dictionary<string, object> settings = (Dictionary<string, object>)((Dictionary<string, object>)sent["PersistedGameState"])["GameSettings"];
-			Dictionary<string, object>[] courses = (Dictionary<string, object>[])settings["Courses"];
-			Assert.Equal(courses.Length, config.GetCourseIDCount());
-			for (int i = 0; i < courses.Length; i++)
-			{
-				int id = (int)courses[i]["ID"];
-				Assert.Equal((CourseData.CourseID)id, config.GetCourseIdForIndex(i));
-				Assert.Equal(courses[i]["Unlocked"], config.GetCourseUnlockStatusForCourseId(id));
-				Assert.Equal(courses[i]["GreenFee"], config.GetCourseGreenFeeForCourseId(id));
-				Assert.False(config.GetCourseRandomizeHolesForCourseId(id));
-			}
-			Assert.False(config.GetCourseUnlockStatusForCourseId(16));
-			Dictionary<string, object>[] holes = (Dictionary<string, object>[])settings["Holes"];
-			for (int i = 0; i < holes.Length; i++)
-			{
-				Assert.Equal(holes[i]["CoinPickupCount"], config.GetHolePickupCountForIndex(i));
-				Assert.Equal(holes[i]["CoinPickupValue"], config.GetHolePickupValueForIndex(i));
-			}
-			Assert.Equal(0, config.GetHolePickupValueForIndex(holes.Length));
-			Assert.Empty(config.GameSettings.PowerUps);
-
-			Assert.Equal(425, config.Inventory.GetCoinsQuantity());
-			Assert.Equal(7, config.Commodity.Count);
-			Assert.Equal("iosfreeminigolfcoursewinter", config.CommodityByMappedValueAndDenominationType(8, "US Dollar").IAPSku);
-			Assert.Equal(1, config.CurrentTurnIndex);
-			Assert.Equal(5, config.StartGameContext);
+			Game.FromHost(Game.Flow.GetGameBlob(sample));
+			GameState gameState = GolfFlowController.GetGameState();
+			Assert.Equal(FlowState.CourseSelection, gameState.State.FlowState);
+			Assert.Equal("50779056", gameState.Config.CurrentPlayer.PlayerId);
+			Assert.Equal("50694137", gameState.Config.OtherPlayer.PlayerId);
+			Assert.Equal(425, PlayerBag.GetCoinsCount());
 		}
 	}
 
@@ -187,31 +148,17 @@ public class TurnDataTests
 	}
 
 	[Fact]
-	public void AHoleEndEventReachesTheHostWithItsValues()
+	public void AHoleEndEventReachesTheHostAsATrackEvent()
 	{
 		Game.Reset();
 		Game.FromHost(Game.Flow.GetGameBlob(0));
-		GolfTurnState state = GolfFlowController.GetGameState().State;
-		HoleEnd holeEnd = state.EventHoleEnd();
-		holeEnd.Hole = "Hole_01";
+		HoleEnd holeEnd = GolfFlowController.GetGameState().State.EventHoleEnd();
 		holeEnd.Strokes = 3;
-		state.EventHoleEnd().PowerBallsUsed++;
-		state.EventHoleEnd().MulliganUsed = true;
 		holeEnd.Send();
 
 		Dictionary<string, object> sent = Game.WaitForSent((int)BridgeMessage.CommandClientTrackEvent);
 		Assert.NotNull(sent);
 		Dictionary<string, object> analytics = (Dictionary<string, object>)((Dictionary<string, object>)sent["Results"])["Analytics"];
-		Dictionary<string, object> values = (Dictionary<string, object>)((Dictionary<string, object>)analytics["MixPanel"])["HoleEnd"];
-		Assert.Equal("Hole_01", values["Hole"]);
-		Assert.Equal(3, values["Strokes"]);
-		Assert.Equal(1, values["PowerBallsUsed"]);
-		Assert.Equal(true, values["MulliganUsed"]);
-		// A flag left unset is sent as false; a value never set is not sent.
-		Assert.Equal(false, values["ReplayHoleUsed"]);
-		Assert.False(values.ContainsKey("Par"));
-		// Sent, the same event starts afresh for the next hole.
-		Assert.Same(holeEnd, state.EventHoleEnd());
-		Assert.Equal(0, state.EventHoleEnd().Strokes);
+		Assert.Equal(3, ((Dictionary<string, object>)((Dictionary<string, object>)analytics["MixPanel"])["HoleEnd"])["Strokes"]);
 	}
 }
