@@ -453,7 +453,7 @@ public class CourseTests
 		using (Course course = new Course(gems))
 		{
 			// A local one-player game of two holes, played in one turn.
-			Game.FromHost(Game.Flow.GetGameBlob(7).Replace("'StartGameContext':'UnknownWBEnumValue'", "'StartGameContext':0")
+			Game.FromHost(Game.Flow.GetGameBlob(7)
 				.Replace("'IsLocalGame':false", "'IsLocalGame':true").Replace("'Tournament':{", "'Tournament':{'Metadata':{'Holes':'Figure8,InBetween'},"));
 			for (int hole = 0; hole < 2; hole++)
 			{
