@@ -954,8 +954,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			break;
 		}
 		case FlowState.HoleResults:
-			uiManager.TransitionToMenu("ResultsScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
-			RetryWindow.Instance.StartCoroutine(RetryWindow.Instance.ShowWindow(gameState));
+			ShowResultsScreen();
 			break;
 		case FlowState.HoleResultsTurnOver:
 			// Tutorial turns end on their own screens and return early, so theme music is not
@@ -968,12 +967,10 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 				uiManager.TransitionToMenu("ContinueTutorialScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
 				return;
 			}
-			uiManager.TransitionToMenu("ResultsScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
-			RetryWindow.Instance.StartCoroutine(RetryWindow.Instance.ShowWindow(gameState));
+			ShowResultsScreen();
 			break;
 		case FlowState.FinalResults:
-			uiManager.TransitionToMenu("ResultsScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
-			RetryWindow.Instance.StartCoroutine(RetryWindow.Instance.ShowWindow(gameState));
+			ShowResultsScreen();
 			break;
 		}
 		if (!flag) {
@@ -983,6 +980,13 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			// This recursion ends once a state that shows a screen or loads a level is reached.
 			ContinueGameFlow();
 		}
+	}
+
+	/// <summary>The results screen, with its retry window's prompt, which decides for itself whether to show.</summary>
+	private static void ShowResultsScreen()
+	{
+		uiManager.TransitionToMenu("ResultsScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
+		RetryWindow.Instance.StartCoroutine(RetryWindow.Instance.ShowWindow(gameState));
 	}
 
 	private static void SetThemeMusic(bool canUseHoleTheme)
