@@ -22,7 +22,7 @@ public class CourseTests
 	/// The engine's part of loading a hole: its scene holds the hole with its flag and cup, the
 	/// starting box, the TokenManager and the test's pieces.
 	/// </summary>
-	private sealed class Course : IDisposable
+	internal sealed class Course : IDisposable
 	{
 		public HoleTrigger cup;
 		private readonly Action<GameObject> pieces;
@@ -82,8 +82,19 @@ public class CourseTests
 		return go;
 	}
 
+	/// <summary>The player continues through the screens before a hole until it is on the hole.</summary>
+	private static void ContinueToHole()
+	{
+		for (int i = 0; i < 3 && GameState.State.FlowState != FlowState.PlayerOnHole; i++)
+		{
+			GolfFlowController.ContinueGameFlow();
+			Game.Frames(3);
+		}
+		Assert.Equal(FlowState.PlayerOnHole, GameState.State.FlowState);
+	}
+
 	/// <summary>A new turn from the host; the first hole of course 1 is played.</summary>
-	private static Course Play(Action<GameObject> pieces)
+	internal static Course Play(Action<GameObject> pieces)
 	{
 		Game.Reset();
 		Course course = new Course(pieces);
@@ -92,12 +103,7 @@ public class CourseTests
 			Game.FromHost(Game.Flow.GetGameBlob(0));
 			GolfFlowController.StartCourse(CourseDataManager.GetCourseDataForCourseID(CourseData.CourseID.Course_001));
 			Game.Frames(3);
-			for (int i = 0; i < 3 && GameState.State.FlowState != FlowState.PlayerOnHole; i++)
-			{
-				GolfFlowController.ContinueGameFlow();
-				Game.Frames(3);
-			}
-			Assert.Equal(FlowState.PlayerOnHole, GameState.State.FlowState);
+			ContinueToHole();
 		}
 		catch
 		{
@@ -457,11 +463,7 @@ public class CourseTests
 				.Replace("'IsLocalGame':false", "'IsLocalGame':true").Replace("'Tournament':{", "'Tournament':{'Metadata':{'Holes':'Figure8,InBetween'},"));
 			for (int hole = 0; hole < 2; hole++)
 			{
-				for (int i = 0; i < 3 && GameState.State.FlowState != FlowState.PlayerOnHole; i++)
-				{
-					GolfFlowController.ContinueGameFlow();
-					Game.Frames(3);
-				}
+				ContinueToHole();
 				Ball ball = Place();
 				Shoot(ball);
 				foreach (Token token in UnityEngine.Object.FindObjectsOfType(typeof(Token)))

@@ -257,21 +257,16 @@ public class PresentationTests
 	[Fact]
 	public void AnAchievementCompletedInPlaySlidesOnTheHudsPopupWithItsTitle()
 	{
-		Game.Reset();
-		Game.FromHost(Game.Flow.GetGameBlob(0));
-		GolfFlowController.StartCourse(CourseDataManager.GetCourseDataForCourseID(CourseData.CourseID.Course_001));
-		for (int i = 0; i < 4 && GolfFlowController.GetGameState().State.FlowState != FlowState.PlayerOnHole; i++)
+		using (CourseTests.Play(null))
 		{
-			GolfFlowController.ContinueGameFlow();
-			Game.Frames(3);
-		}
-		UIMenu hud = UIMenuManager.GetInstance().GetCurrentMenu();
-		Assert.Equal("HUDGameplay", hud.name);
-		InGameAchievementNotificationUI popup = hud.GetComponentInChildren<InGameAchievementNotificationUI>();
+			UIMenu hud = UIMenuManager.GetInstance().GetCurrentMenu();
+			Assert.Equal("HUDGameplay", hud.name);
+			InGameAchievementNotificationUI popup = hud.GetComponentInChildren<InGameAchievementNotificationUI>();
 
-		Game.FromHost("{'Message':1016,'Config':{'Achievement':" + Achievement(2).Replace("Yoga", "Hole in one") + "}}");
-		Assert.Equal("Hole in one", popup.uiAchievementTitle[0].text);
-		Assert.True(popup.animationNode.isPlaying);
+			Game.FromHost("{'Message':1016,'Config':{'Achievement':" + Achievement(2).Replace("Yoga", "Hole in one") + "}}");
+			Assert.Equal("Hole in one", popup.uiAchievementTitle[0].text);
+			Assert.True(popup.animationNode.isPlaying);
+		}
 	}
 
 	[Fact]
