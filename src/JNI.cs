@@ -18,6 +18,8 @@ public class JNI
     public static extern IntPtr NewGlobalRef(IntPtr obj);
     [DllImport("jni",EntryPoint="NewStringUTF")]
     public static extern IntPtr NewStringUTF(string bytes);
+    [DllImport("jni",EntryPoint="DeleteLocalRef")]
+    public static extern void DeleteLocalRef(IntPtr obj);
     [DllImport("jni",EntryPoint="CallVoidMethod")]
     public static extern void CallVoidMethod(IntPtr obj, int methodID, IntPtr arg);
 }

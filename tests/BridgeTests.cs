@@ -33,8 +33,8 @@ public class BridgeTests
 		Game.Reset();
 
 		// Each line on a connection of its own, closed once sent: the game restarts its listener
-		// after each, and takes the lines only when frames run.
-		foreach (string line in new string[] { "{'Message':1003}", "{'Message':1003}", "not a message" })
+		// after each (and after an empty line), and takes the lines only when frames run.
+		foreach (string line in new string[] { "{'Message':1003}", "", "{'Message':1003}", "not a message" })
 		{
 			Game.Host.Disconnect();
 			System.Threading.Thread.Sleep(200);
@@ -98,8 +98,11 @@ public class BridgeTests
 			device.FromHost("DONE");
 			Assert.False(Bridge.GetConfiguration().ShowHarness);
 
+			// The Java string of each message sent is released once sent.
+			int localRefs = Device.LocalRefs();
 			Bridge.ShowIAP();
 			Assert.Equal((int)BridgeMessage.CommandClientShowIAP, Device.Message(Device.TakeScript()));
+			Assert.Equal(localRefs, Device.LocalRefs());
 
 			// A message that does not parse is answered with PromptInternalError; the next starts afresh.
 			device.FromHost("not json", "DONE");
@@ -137,6 +140,21 @@ public class BridgeTests
 		Assert.DoesNotContain("Game Flow", GUI.shown);
 
 		Game.FromHost("{'Message':1014}");
+
+		// Before a target is set, the harness still draws its pages.
+		FieldInfo target = typeof(Bridge).GetField("_target", BindingFlags.NonPublic | BindingFlags.Static);
+		object controller = target.GetValue(null);
+		target.SetValue(null, null);
+		try
+		{
+			Harness("Game Flow");
+			Assert.Contains("Start Tournament", GUI.shown);
+		}
+		finally
+		{
+			target.SetValue(null, controller);
+		}
+
 		Harness("Game Flow", "New Turn");
 
 		Assert.Equal("7e02fb2c-873a-4b12-812e-d51d441b7ddb", Game.Flow.GetTurnConfig().GameId);
@@ -278,6 +296,9 @@ public class BridgeTests
 
 		[DllImport("native", EntryPoint = "native_take_error")]
 		public static extern string TakeError();
+
+		[DllImport("native", EntryPoint = "native_local_refs")]
+		public static extern int LocalRefs();
 
 		public Device(RuntimePlatform platform)
 		{

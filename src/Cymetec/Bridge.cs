@@ -190,13 +190,13 @@ namespace Cymetec
 		}
         
         /// <summary>
-        /// Same as GetDefaultNewTurnData(0), with the tutorial step written into the config.
+        /// Same as GetDefaultNewTurnData(0), with the tutorial step written into the config, if any.
         /// </summary>
         public static DataBase GetNUFTurnData(int step)
         {
             DataBase outData = GetDefaultNewTurnData(0);
             
-            if (outData != null)
+            if (outData != null && outData.GetConfig() != null)
             {
                 outData.GetConfig().TutorialType = step;
             }

@@ -81,6 +81,7 @@ namespace Cymetec
 			_showHarness = true;
 			_greyTex = new Texture2D(1,1);
 			_greyTex.SetPixel(0,0,new Color(0.5f, 0.5f, 0.5f));
+			_greyTex.Apply();
 
 			// The harness survives scene loads. Init keeps a single instance through the static
 			// reference.
@@ -154,7 +155,7 @@ namespace Cymetec
 
 			Bridge.DataBase turn = Bridge.GetNUFTurnData(step);
 
-			if (null == turn)
+			if (null == turn || null == turn.GetConfig())
 			{
 				return;
 			}
@@ -187,7 +188,7 @@ namespace Cymetec
 
 			Bridge.DataBase turn_data = Bridge.GetDefaultNewTurnData(0);
 
-			if (null == turn_data)
+			if (null == turn_data || null == turn_data.GetConfig())
 			{
 				return;
 			}
@@ -509,7 +510,7 @@ namespace Cymetec
 			}
 
 			string gameId = "nullGameId";
-			Bridge.TurnConfig config = Bridge.GetTarget().GetTurnConfig();
+			Bridge.TurnConfig config = (null != Bridge.GetTarget()) ? Bridge.GetTarget().GetTurnConfig() : null;
 
 			if (null != config)
 			{
@@ -716,7 +717,7 @@ namespace Cymetec
 		{
 			// Interrupt, save and end game appear only with a valid game state. Restore appears
 			// only after a save, so the button positions shift with state.
-			bool valid = Bridge.GetTarget().GameHasValidGameState();
+			bool valid = null != Bridge.GetTarget() && Bridge.GetTarget().GameHasValidGameState();
 
 			if (GUI.Button(new Rect(0, _y += buttonHeight, width, buttonHeight), "New Turn", _skin.button))
 			{
@@ -862,7 +863,7 @@ namespace Cymetec
 
 		private void DefaultButtons()
 		{
-			bool valid = Bridge.GetTarget().GameHasValidGameState();
+			bool valid = null != Bridge.GetTarget() && Bridge.GetTarget().GameHasValidGameState();
 			if (GUI.Button(new Rect(0, _y += buttonHeight, width, buttonHeight), "Game Flow", _skin.button))
 			{
 				_state = HarnessState.GameFlow;

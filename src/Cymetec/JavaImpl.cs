@@ -103,6 +103,8 @@ namespace Cymetec
 
 			System.IntPtr stringId = JNI.NewStringUTF(s);
 			JNI.CallVoidMethod(_sharedBridgeInstanceId, _sendScriptStringMethodId, stringId);
+			// Released at once: on an attached thread local references last until it detaches.
+			JNI.DeleteLocalRef(stringId);
 		}
 		
 		/// <summary>

@@ -29,6 +29,8 @@ typedef struct Queue
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static Queue scripts;
 static Queue errors;
+/* Java strings made and not yet deleted: the local references the game holds. */
+static int local_refs;
 
 static void queue_push(Queue *queue, const char *s)
 {
@@ -97,10 +99,23 @@ intptr_t NewGlobalRef(intptr_t obj)
 	return obj;
 }
 
-/* A Java string is a copy of the bytes; it lives until the method it is passed to has taken it. */
+/* A Java string is a copy of the bytes, held by a local reference until DeleteLocalRef. */
 intptr_t NewStringUTF(const char *bytes)
 {
+	pthread_mutex_lock(&lock);
+	local_refs++;
+	pthread_mutex_unlock(&lock);
 	return (intptr_t)strdup(bytes ? bytes : "");
+}
+
+void DeleteLocalRef(intptr_t obj)
+{
+	if (obj == 0 || obj == BRIDGE_CLASS || obj == BRIDGE_INSTANCE)
+		return;
+	free((char *)obj);
+	pthread_mutex_lock(&lock);
+	local_refs--;
+	pthread_mutex_unlock(&lock);
 }
 
 void CallVoidMethod(intptr_t obj, int methodID, intptr_t arg)
@@ -108,7 +123,6 @@ void CallVoidMethod(intptr_t obj, int methodID, intptr_t arg)
 	if (obj == BRIDGE_INSTANCE && methodID == METHOD_SEND_SCRIPT_STRING && arg != 0)
 	{
 		queue_push(&scripts, (const char *)arg);
-		free((char *)arg);
 	}
 }
 
@@ -134,4 +148,10 @@ char *native_take_script(void)
 char *native_take_error(void)
 {
 	return queue_take(&errors);
+}
+
+/* How many Java strings the game still holds a local reference to. */
+int native_local_refs(void)
+{
+	return local_refs;
 }

@@ -100,9 +100,9 @@ public class Achievement
 	static DateTime GetDateFromString(string s)
 	{
 		// Example: "/Date(1349297175073+0000)/" yields "1349297175073", read as milliseconds since
-		// the Unix epoch in UTC. The offset after "+" is ignored.
+		// the Unix epoch in UTC. The offset after "+" or "-" is ignored.
 		int index = s.IndexOf("(") + 1;
-	    int sub = (s.IndexOf("+") < 0) ? s.IndexOf(")") : s.IndexOf("+");
+	    int sub = s.IndexOfAny(new char[] { '+', '-', ')' }, Math.Min(index + 1, s.Length));
 		if(index < 0 || sub < 0 || sub <= index)
 		{
 			UnityEngine.Debug.LogError("AchievementV4: GetValidToDate: bad ValidToString string " + s);
