@@ -36,6 +36,7 @@ public class BonusAndCoinTokenGroup : MonoBehaviour
 	public void OnHoleReset()
 	{
 		totalBonusTokens = 0;
+		seed = 0;
 		if( spawners.Length > 0 )
 		{
 			var gameState = GolfFlowController.GetGameState();

@@ -130,8 +130,10 @@ public class CourseData : MonoBehaviour
 
         if (nameToUse == ThemeName.Default)
         {
-            // The default theme is fetched every time and is not cached by name.
+            // The default theme is fetched every time; its name is kept, so a named theme asked
+            // for after it is loaded again.
             cachedTheme = ThemeManager.GetDefaultTheme();
+            cachedThemeName = nameToUse;
         }
         else if (cachedTheme == null || cachedThemeName != nameToUse)
         {

@@ -14,6 +14,12 @@ public class HitSharkFinLandAchievement : MonoBehaviour
 	}
 	
 	// ----------------------------------------------------------------
+	void OnDestroy()
+	{
+		Golfer.onSwingTaken -= ResetCounter;
+	}
+	
+	// ----------------------------------------------------------------
 	void OnTriggerCollision(Collision collision)
 	{
 		hitsThisShot++;

@@ -30,7 +30,9 @@ public class Hole : MonoBehaviour {
             holeFlag = (HoleFlag) ObjectPoolManager.InstantiatePooled( flagPrefab, transform.position, Quaternion.identity ).GetComponent<HoleFlag>();
         }
         
-        holeFlag.HoleStarted();
+        if ( holeFlag != null ) {
+            holeFlag.HoleStarted();
+        }
         
         // This records whether a free mulligan and how many "Balls" are available at hole start,
         // for the hole-end event.
@@ -40,7 +42,9 @@ public class Hole : MonoBehaviour {
     
     //=========================================================================
     public void OnHoleFinished() {
-        holeFlag.HoleFinished();
+        if ( holeFlag != null ) {
+            holeFlag.HoleFinished();
+        }
         
         // Null when nothing has subscribed.
         if ( onHoleFinished != null ) {

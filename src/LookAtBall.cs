@@ -60,18 +60,19 @@ public class LookAtBall : MonoBehaviour {
         if ( reverse ) { r = -r; }
         
         Quaternion rotation = Quaternion.LookRotation(r, transform.up);
-        // LookRotation gives world angles, but the result goes to localRotation, so the parent's
-        // euler angles are subtracted per axis.
-        Vector3 parentOffset = Vector3.zero;
+        // LookRotation gives a world rotation, but the result goes to localRotation, so it is
+        // taken into the parent's space.
+        Quaternion parentOffset = Quaternion.identity;
         if (transform.parent != null)
         {
-            parentOffset = transform.parent.rotation.eulerAngles;
+            parentOffset = transform.parent.rotation;
         }
+        Vector3 localAngles = (Quaternion.Inverse(parentOffset) * rotation).eulerAngles;
         
         // An axis whose flag is off keeps its current local angle.
-        if ( x ) { currentRotation.x = rotation.eulerAngles.x - parentOffset.x;}
-        if ( y ) { currentRotation.y = rotation.eulerAngles.y - parentOffset.y;}
-        if ( z ) { currentRotation.z = rotation.eulerAngles.z - parentOffset.z;}
+        if ( x ) { currentRotation.x = localAngles.x;}
+        if ( y ) { currentRotation.y = localAngles.y;}
+        if ( z ) { currentRotation.z = localAngles.z;}
 
         targetRotation.eulerAngles = currentRotation;
     }  

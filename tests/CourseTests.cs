@@ -222,6 +222,36 @@ public class CourseTests
 	}
 
 	[Fact]
+	public void AHoleWithoutAFlagRecordsItsStartAndFinishes()
+	{
+		using (Course course = Play(delegate(GameObject scene) { scene.GetComponentInChildren<Hole>().flagPrefab = null; }))
+		{
+			Assert.True(GameState.State.EventHoleEnd().MulliganFree);
+			Ball ball = Place();
+			Shoot(ball);
+			MoveTo(ball, course.cup.transform.position);
+			course.cup.SendMessage("OnTriggerEnter", ball.collider);
+			Assert.True(GameState.State.LatestHole.holeCompleted);
+		}
+	}
+
+	[Fact]
+	public void ALookerUnderAParentTurnedAboutTwoAxesFacesTheStartingBox()
+	{
+		LookAtBall looker = null;
+		using (Course course = Play(delegate(GameObject scene)
+		{
+			GameObject statue = Child(scene, "Statue", new Vector3(3f, 2f, 4f));
+			statue.transform.rotation = Quaternion.Euler(30f, 60f, 0f);
+			looker = Child(statue, "Head", new Vector3(3f, 2f, 4f)).AddComponent<LookAtBall>();
+		}))
+		{
+			Game.Frames(5);
+			Near(-looker.transform.position.normalized, looker.transform.forward);
+		}
+	}
+
+	[Fact]
 	public void HoleEdgePullsTheBallHarderNearerTheCup()
 	{
 		HoleEdgeTrigger edge = null;
@@ -344,6 +374,8 @@ public class CourseTests
 			cannon.exitNode = Child(cannon.gameObject, "Muzzle", new Vector3(0f, 2.6f, 6f)).transform;
 			cannon.travelSpeed = 10f;
 			cannon.exitSpeed = 12f;
+			// A second cannon on the hole, which the ball does not go through.
+			UnityEngine.Object.Instantiate(cannon.gameObject, new Vector3(4f, 0.6f, 2f), Quaternion.identity);
 		}))
 		{
 			Ball ball = Place();
