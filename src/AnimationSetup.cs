@@ -109,7 +109,7 @@ public class AnimationSetup : MonoBehaviour
 			set
 			{
 				state = value;
-				if (state != null) normalizedTime = time / state.length;
+				if (state != null && state.length > 0.0f) normalizedTime = time / state.length;
 			}
 		}
 		

@@ -14,7 +14,7 @@ public class DeltaRealtimeUpdater : MonoBehaviour {
 	
 	void Start () {
 		this.wasLongFrame = false;
-		this.lastTime = 0;
+		this.lastTime = Time.realtimeSinceStartup;
 		DeltaRealtime.deltaRealtime = 0;
 	}
 	

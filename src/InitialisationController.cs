@@ -115,11 +115,16 @@ public class InitialisationController : MonoBehaviour
                     parameters[index].Instance = CachedUniqueTagObjectMap.GetObject(parameters[index].prefab.tag);
                 }
 
-                // A new instance is created only when none exists and the entry is activated. With
-                // activated false and no instance, the next steps read a null Instance.
+                // A new instance is created only when none exists and the entry is activated. An
+                // entry left without an instance is skipped.
                 if (parameters[index].Instance == null && parameters[index].activated)
                 {
                     parameters[index].Instantiate();
+                }
+
+                if (parameters[index].Instance == null)
+                {
+                    continue;
                 }
 
                 if (parameters[index].dontDestroyOnLoad)

@@ -141,8 +141,11 @@ public class InputManager : MonoBehaviour
         // Hover data counts as valid only in mouse mode.
         nextHoverData.valid = (this.inputType == InputType.MouseInput);
         
-        this.hoverData.valid = false;
-        this.inputDataPool.Add(this.hoverData);
+        if (this.hoverData != null)
+        {
+            this.hoverData.valid = false;
+            this.inputDataPool.Add(this.hoverData);
+        }
         
         this.hoverData = nextHoverData;
     }
@@ -294,7 +297,7 @@ public class InputManager : MonoBehaviour
                 InputData newInputData = this.GetNewInputData(touch);
 				
                 // Matches by fingerId against last frame's data. A previous record that has ended
-                // does not carry its time forward.
+                // does not carry its time or positions forward.
                 foreach (InputData inputData in this.oldInputDataList)
                 {
                     if (inputData.id == newInputData.id)
@@ -303,12 +306,12 @@ public class InputManager : MonoBehaviour
 							&& inputData.phase != TouchPhase.Canceled)
                         {
                             newInputData.totalTime = inputData.totalTime + newInputData.deltaTime;
+
+                            newInputData.startPosition = inputData.startPosition;
+                            newInputData.totalDeltaPosition = newInputData.position - newInputData.startPosition;
+
+                            newInputData.deltaPosition = newInputData.position - inputData.position;
                         }
-
-                        newInputData.startPosition = inputData.startPosition;
-                        newInputData.totalDeltaPosition = newInputData.position - newInputData.startPosition;
-
-                        newInputData.deltaPosition = newInputData.position - inputData.position;
                     }
                 }
                 

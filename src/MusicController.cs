@@ -96,6 +96,7 @@ public class MusicController : MonoBehaviour {
 			}
 				
 			internalFadeInLength = fadeInLength;
+			nextInternalFadeInLength = fadeInLength;
 			internalFadeOutLength = fadeOutLength;
 			
 			musicControllerInstance = this;
@@ -313,8 +314,7 @@ public class MusicController : MonoBehaviour {
 		internalFadeInLength = nextInternalFadeInLength;
 		nextInternalFadeInLength = fadeInLength;
 		
-		// Checks nextTrack but plays newTrack, so a null nextTrack leaves the music stopped.
-		if ( nextTrack != null )
+		if ( newTrack != null )
 		{
 			musicSource.clip = newTrack;
 			musicSource.loop = loopNext;
@@ -427,6 +427,7 @@ public class MusicController : MonoBehaviour {
 			{
 				CutToNextTrack();
 				fadeState = FadeState.FadeIn;
+				fadeScale = 0;
 			}
 			
 			SetMusicVolume();

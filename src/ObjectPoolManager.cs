@@ -176,10 +176,12 @@ public class ObjectPoolManager : MonoBehaviour
             }
             else
             {
-                // Unlike the single-argument overload, nothing is destroyed here when no manager
-                // exists; the object is simply left alone.
                 poolManager.InternalDestroy(obj);
             }
+        }
+        else if (obj != null)
+        {
+            Destroy(obj, delay);
         }
     }
     #endregion

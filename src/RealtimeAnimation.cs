@@ -139,7 +139,7 @@ public class RealtimeAnimation : MonoBehaviour
 			for (int i = 0; i < animationStates.Length; ++i)
 			{
 				AnimationState state = animationStates[i];
-				if (!state.enabled) continue;
+				if (state == null || !state.enabled) continue;
 
 				// get animation timewarp delta timestep
 				float dt = (cappedRealtimeAnimation ? DeltaRealtime.deltaRealtimeCapped : DeltaRealtime.deltaRealtime);

@@ -182,9 +182,8 @@ public class RecycleObject : MonoBehaviour
             audioSource = GetComponentInChildren<AudioSource>();
         }
 
-        if (onSoundEnd && audioSource != null)
+        if (onSoundEnd && audioSource != null && audioSource.clip != null)
         {
-            // Throws if the audio source has no clip assigned.
             longestDelay = Mathf.Max(longestDelay, audioSource.clip.length);
             shortestDelay = Mathf.Min(shortestDelay, audioSource.clip.length);
             delayFound = true;

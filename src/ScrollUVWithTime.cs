@@ -41,6 +41,11 @@ public class ScrollUVWithTime : MonoBehaviour {
 		}
 	}
 	
+	void OnDestroy()
+	{
+		Destroy( defaultProperties );
+	}
+	
 	// Update is called once per frame
 	void Update ()
 	{

@@ -126,6 +126,23 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void AFingerThatTouchesAgainRightAfterLiftingStartsANewTouch()
+	{
+		Game.Reset();
+		Input.SetTouches(new Touch { fingerId = 1, position = new Vector2(100f, 100f), phase = TouchPhase.Began });
+		Game.Frames(1);
+		Input.SetTouches(new Touch { fingerId = 1, position = new Vector2(200f, 100f), phase = TouchPhase.Ended });
+		Game.Frames(1);
+		Input.SetTouches(new Touch { fingerId = 1, position = new Vector2(300f, 100f), phase = TouchPhase.Began });
+		Game.Frames(1);
+		InputData touch = InputManager.inputData[0];
+		Input.SetTouches();
+		Assert.Equal(new Vector3(300f, 100f, 0f), touch.startPosition);
+		Assert.Equal(Vector3.zero, touch.totalDeltaPosition);
+		Assert.Equal(Vector3.zero, touch.deltaPosition);
+	}
+
+	[Fact]
 	public void APowerBallTakesABallsItemOnTheFirstShotOnly()
 	{
 		Golfer golfer = StartHole();

@@ -26,6 +26,8 @@ public class PoolTests
 		RecycleObject recycle = sparks.AddComponent<RecycleObject>();
 		recycle.onTimeout = true;
 		recycle.timeout = 0.5f;
+		// An audio source with no clip yet gives no delay of its own.
+		sparks.AddComponent<AudioSource>();
 		GameObject spawnerObject = GameObject.CreatePrefab("Spawner");
 		SpawnObject spawner = spawnerObject.AddComponent<SpawnObject>();
 		spawner.spawnObject = sparks;
@@ -36,7 +38,9 @@ public class PoolTests
 		GameObject second = spawner.Spawn();
 		Assert.NotSame(first, second);
 		Assert.Same(DynamicBin.GetInstance().transform, first.transform.parent);
-		Game.Frames(30);
+		Game.Frames(20);
+		Assert.True(first.activeSelf && second.activeSelf);
+		Game.Frames(10);
 		Assert.False(first.activeSelf || second.activeSelf);
 		Assert.Equal("Sparks Pool", first.transform.parent.name);
 
@@ -98,6 +102,39 @@ public class PoolTests
 		}
 	}
 
+	static InitialisationParameters Entry(GameObject controller, string prefabName, bool activated)
+	{
+		GameObject go = GameObject.CreatePrefab("InitialiseParameters_" + prefabName);
+		go.transform.parent = controller.transform;
+		InitialisationParameters entry = go.AddComponent<InitialisationParameters>();
+		entry.prefab = GameObject.CreatePrefab(prefabName);
+		entry.uniquelyTagged = false;
+		entry.activated = activated;
+		return entry;
+	}
+
+	[Fact]
+	public void ALaterScenesControllerSpawnsItsActivatedEntriesUnderTheFirst()
+	{
+		Game.Reset();
+		GameObject later = GameObject.CreatePrefab("InitialisationController");
+		InitialisationController controller = later.AddComponent<InitialisationController>();
+		controller.initialisationOrder = new InitialisationParameters[] { Entry(later, "Unused", false), Entry(later, "Signpost", true) };
+		Engine.AddScene(later);
+		Game.Frames(1);
+		GameObject signpost = controller.initialisationOrder[1].Instance;
+		try
+		{
+			Assert.True(controller.initialisationOrder[0].Instance == null);
+			Assert.True(signpost != null);
+			Assert.Same(Game.Flow.transform.parent, signpost.transform.parent);
+		}
+		finally
+		{
+			UnityEngine.Object.Destroy(signpost);
+		}
+	}
+
 	[Fact]
 	public void TagCacheFindsATaggedObjectAgainOnceTheCachedOneIsGone()
 	{
@@ -118,9 +155,15 @@ public class PoolTests
 		Game.Reset();
 		GameObject flag = GameObject.CreatePrefab("Flag");
 		Animation animation = Animated(flag, "Wave", 1f);
-		flag.AddComponent<RealtimeAnimation>();
+		AnimationClip missing = new AnimationClip();
+		missing.name = "Missing";
+		// A listed clip that the animation lacks is passed over.
+		flag.AddComponent<RealtimeAnimation>().specificAnimations = new AnimationClip[] { missing, animation["Wave"].clip };
+		// An updater in a scene loaded long after launch counts its first frame from its start.
+		flag.AddComponent<DeltaRealtimeUpdater>();
 		Engine.AddScene(flag);
 		Game.Frames(1);
+		Assert.Equal(0f, DeltaRealtime.deltaRealtime);
 		animation.Play("Wave");
 		PauseGameControl.PauseStatic();
 		try

@@ -101,27 +101,34 @@ public class PresentationTests
 	}
 
 	[Fact]
-	public void MusicFadesOutIntoANewTrackAndCutsStraightToAnother()
+	public void MusicFadesOutIntoANewTrackCutsStraightToAnotherAndFadesInAGivenOne()
 	{
 		Game.Reset();
 		Game.FromHost(Settings(true, true));
 		AudioSource source = Music().musicSource;
 		Assert.True(source.isPlaying);
 
+		// A jingle over the music sets the next fade-in to 2 s; the new track takes it, from silence.
 		AudioClip theme = AudioClip.Create("theme", 441000, 1, 44100, false);
+		AudioClip jingle = AudioClip.Create("jingle", 44100, 1, 44100, false);
+		Music().StopAndPlayOneShot(jingle, 2f);
 		Music().FadeInNewTrack(theme, true);
 		Engine.RunSeconds(1f);
 		Assert.NotSame(theme, source.clip);
 		Assert.InRange(source.volume, 0.7f, 0.9f);
 		Engine.RunSeconds(4.1f);
 		Assert.Same(theme, source.clip);
-		Assert.True(source.isPlaying && source.loop);
+		Assert.True(source.isPlaying && source.loop && !source.mute);
+		Assert.InRange(source.volume, 0f, 0.2f);
+		Engine.RunSeconds(2f);
 		Assert.Equal(1f, source.volume);
 
-		AudioClip jingle = AudioClip.Create("jingle", 44100, 1, 44100, false);
 		Music().CutToNewTrack(jingle, false);
 		Assert.Same(jingle, source.clip);
 		Assert.True(source.isPlaying && !source.loop);
+		Music().FadeIn(theme);
+		Assert.Same(theme, source.clip);
+		Assert.True(source.isPlaying);
 	}
 
 	[Fact]
