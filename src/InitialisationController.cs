@@ -158,7 +158,7 @@ public class InitialisationController : MonoBehaviour
             // wait for it instead of running at once.
             InitialisationController.postLoadingCalled = false;
             InitialisationController.instance.SpawnPrefabs(this.initialisationOrder, true);
-            CachedUniqueTagObjectMap.AquireCachedObjects (this.cacheTagsList.ToArray());
+            CachedUniqueTagObjectMap.AquireCachedObjects (InitialisationController.instance.cacheTagsList.ToArray());
 			return;
 		}
 		InitialisationController.instance = this;
