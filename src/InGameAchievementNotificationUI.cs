@@ -96,6 +96,7 @@ public class InGameAchievementNotificationUI : MonoBehaviour
             if(TitleSplit == null)
             {
                 uiAchievementTitle[x].text = string.Empty;
+                continue;
             }
 
             if(x >= uiAchievementTitle.Length - 1 || TitleSplit == string.Empty )

@@ -38,6 +38,10 @@ public class PowerupPurchaseWindow : MonoBehaviour {
         if ( IsDisplayed() && powerupButton == this.powerupButton ) {
             OnDismiss( true );
         } else {
+            // A button that shared this window gets its layer back before the window is rebound.
+            if ( IsDisplayed() ) {
+                this.powerupButton.gameObject.SetLayerRecursively( originialLayer );
+            }
             this.powerupButton = powerupButton;
             gameObject.SetLayerRecursively( originialLayer );
                         
@@ -87,7 +91,9 @@ public class PowerupPurchaseWindow : MonoBehaviour {
     }
     
     public void OnDismiss( bool forceDismiss ) {
-        openedWindow = null;
+        if ( openedWindow == this ) {
+            openedWindow = null;
+        }
         gameObject.SetLayerRecursively( disabledLayer );
         
         if ( powerupButton != null ) {

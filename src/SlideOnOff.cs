@@ -70,11 +70,12 @@ public class SlideOnOff : MonoBehaviour
 			// A null slideOff disables the object immediately in the next Update. Otherwise it
 			// waits until the OFF clip reaches its end.
 			if( slideOff == null || animation[slideOffName].normalizedTime >= 1.0f ) {
+				// Cleared here, so an object re-enabled or taken from the pool again is not turned off
+				// again on its next Update.
+				disabling = false;
 				if( objectPooled == false ) {
 					// turn off
 					gameObject.transform.parent = null; // don't reset the parent unless not poooled
-					// This runs every frame while disabling is true. Once the object is inactive,
-					// Update stops, so it runs once; SlideOn clears the flag for the next showing.
 					gameObject.SetActiveRecursivelyNoAlloc(false);
 				}else {
 					ObjectPoolManager.DestroyPooled( gameObject );
@@ -154,7 +155,16 @@ public class SlideOnOff : MonoBehaviour
 		// early out if it is already on and set to not flick twice
 		if( ignoreDoubleSlides == true && animation[slideOnName].enabled == true ) {
 			// Returns the remaining ON time so callers can chain without restarting the clip.
-			return Mathf.Max( 0.0f, animation[slideOnName].length - animation[slideOnName].time );
+			float onTimeLeft = Mathf.Max( 0.0f, animation[slideOnName].length - animation[slideOnName].time );
+			// The automatic slide off cancelled above is set again for the rest of the ON.
+			if( automaticSlideOff == true ) {
+				if( realTime == false ) {
+					Invoke( "SlideOff", additionalOnTime + onTimeLeft );
+				}else {
+					realTimeSlideOffTimer = additionalOnTime + onTimeLeft;
+				}
+			}
+			return onTimeLeft;
 		}
 		
 		// play on animation - in case the animation is midway through it sets it to begin first

@@ -95,14 +95,12 @@ public class UIButton : MonoBehaviour
         InitialisationController.UnregisterPostLoadMessageObject(OnPostLoad);
     }
 
-    /// <summary>
-    /// onCanceledEvent is not initialised here, unlike the other events.
-    /// </summary>
     public void OnPostLoad()
     {
         onTappedEvent.InitialiseInvokers();
         onDownEvent.InitialiseInvokers();
         onUpEvent.InitialiseInvokers();
+        onCanceledEvent.InitialiseInvokers();
         onStationaryEvent.InitialiseInvokers();
         onMovedEvent.InitialiseInvokers();
         onHoverBeginEvent.InitialiseInvokers();

@@ -127,10 +127,10 @@ public class UIElement : MonoBehaviour
 	
 	void Initialise ()
 	{
-		// Disable before transitions are resumed, so a start-disabled element snaps without
-		// playing an animation.
+		// An instant disable, so a start-disabled element snaps to its disabled pose without
+		// playing the animation when transitions resume.
 		if (startDisabled) {
-			Disable ();
+			Disable (true);
 		}
 
 		suspendTransitions = false;

@@ -171,7 +171,9 @@ public class UIMenuManager : MonoBehaviour
 		}
 		if (this.defaultMenu != null)
 		{
-			if (!this.menusDirectory.ContainsValue(this.defaultMenu))
+			// Looked up by name, as the directory is keyed, so a prefab whose instance is already
+			// registered is shown as that instance.
+			if (!this.menusDirectory.ContainsKey(this.defaultMenu.name))
 			{
 				Debug.LogWarning(string.Concat(new string[]
 				{

@@ -49,7 +49,7 @@ public class UnityEvent
 			return " ()";
 		}
 		// Example: int and string give " ( Int32, String )".
-		string text = " ( ";
+		string text = " (";
 		bool flag = true;
 		for (int i = 0; i < this.parameterTypes.Length; i++)
 		{

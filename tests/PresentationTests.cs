@@ -266,6 +266,10 @@ public class PresentationTests
 			Game.FromHost("{'Message':1016,'Config':{'Achievement':" + Achievement(2).Replace("Yoga", "Hole in one") + "}}");
 			Assert.Equal("Hole in one", popup.uiAchievementTitle[0].text);
 			Assert.True(popup.animationNode.isPlaying);
+
+			// One without a title shows a blank title.
+			Game.FromHost("{'Message':1016,'Config':{'Achievement':" + Achievement(2).Replace("'Title':'Yoga'", "'Title':null") + "}}");
+			Assert.Equal(string.Empty, popup.uiAchievementTitle[0].text);
 		}
 	}
 

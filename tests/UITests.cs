@@ -227,6 +227,10 @@ public class UITests
 			Assert.Equal("VersusScreen", menus.GetCurrentMenu().name);
 			Assert.False(logo.gameObject.activeSelf);
 			Assert.True(menus.Transitioning);
+			menus.TransitionToMenu("MiniGoalsScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Push, UIMenuManager.TransitionOptions.BothInstant);
+			menus.PopMenu();
+			Assert.Equal("VersusScreen", menus.GetCurrentMenu().name);
+			Assert.False(logo.gameObject.activeSelf);
 		}
 		finally
 		{
@@ -235,6 +239,51 @@ public class UITests
 			goals.transitions = new UIMenu.UIMenuTransition[0];
 			Object.Destroy(animation);
 		}
+	}
+
+	[Fact]
+	public void ADefaultMenuGivenAsThePrefabOfARegisteredMenuIsShownOnStart()
+	{
+		Game.Reset();
+		UIMenuManager menus = UIMenuManager.GetInstance();
+		GameObject prefab = GameObject.CreatePrefab("DefaultScreen");
+		UIMenu defaultMenu = prefab.AddComponent<UIMenu>();
+		GameObject go = GameObject.CreatePrefab("OtherMenuManager");
+		UIMenuManager other = go.AddComponent<UIMenuManager>();
+		other.menuTransform = go.transform;
+		other.menusPrefabs = new GameObject[] { prefab };
+		other.defaultMenu = defaultMenu;
+		try
+		{
+			Engine.AddScene(go);
+			Assert.Equal("DefaultScreen", other.GetCurrentMenu().name);
+			Assert.NotSame(defaultMenu, other.GetCurrentMenu());
+		}
+		finally
+		{
+			Object.Destroy(go);
+			typeof(UIMenuManager).GetField("uiMenuManagerInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, menus);
+		}
+	}
+
+	[Fact]
+	public void APowerupWindowSharedByTwoButtonsGivesTheFirstItsLayerBackWhenTheSecondOpensIt()
+	{
+		Game.Reset();
+		PowerupButton first = Game.MulliganButton().hudButton;
+		PowerupButton second = Game.MulliganButton().hudButton;
+		PowerupPurchaseWindow window = first.purchaseWindow;
+		window.transform.parent = null;
+		second.purchaseWindow = window;
+		int buttons = LayerMask.NameToLayer("Buttons UI");
+		first.gameObject.layer = second.gameObject.layer = buttons;
+
+		// Each button's tap toggles the window.
+		first.ToggleWindow();
+		second.ToggleWindow();
+		Assert.True(window.IsDisplayed());
+		Assert.Equal(buttons, first.gameObject.layer);
+		Assert.Equal(LayerMask.NameToLayer("Disabled"), second.gameObject.layer);
 	}
 
 	[Fact]
@@ -322,10 +371,16 @@ public class UITests
 		Engine.AddScene(popup);
 
 		slide.SlideOn();
+		Game.Frames(3);
+		// A second slide on while the first plays is ignored, and the automatic slide off still comes.
+		slide.ignoreDoubleSlides = true;
+		slide.SlideOn();
 		Game.Frames(15);
 		Assert.False(popup.activeSelf);
 
 		popup.SetActive(true);
+		Game.Frames(1);
+		Assert.True(popup.activeSelf);
 		slide.SlideOn();
 		Game.Frames(3);
 		Assert.True(popup.activeSelf);
