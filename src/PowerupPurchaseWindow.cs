@@ -38,9 +38,10 @@ public class PowerupPurchaseWindow : MonoBehaviour {
         if ( IsDisplayed() && powerupButton == this.powerupButton ) {
             OnDismiss( true );
         } else {
-            // A button that shared this window gets its layer back before the window is rebound.
+            // A button that shared this window is dismissed, so it gets its layer back, before the
+            // window is rebound.
             if ( IsDisplayed() ) {
-                this.powerupButton.gameObject.SetLayerRecursively( originialLayer );
+                OnDismiss( true );
             }
             this.powerupButton = powerupButton;
             gameObject.SetLayerRecursively( originialLayer );
