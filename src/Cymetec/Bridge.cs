@@ -211,9 +211,7 @@ namespace Cymetec
         public static DataBase NewDefaultBridgeDataBase()
         {
             Type bridgeDataType = _target.GetBridgeDataType();
-            DataBase bridgeDataBase = (DataBase)Activator.CreateInstance(bridgeDataType);
-            
-            return bridgeDataBase;
+            return (DataBase)Activator.CreateInstance(bridgeDataType);
         }
 		
         /// <summary>
@@ -797,7 +795,7 @@ namespace Cymetec
             
             DataBase optimizedData = _target.GetOptimizedBridgeData(data);
             
-			string JSON = JsonWriter.Serialize (optimizedData);
+			string json = JsonWriter.Serialize (optimizedData);
 			
 			BridgeLog ("<--" + ((BridgeMessage)data.GetMessage()).ToString());
 			
@@ -807,7 +805,7 @@ namespace Cymetec
                 return;
 			}
 			
-			_sharedBridge.SendMessageFromUnity (JSON);
+			_sharedBridge.SendMessageFromUnity (json);
 		}
 		
 		/// <summary>
@@ -1163,7 +1161,7 @@ namespace Cymetec
 		}
 		
 		public delegate void CompleteMessageCallback(string s);
-		public delegate void BoolCallback(bool foo);
+		public delegate void BoolCallback(bool value);
         public delegate void SimpleCallback();
 
         public interface IBridgeImpl
