@@ -13,9 +13,7 @@ public class LocalPlay
 {
     static FieldInfo[] GetFields(object obj)
     {
-        Type t = obj.GetType();
-        FieldInfo[] fields = t.GetFields();
-        return fields;
+        return obj.GetType().GetFields();
     }
 
     static bool ObjectContainsFieldName(object obj, string name)
@@ -53,17 +51,17 @@ public class LocalPlay
             throw new System.ArgumentNullException("null oldConfig");
         }
 		
-        var Players = oldConfig.Players;
-        if (Players.Count == 0)
+        var players = oldConfig.Players;
+        if (players.Count == 0)
         {
             throw new System.ArgumentException("0 players");
         }
 		
-        for (int i = 0; i < Players.Count; i++)
+        for (int i = 0; i < players.Count; i++)
         {
-            if (Players[i].IsPlayersTurn == true)
+            if (players[i].IsPlayersTurn == true)
             {
-                return Players[i];
+                return players[i];
             }
         }
         throw new System.InvalidOperationException("couldnt find current player");
@@ -198,31 +196,31 @@ public class LocalPlay
 
             // Advance players
             Player ply;
-            var d = newConfig.GetPlayers();
-            if (d != null && d.Count > 0)
+            var players = newConfig.GetPlayers();
+            if (players != null && players.Count > 0)
             {
                 // Seeds from the last entry, then takes the last player whose id is not "0". If
                 // every id is "0", the loop below changes nothing.
-                bool turn = d[d.Count - 1].IsPlayersTurn;
-                bool device = d[d.Count - 1].IsDevice;
-                for(int i=d.Count-1; i>=0; --i)
+                bool turn = players[players.Count - 1].IsPlayersTurn;
+                bool device = players[players.Count - 1].IsDevice;
+                for(int i=players.Count-1; i>=0; --i)
                 {
-                  if (d[i].PlayerId == "0")
+                  if (players[i].PlayerId == "0")
                   {
                      continue;
                   }
 
-                  turn = d[i].IsPlayersTurn;
-                  device = d[i].IsDevice;
+                  turn = players[i].IsPlayersTurn;
+                  device = players[i].IsDevice;
                   break;
                 }
 
                 // Shifts the turn and device flags forward by one among players whose id is not
                 // "0". The first such player gets the flags of the last one. Example: A, B, C with
                 // turn T, F, F become F, T, F, so the turn passes from A to B.
-                for (int i = 0; i < d.Count; ++i)
+                for (int i = 0; i < players.Count; ++i)
                 {
-                    ply = d[i];
+                    ply = players[i];
                     if (ply.PlayerId == "0")
                     {
                         continue;
