@@ -559,7 +559,7 @@ namespace Cymetec
 				return;
 			
 			//context: invalid player id is supplied in tournament mode.
-			if (!Util.Assert(playerList[playerIndex] != null && playerList[playerIndex].PlayerId != "0", "Bridge: UpdateAvatar: bogus player, possible because of a tournament game?"))
+			if (!Util.Assert(playerList[playerIndex] != null && playerList[playerIndex].PlayerId != PlayerIDStrings.INVALID_PLAYER_ID, "Bridge: UpdateAvatar: bogus player, possible because of a tournament game?"))
 				return;
 			
 			_target.UpdatePlayerAvatar (playerList[playerIndex], entry.Tex);	

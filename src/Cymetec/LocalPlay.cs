@@ -205,7 +205,7 @@ public class LocalPlay
                 bool device = players[players.Count - 1].IsDevice;
                 for(int i=players.Count-1; i>=0; --i)
                 {
-                  if (players[i].PlayerId == "0")
+                  if (players[i].PlayerId == PlayerIDStrings.INVALID_PLAYER_ID)
                   {
                      continue;
                   }
@@ -221,7 +221,7 @@ public class LocalPlay
                 for (int i = 0; i < players.Count; ++i)
                 {
                     ply = players[i];
-                    if (ply.PlayerId == "0")
+                    if (ply.PlayerId == PlayerIDStrings.INVALID_PLAYER_ID)
                     {
                         continue;
                     }

@@ -3,7 +3,7 @@ namespace Cymetec
 public class PlayerIDStrings
 {
 	/// <summary>
-	/// Same value as the literal id that ProgressGame skips when rotating turns.
+	/// The id of an empty seat, which ProgressGame skips when rotating turns.
 	/// </summary>
 	public const string INVALID_PLAYER_ID = "0";
 }
