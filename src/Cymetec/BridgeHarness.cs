@@ -144,7 +144,7 @@ namespace Cymetec
 		/// </summary>
 		private void SubmitCommand (string command)
 		{
-			GameObject target = GameObject.Find("BridgeObject");
+			GameObject target = GameObject.Find(Bridge.ImplFactory.ImplGameObjectName);
 			target.SendMessage("PassString", command);
 		}
 
@@ -281,7 +281,7 @@ namespace Cymetec
 			// The fixed winner id and device game status simulate an end-of-game result for
 			// testing.
 			results.WinningPlayerId = "1234567";
-			results.DeviceGameStatus = 5;
+			results.DeviceGameStatus = (int)WBDeviceGameStatus.WBDeviceGameStatusDeviceWon;
 
 			Bridge.SendDataFromUnity(turn_data);
 		}
