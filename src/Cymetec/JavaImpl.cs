@@ -48,12 +48,12 @@ namespace Cymetec
 			// The shared java bridge instance is obtained through the static getSharedBridge method
 			int sharedInstanceMethodId = JNI.GetStaticMethodID(classId, "getSharedBridge", "()Lcom/tornevik/bridge/JavaBridge;");
 			JNILog("sharedInstanceMethodId = " + sharedInstanceMethodId);
-			System.IntPtr sharedInstanceOjectId = JNI.CallStaticObjectMethod(classId, sharedInstanceMethodId);
-			JNILog("sharedInstanceId = " + sharedInstanceOjectId);
+			System.IntPtr sharedInstanceObjectId = JNI.CallStaticObjectMethod(classId, sharedInstanceMethodId);
+			JNILog("sharedInstanceId = " + sharedInstanceObjectId);
 			
 			// A global reference keeps the shared bridge object usable after this native frame
 			// returns.
-			_sharedBridgeInstanceId = JNI.NewGlobalRef(sharedInstanceOjectId);
+			_sharedBridgeInstanceId = JNI.NewGlobalRef(sharedInstanceObjectId);
 			JNILog("bridgeInstanceId = " + _sharedBridgeInstanceId);
 			
 			// Retrieve the operative methods by their name (and signature)
