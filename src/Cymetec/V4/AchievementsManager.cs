@@ -73,15 +73,15 @@ public class AchievementsManager
 			return;
 		}
 		
-		object obj = null;
-		if(!dict.TryGetValue("Message", out obj))
+		object message = null;
+		if(!dict.TryGetValue("Message", out message))
 		{
 			UnityEngine.Debug.Log("AchievementsManager ReceivedMessageFromBridge: can't get message from dictionary");
 			return;				
 		}
 		
 		// handle the message we spcifically want
-		BridgeMessage messageType = (BridgeMessage)((Int32)obj);		
+		BridgeMessage messageType = (BridgeMessage)((Int32)message);		
 		
 		// here are the messages
 		Dictionary<string, object> paramDict = DictionaryValueFromDictionary(dict, "Config");
@@ -132,10 +132,10 @@ public class AchievementsManager
 			return null;
 		}
 		
-		object oo = null;
-		if(dict.TryGetValue(key, out oo))
+		object value = null;
+		if(dict.TryGetValue(key, out value))
 		{
-			return oo as Dictionary<string,object>;
+			return value as Dictionary<string,object>;
 		}
 		return null;
 	}
@@ -147,10 +147,10 @@ public class AchievementsManager
 			return null;
 		}
 		
-		object oo = null;
-		if(dict.TryGetValue(key, out oo))
+		object value = null;
+		if(dict.TryGetValue(key, out value))
 		{
-			return oo as Dictionary<string,object>[];
+			return value as Dictionary<string,object>[];
 		}
 		return null;
 	}
