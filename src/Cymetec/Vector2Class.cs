@@ -32,8 +32,7 @@ namespace Cymetec
 		/// </summary>
 		public static implicit operator Vector2Class(UnityEngine.Vector2 vector)
 		{
-			Vector2Class instance = new Vector2Class(vector);
-			return instance;
+			return new Vector2Class(vector);
 		}
 	}
 }

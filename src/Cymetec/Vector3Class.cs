@@ -34,8 +34,7 @@ namespace Cymetec
 
 		public static implicit operator Vector3Class(UnityEngine.Vector3 vector)
 		{
-			Vector3Class instance = new Vector3Class(vector);
-			return instance;
+			return new Vector3Class(vector);
 		}
 	}
 	

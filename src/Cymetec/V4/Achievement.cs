@@ -144,8 +144,7 @@ public class Achievement
 	
 	public override String ToString()
 	{
-		string s = JsonWriter.Serialize(this);
-		return s;
+		return JsonWriter.Serialize(this);
 	}
 }
 }
