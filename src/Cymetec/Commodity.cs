@@ -27,10 +27,10 @@ namespace Cymetec
 			Quantity = item.Quantity;
 		}
 		
-		public Commodity (int mappedValue, int quantity, string Sku = "NOSKU", string name = "defaultUnknownName", decimal price = 0)
+		public Commodity (int mappedValue, int quantity, string sku = "NOSKU", string name = "defaultUnknownName", decimal price = 0)
 		{
 			this.Name = name;
-			this.IAPSku = Sku;
+			this.IAPSku = sku;
 			this.MappedValue = mappedValue;
 			this.Quantity = quantity;
 			this.Price = price;

@@ -84,7 +84,7 @@ public class ExceptionForwarding
     }
 
     // Unity log callback
-    private static void LogCallback(string name, string stack, LogType type)
+    private static void LogCallback(string message, string stack, LogType type)
     {
         // only handle Exception and Assert
         if (type != LogType.Exception && type != LogType.Assert)
@@ -95,7 +95,7 @@ public class ExceptionForwarding
         // Only Exception and Assert log entries get this far.
         Console.WriteLine("unhandled exception (log)");
 		
-        ForwardError(name, stack);		
+        ForwardError(message, stack);		
     }
 
     private static void ForwardError(string error, string stack)
