@@ -63,9 +63,6 @@ namespace Cymetec
 		CommandClientShowAd = 17,
 		CommandClientShowResignDialog = 18,
 		
-		/// <summary>
-		/// Identifier kept as written; renaming it changes every reference.
-		/// </summary>
 		CommnadClientLocalGameEnd = 19,
 
 		CommandClientTrackAchievementProgress = 20,
