@@ -44,7 +44,7 @@ namespace Cymetec
 		public string PriceAsString
 		{
 			get {
-				if (DenominationCommodityName == "US Dollar")
+				if (DenominationCommodityName == Cymetec.DenominationCommodityName.DenominationDollarUS)
 				{
 					return Price.ToString("F");
 				}
