@@ -5,9 +5,9 @@ public class AlignWithCamera : MonoBehaviour {
     public bool reverse;
 	
 	void Start() {
-        Camera cameraRotation = Camera.main;
-        Vector3 lookVector = cameraRotation.transform.forward;
-        Quaternion rotation = Quaternion.LookRotation(lookVector, cameraRotation.transform.up);
+        Camera mainCamera = Camera.main;
+        Vector3 lookVector = mainCamera.transform.forward;
+        Quaternion rotation = Quaternion.LookRotation(lookVector, mainCamera.transform.up);
         
         //lock y
         Vector3 eulerRotation = transform.rotation.eulerAngles;
