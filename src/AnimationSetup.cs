@@ -224,9 +224,9 @@ public class AnimationSetup : MonoBehaviour
 	/// Sorts by clip name, so every entry needs a clip; UpdateAttributes only builds entries from
 	/// states that have one.
 	/// </summary>
-	static System.Comparison<AnimationAttributes> au = delegate(AnimationAttributes attributes1, AnimationAttributes attrubutes2)
+	static System.Comparison<AnimationAttributes> compareByClipName = delegate(AnimationAttributes attributes1, AnimationAttributes attributes2)
 	{
-		return attributes1.Clip.name.CompareTo(attrubutes2.Clip.name);
+		return attributes1.Clip.name.CompareTo(attributes2.Clip.name);
 	};
 
 	/// <summary>
@@ -268,7 +268,7 @@ public class AnimationSetup : MonoBehaviour
 			}
 		}
 		
-		attributes.Sort(au);
+		attributes.Sort(compareByClipName);
 		animationAttributes = attributes.ToArray();
 	}
 
