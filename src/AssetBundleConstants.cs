@@ -116,9 +116,9 @@ public class AssetBundleConstants {
 		public string path;
 		public string name;
 
-		public Asset(string AssetPath)
+		public Asset(string assetPath)
 		{
-			path = AssetPath;
+			path = assetPath;
 			name = Path.GetFileNameWithoutExtension(path);
 		}
 	}
@@ -129,14 +129,14 @@ public class AssetBundleConstants {
 	/// </summary>
 	public static string GetAssetsArrayJson(string[] inputArray)
 	{
-		Asset[] array = new Asset[inputArray.Length];
+		Asset[] assets = new Asset[inputArray.Length];
 		int index = 0;
-		foreach (string item in inputArray) {
-			array[index] = new Asset(item);
+		foreach (string assetPath in inputArray) {
+			assets[index] = new Asset(assetPath);
 			index++;
 		}
 		
-		string json = JsonFx.Json.JsonWriter.Serialize(array);
+		string json = JsonFx.Json.JsonWriter.Serialize(assets);
 		Debug.Log(json);
 		return json;
 	}
