@@ -90,33 +90,33 @@ public class CameraTiltFromDeviceGyro : MonoBehaviour {
         diff.y *= tiltScalar.y;
         diff.z *= tiltScalar.z;
 
-        Vector3 dir = Vector3.zero;
+        Vector3 tilt = Vector3.zero;
 
-        dir.x = Mathf.Clamp(-diff.x, -maxTilt.x, maxTilt.x);
+        tilt.x = Mathf.Clamp(-diff.x, -maxTilt.x, maxTilt.x);
         // Gravity y drives rotation about z; the sign is flipped so the view tilts against the
         // device.
-        dir.z = Mathf.Clamp(-diff.y, -maxTilt.y, maxTilt.y);
+        tilt.z = Mathf.Clamp(-diff.y, -maxTilt.y, maxTilt.y);
 
-        Vector3 angle = transform.forward;
-        angle.y = 0f;
+        Vector3 heading = transform.forward;
+        heading.y = 0f;
         // When the camera looks straight down, forward has almost no horizontal part, so up is
         // used to pick the heading instead.
-        if (angle.magnitude < 0.001f)
+        if (heading.magnitude < 0.001f)
         {
-            angle.z = 1f;
-            angle = transform.up;
+            heading.z = 1f;
+            heading = transform.up;
         }
-        angle = angle.normalized;
+        heading = heading.normalized;
 
-        Quaternion rotation = Quaternion.LookRotation(angle);
+        Quaternion rotation = Quaternion.LookRotation(heading);
 
-        dir = rotation * dir;
+        tilt = rotation * tilt;
 
         Vector3 centre = transform.position;
         centre.y = 0f;
 
-        transform.RotateAround(xRotationPoint.position, new Vector3(1, 0, 0), dir.x);
-        transform.RotateAround(centre, new Vector3(0, 0, 1), dir.z);
+        transform.RotateAround(xRotationPoint.position, new Vector3(1, 0, 0), tilt.x);
+        transform.RotateAround(centre, new Vector3(0, 0, 1), tilt.z);
 
         Debug.DrawLine(centre, transform.position);
     }
