@@ -99,8 +99,8 @@ public class BallOnHoleEnter : MonoBehaviour
 		if(ballSunk == true && ball.ballRigidbody.isKinematic == false)
 		{
 			//push the ball away from the surface
-			Vector3 toObject = hole.transform.position - ball.transform.position;
-			toObject.y = 0.0f;
+			Vector3 toHole = hole.transform.position - ball.transform.position;
+			toHole.y = 0.0f;
 			Vector3 velocity = ball.ballRigidbody.velocity;
 			float yVelocity = velocity.y;
 			velocity.y = 0.0f;
@@ -110,12 +110,12 @@ public class BallOnHoleEnter : MonoBehaviour
 				// The ball bounces back only when it is beyond the hole radius plus its own radius
 				// and moving no more than about 0.3 in dot product toward the centre, meaning
 				// outward or tangential. The vertical velocity is kept.
-				if(toObject.magnitude > (hole.radius + ball.ballCollider.radius))
+				if(toHole.magnitude > (hole.radius + ball.ballCollider.radius))
 				{
 					/* Figure out where ball is in relation to hole, then only bounce if it is going over the edge of the hole */
-					float normalizedDot = Vector3.Dot(velocity.normalized, toObject.normalized);
+					float normalizedDot = Vector3.Dot(velocity.normalized, toHole.normalized);
 					if (normalizedDot <= 0.3f) {
-						velocity = Vector3.Reflect((1.0f-hole.holeSurface.settings.softnessBounceDamping) * velocity, toObject.normalized);
+						velocity = Vector3.Reflect((1.0f-hole.holeSurface.settings.softnessBounceDamping) * velocity, toHole.normalized);
 						ball.SendMessage("OnSoftSurfaceTrigger", hole.holeSurface, SendMessageOptions.DontRequireReceiver);
 						velocity.y = yVelocity;
 						ball.ballRigidbody.velocity = velocity;
