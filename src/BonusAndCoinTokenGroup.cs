@@ -81,10 +81,10 @@ public class BonusAndCoinTokenGroup : MonoBehaviour
 			// A negative seed would give a negative modulo and match no spawner.
 			if (seed < 0)
 				seed = 0;
-			List<TokenSpawner> notDestroyedToken = new List<TokenSpawner>(spawners.Length);
+			List<TokenSpawner> unusedSpawners = new List<TokenSpawner>(spawners.Length);
 			for ( int i = 0; i < spawners.Length; i++ )
 			{
-				notDestroyedToken.Add(spawners[i]);
+				unusedSpawners.Add(spawners[i]);
 			}
 			int count = spawners.Length;
 			// One bonus per hole, e.g. seed 7 with 3 spawners puts it on spawner 1.
@@ -95,7 +95,7 @@ public class BonusAndCoinTokenGroup : MonoBehaviour
 				{
 					spawners[i].tokenPrefab = bonusPrefab;
 					spawners[i].gameObject.SetActive(true);
-					notDestroyedToken.Remove(spawners[i]);
+					unusedSpawners.Remove(spawners[i]);
 					totalBonusTokens++;
 					break;
 				}
@@ -116,11 +116,11 @@ public class BonusAndCoinTokenGroup : MonoBehaviour
 			}
 			for ( int i = 0; i < spawners.Length; i++ )
 			{
-				if(holePickupCount > 0 && notDestroyedToken.Contains(spawners[i]))
+				if(holePickupCount > 0 && unusedSpawners.Contains(spawners[i]))
 				{
 					spawners[i].tokenPrefab = tokenCoinPrefab;
 					spawners[i].gameObject.SetActive(true);
-					notDestroyedToken.Remove(spawners[i]);
+					unusedSpawners.Remove(spawners[i]);
 					holePickupCount--;
 				}
 				if(holePickupCount == 0)
@@ -129,9 +129,9 @@ public class BonusAndCoinTokenGroup : MonoBehaviour
 				}
 			}
 			// Spawners chosen for neither bonus nor coin are hidden for this hole.
-			for ( int i = 0; i < notDestroyedToken.Count; i++ )
+			for ( int i = 0; i < unusedSpawners.Count; i++ )
 			{
-				notDestroyedToken[i].gameObject.SetActiveRecursivelyNoAlloc( false );
+				unusedSpawners[i].gameObject.SetActiveRecursivelyNoAlloc( false );
 			}
 		}
 	}
