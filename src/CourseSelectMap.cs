@@ -369,8 +369,8 @@ public class CourseSelectMap : MonoBehaviour
 
                 // Spreading the fingers lowers orthographicSize, which zooms in. Example: start
                 // size 1.5 with the fingers twice as far apart gives 0.75.
-                float Multiplier = (startZoomDistance / currentZoomDistance);
-                newZoom = (startZoomSize * Multiplier);
+                float multiplier = (startZoomDistance / currentZoomDistance);
+                newZoom = (startZoomSize * multiplier);
             }
             for (int t = 0; t < data.Count; ++t)
             {
