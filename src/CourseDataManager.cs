@@ -101,11 +101,11 @@ public class CourseDataManager : MonoBehaviour
         return instance.defaultCourseData;
     }
 
-    public static Theme GetThemeForCourseData(CourseData data, bool canUseHoleData)
+    public static Theme GetThemeForCourseData(CourseData data, bool canUseHoleTheme)
     {
         if (data != null)
         {
-            return data.GetTheme(canUseHoleData);
+            return data.GetTheme(canUseHoleTheme);
         }
         return null;
     }
