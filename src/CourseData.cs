@@ -378,7 +378,7 @@ public class CourseData : MonoBehaviour
             {
                 var diff1 = HoleDataManager.GetHoleDataForSceneName(hole1).difficulty;
                 var diff2 = HoleDataManager.GetHoleDataForSceneName(hole2).difficulty;
-                return ((int)diff1).CompareTo((int)diff2);
+                return diff1.CompareTo(diff2);
             });
         }
 
