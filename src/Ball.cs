@@ -308,13 +308,13 @@ public class Ball : MonoBehaviour
 		
 		if(ptype == PowerBallType.Floater && floaterEffectPrefab != null)
 		{
-			currentEffect = (GameObject)ObjectPoolManager.InstantiatePooled(floaterEffectPrefab, transform.position, Quaternion.identity);
+			currentEffect = ObjectPoolManager.InstantiatePooled(floaterEffectPrefab, transform.position, Quaternion.identity);
 			currentEffect.transform.parent = transform;
 		}
 		
 		if(ptype == PowerBallType.GemMagnet && gemMagnetEffectPrefab != null)
 		{
-			currentEffect = (GameObject)ObjectPoolManager.InstantiatePooled(gemMagnetEffectPrefab, transform.position, Quaternion.identity);
+			currentEffect = ObjectPoolManager.InstantiatePooled(gemMagnetEffectPrefab, transform.position, Quaternion.identity);
 			currentEffect.transform.parent = transform;
 		}
 		
@@ -333,7 +333,7 @@ public class Ball : MonoBehaviour
 	{
 		if (ballSpawnEffect != null)
 		{
-			GameObject go = (GameObject)ObjectPoolManager.InstantiatePooled(ballSpawnEffect, transform.position, Quaternion.identity);
+			GameObject go = ObjectPoolManager.InstantiatePooled(ballSpawnEffect, transform.position, Quaternion.identity);
 			go.transform.parent = transform;
 		}
 	}
