@@ -814,11 +814,11 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 
 	private static void SetCurrentFlowState()
 	{
-		// flag means a level load follows and music is set after it loads. flag2 means this state
-		// shows nothing and the flow moves on at once.
-		bool flag = false;
+		// When a level load follows, music is set after it loads. A state that shows nothing moves
+		// the flow on at once.
+		bool levelLoadFollows = false;
 		bool canUseHoleTheme = true;
-		bool flag2 = false;
+		bool moveOnAtOnce = false;
 		FlowState flowState = gameState.State.FlowState;
 		switch (flowState) {
 		case FlowState.CourseInfo:
@@ -835,12 +835,12 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 				}
 				CourseData courseDataForCourseID = CourseDataManager.GetCourseDataForCourseID((CourseData.CourseID)gameState.Config.CourseID);
 				UIMenu menu = UIMenuManager.GetInstance().GetMenu("CourseInfoScreen");
-				CourseInfoMenu component = menu.GetComponent<CourseInfoMenu>();
-				component.DisplayCourseInfo(courseDataForCourseID);
+				CourseInfoMenu courseInfoMenu = menu.GetComponent<CourseInfoMenu>();
+				courseInfoMenu.DisplayCourseInfo(courseDataForCourseID);
 				UIMenuManager.GetInstance().TransitionToMenu("CourseInfoScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Push);
 				break;
 			}
-			flag2 = true;
+			moveOnAtOnce = true;
 			break;
 		case FlowState.CourseSelection:
 			canUseHoleTheme = false;
@@ -849,56 +849,56 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		case FlowState.TournamentCourseSelection:
 		{
 			canUseHoleTheme = false;
-			bool flag3 = false;
+			bool holesFromMetadata = false;
 			// Defaults when the tournament gives no metadata: course 13 and seed 0.
-			int num = 13;
-			int num2 = 0;
+			int courseId = 13;
+			int seed = 0;
 			gameState.Config.GameCreatingAppVersion = 1;
 			TournamentMetaData tournament = gameState.Config.Tournament;
 			if (tournament != null && tournament.Metadata != null) {
 				// The seed comes from the tournament Id's hash, so entries of one tournament share
 				// a hole order within the same runtime.
-				num2 = tournament.Id.GetHashCode();
+				seed = tournament.Id.GetHashCode();
 				if (tournament.Metadata.ContainsKey("CourseId")) {
 					// int.Parse throws if the CourseId metadata is not a whole number.
-					num = int.Parse(tournament.Metadata["CourseId"]);
+					courseId = int.Parse(tournament.Metadata["CourseId"]);
 				}
 				if (tournament.Metadata.ContainsKey("Holes")) {
-					string text = tournament.Metadata["Holes"];
-					text = text.Trim();
-					if (text != null && text != string.Empty) {
+					string holeList = tournament.Metadata["Holes"];
+					holeList = holeList.Trim();
+					if (holeList != null && holeList != string.Empty) {
 						// Entries are split on commas with empty ones dropped, then trimmed, e.g.
 						// "a, b,,c" gives a, b, c.
-						string[] array = text.Split(new char[]
+						string[] holeScenes = holeList.Split(new char[]
 						{
 							','
 						}, StringSplitOptions.RemoveEmptyEntries);
-						if (array != null) {
-							for (int i = 0; i < array.Length; i++) {
-								array[i] = array[i].Trim();
+						if (holeScenes != null) {
+							for (int i = 0; i < holeScenes.Length; i++) {
+								holeScenes[i] = holeScenes[i].Trim();
 							}
 							gameState.Config.CourseHoles.Clear();
 							// The explicit hole list replaces the course's own scenes; CourseID is
 							// set alongside so theme and stats match.
-							gameState.Config.CourseHoles.AddRange(array);
-							gameState.Config.CourseID = num;
-							flag3 = true;
+							gameState.Config.CourseHoles.AddRange(holeScenes);
+							gameState.Config.CourseID = courseId;
+							holesFromMetadata = true;
 						}
 					}
 				}
 			}
-			if (!flag3) {
+			if (!holesFromMetadata) {
 				gameState.Config.CourseHoles.Clear();
 				// With no usable hole list, the course's scenes are chosen pseudo-randomly from
 				// the seed.
-				gameState.Config.CourseHoles.AddRange(CourseDataManager.GetCourseDataForCourseID((CourseData.CourseID)num).GetPseudoRandomCourseScenes(num2));
-				gameState.Config.CourseID = num;
+				gameState.Config.CourseHoles.AddRange(CourseDataManager.GetCourseDataForCourseID((CourseData.CourseID)courseId).GetPseudoRandomCourseScenes(seed));
+				gameState.Config.CourseID = courseId;
 			}
-			flag2 = true;
+			moveOnAtOnce = true;
 			break;
 		}
 		case FlowState.VersusScreen:
-			flag = true;
+			levelLoadFollows = true;
 			instance.StartCoroutine(instance.LoadLevel(gameState.Config.CourseHoles[gameState.GetCurrentHoleIndex(gameState.CurrentGolfer.GolfPlayer)]));
 			break;
 		case FlowState.PreTurnScorecard:
@@ -910,20 +910,20 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			// The pre-turn screen shows whenever mini goals are on. The post-turn screen shows
 			// only if a goal was reached; otherwise the flow moves on.
 			if (AchievementHelper.AreMinigoalsActivated() && (flowState == FlowState.PreTurnMiniGoalsScreen || (flowState == FlowState.PostTurnMiniGoalsScreen && AchievementHelper.HasAchievedGoal()))) {
-				UIMenu menu2 = uiManager.GetMenu("MiniGoalsScreen");
+				UIMenu miniGoalsMenu = uiManager.GetMenu("MiniGoalsScreen");
 				// The current background is kept only on a fresh pre-turn screen, not when
 				// restoring.
-				menu2.keepCurrentBackground = (flowState == FlowState.PreTurnMiniGoalsScreen && !gameState.IsRestoringGame);
-				uiManager.TransitionToMenu(menu2, UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
+				miniGoalsMenu.keepCurrentBackground = (flowState == FlowState.PreTurnMiniGoalsScreen && !gameState.IsRestoringGame);
+				uiManager.TransitionToMenu(miniGoalsMenu, UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
 			}
 			else {
-				flag2 = true;
+				moveOnAtOnce = true;
 			}
 			break;
 		case FlowState.PlayerOnHole:
 		{
 			GolfHole latestHole = gameState.State.LatestHole;
-			flag = true;
+			levelLoadFollows = true;
 			// On restore, a saved hole beyond the holes already on the scorecard is the one in
 			// progress, so that scene is loaded instead of the next one.
 			if (gameState.IsRestoringGame && latestHole != null && latestHole.holeIndex >= gameState.CurrentGolfer.GolfPlayer.ScoreCard.PlayedHoles.Count) {
@@ -941,15 +941,15 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		}
 		case FlowState.ReplayHole:
 		{
-			flag = true;
+			levelLoadFollows = true;
 			// The replay is of the previous hole: one less than the current index. With none
 			// played (index -1) or out of range, the flow moves on.
-			int num3 = gameState.GetCurrentHoleIndex(gameState.CurrentGolfer.GolfPlayer) - 1;
-			if (num3 >= 0 && num3 < gameState.Config.CourseHoles.Count) {
-				instance.StartCoroutine(instance.LoadLevel(gameState.Config.CourseHoles[num3]));
+			int replayHoleIndex = gameState.GetCurrentHoleIndex(gameState.CurrentGolfer.GolfPlayer) - 1;
+			if (replayHoleIndex >= 0 && replayHoleIndex < gameState.Config.CourseHoles.Count) {
+				instance.StartCoroutine(instance.LoadLevel(gameState.Config.CourseHoles[replayHoleIndex]));
 			}
 			else {
-				flag2 = true;
+				moveOnAtOnce = true;
 			}
 			break;
 		}
@@ -973,10 +973,10 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			ShowResultsScreen();
 			break;
 		}
-		if (!flag) {
+		if (!levelLoadFollows) {
 			SetThemeMusic(canUseHoleTheme);
 		}
-		if (flag2) {
+		if (moveOnAtOnce) {
 			// This recursion ends once a state that shows a screen or loads a level is reached.
 			ContinueGameFlow();
 		}
