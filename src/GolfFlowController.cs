@@ -129,9 +129,9 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			msg = config.UnreadMessages[config.UnreadMessages.Count - 1].Message;
 		}
 		ChatWindow.SetUnreadChatMessage(msg, config.UnReadMessageCount > 0);
-		WBDeviceGameStatus wBDeviceGameStatus = (WBDeviceGameStatus)gameState.Config.DeviceGameStatus;
+		WBDeviceGameStatus gameStatus = (WBDeviceGameStatus)gameState.Config.DeviceGameStatus;
 		// A finished game works out its winner up front so results screens have it.
-		if (wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusTied || wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceWon || wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceLost || wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceResigned || wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusOpponentResigned) {
+		if (gameStatus == WBDeviceGameStatus.WBDeviceGameStatusTied || gameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceWon || gameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceLost || gameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceResigned || gameStatus == WBDeviceGameStatus.WBDeviceGameStatusOpponentResigned) {
 			DetermineWinner();
 		}
 		PlayerBag.ForceEventOnInventoryChanged();
@@ -704,51 +704,49 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			Debug.LogError("GolfFlowController.DetermineWinner(): There aren't enough players to have a winner. gameState.Config.Players.Count = " + gameState.Config.Players.Count);
 			return;
 		}
-		GolfPlayer golfPlayer = gameState.Config.Players[0];
-		GolfPlayer golfPlayer2 = gameState.Config.Players[1];
+		GolfPlayer firstPlayer = gameState.Config.Players[0];
+		GolfPlayer secondPlayer = gameState.Config.Players[1];
 		// In online games the device player becomes the first side whatever its list position.
 		// Local games keep list order.
 		if (!gameState.Config.IsLocalGame) {
 			for (int i = 0; i < gameState.Config.Players.Count; i++) {
 				if (gameState.Config.Players[i].IsDevice) {
-					golfPlayer = gameState.Config.Players[i];
+					firstPlayer = gameState.Config.Players[i];
 				}
 				else {
-					golfPlayer2 = gameState.Config.Players[i];
+					secondPlayer = gameState.Config.Players[i];
 				}
 			}
 		}
-		WBDeviceGameStatus wBDeviceGameStatus = (WBDeviceGameStatus)gameState.Config.DeviceGameStatus;
+		WBDeviceGameStatus gameStatus = (WBDeviceGameStatus)gameState.Config.DeviceGameStatus;
 		// Resignations decide the winner before any score is added up.
-		if (wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceResigned) {
-			gameState.Results.MarkAsWon(golfPlayer2);
+		if (gameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceResigned) {
+			gameState.Results.MarkAsWon(secondPlayer);
 			return;
 		}
-		if (wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusOpponentResigned) {
-			gameState.Results.MarkAsWon(golfPlayer);
+		if (gameStatus == WBDeviceGameStatus.WBDeviceGameStatusOpponentResigned) {
+			gameState.Results.MarkAsWon(firstPlayer);
 			return;
 		}
-		List<GolfHole> allGolfHolesOfPlayer = gameState.GetAllGolfHolesOfPlayer(golfPlayer);
-		List<GolfHole> allGolfHolesOfPlayer2 = gameState.GetAllGolfHolesOfPlayer(golfPlayer2);
-		int num = 0;
-		int num2 = 0;
-		for (int j = 0; j < allGolfHolesOfPlayer.Count; j++) {
-			int totalScore = allGolfHolesOfPlayer[j].totalScore;
-			num += totalScore;
+		List<GolfHole> firstHoles = gameState.GetAllGolfHolesOfPlayer(firstPlayer);
+		List<GolfHole> secondHoles = gameState.GetAllGolfHolesOfPlayer(secondPlayer);
+		int firstPoints = 0;
+		int secondPoints = 0;
+		for (int j = 0; j < firstHoles.Count; j++) {
+			firstPoints += firstHoles[j].totalScore;
 		}
-		for (int k = 0; k < allGolfHolesOfPlayer2.Count; k++) {
-			int totalScore2 = allGolfHolesOfPlayer2[k].totalScore;
-			num2 += totalScore2;
+		for (int k = 0; k < secondHoles.Count; k++) {
+			secondPoints += secondHoles[k].totalScore;
 		}
 		// Higher point total wins, e.g. 12 against 9 wins for the first side; equal totals tie.
-		if (num == num2) {
+		if (firstPoints == secondPoints) {
 			gameState.Results.MarkAsTie();
 		}
-		else if (num > num2) {
-			gameState.Results.MarkAsWon(golfPlayer);
+		else if (firstPoints > secondPoints) {
+			gameState.Results.MarkAsWon(firstPlayer);
 		}
 		else {
-			gameState.Results.MarkAsWon(golfPlayer2);
+			gameState.Results.MarkAsWon(secondPlayer);
 		}
 	}
 
