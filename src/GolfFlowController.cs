@@ -222,21 +222,21 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		}
 		// Only non-local games fill these; which slot a player lands in depends on IsDevice, not
 		// on list order.
-		int num = 0;
-		int num2 = 0;
+		int devicePoints = 0;
+		int otherPoints = 0;
 		if (!gameState.Config.IsLocalGame) {
 			for (int i = 0; i < gameState.Config.Players.Count; i++) {
 				if (gameState.Config.Players[i].IsDevice) {
-					num = gameState.Config.Players[i].ScoreCard.CountPoints();
+					devicePoints = gameState.Config.Players[i].ScoreCard.CountPoints();
 				}
 				else {
-					num2 = gameState.Config.Players[i].ScoreCard.CountPoints();
+					otherPoints = gameState.Config.Players[i].ScoreCard.CountPoints();
 				}
 			}
 		}
 		// Device points minus the other player's points, e.g. 7 - 4 = 3. In a local game both stay
 		// 0, so the value is 0.
-		gameState.State.EventHoleEnd().ScoreDifferentialAtStart = num - num2;
+		gameState.State.EventHoleEnd().ScoreDifferentialAtStart = devicePoints - otherPoints;
 		GolfFlowController.ContinueGameFlow();
 	}
 
@@ -616,16 +616,16 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 				CoinToken.SetCoinPickupValue(gameState.Config.GetHolePickupValueForIndex(gameState.GetCurrentHoleIndex(GetLoadedLevelName())));
 				HoleData currentHoleData = HoleDataManager.GetCurrentHoleData();
 				if (currentHoleData != null) {
-					HoleEnd currentHoleData2 = GolfFlowController.GetGameState().State.EventHoleEnd();
-					currentHoleData2.Hole = currentHoleData.holeName;
+					HoleEnd holeEnd = GolfFlowController.GetGameState().State.EventHoleEnd();
+					holeEnd.Hole = currentHoleData.holeName;
 				}
-				bool flag = true;
+				bool startsNewHole = true;
 				ScorecardController.ShouldShowAdAfterTurn(false);
 				GolfHole latestHole = gameState.State.LatestHole;
 				// On restore with a saved hole, the new-hole setup below (HUD message, recorder
 				// reset, onStartHole) is skipped.
 				if (gameState.IsRestoringGame && latestHole != null) {
-					flag = false;
+					startsNewHole = false;
 					PersistentStateManager.RestoreStateForHole(latestHole);
 					if (onRestoreHole != null) {
 						onRestoreHole();
@@ -655,7 +655,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 						BallPlacement.ResetPlacement();
 					}
 				}
-				if (flag) {
+				if (startsNewHole) {
 					// The course's challenge achievement goes only on the first hole of a
 					// two-player, non-tournament game when the local player is not Players[0].
 					if (gameState.GetCurrentHoleIndex(loadedLevelName) == 0 && gameState.Config.Tournament == null && gameState.Config.NumPlayers == 2 && gameState.GetLocalGolfPlayer() != gameState.Config.Players[0]) {
