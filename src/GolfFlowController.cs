@@ -40,10 +40,10 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		if (gameState == null) {
 			return;
 		}
-		AudioController instance = AudioController.GetInstance();
-		instance.volumeControl.MuteMusic(!gameState.Config.MusicOn);
-		instance.volumeControl.MuteAllSound(!gameState.Config.SoundOn);
-		instance.volumeControl.SetVolume(1f);
+		AudioController audioController = AudioController.GetInstance();
+		audioController.volumeControl.MuteMusic(!gameState.Config.MusicOn);
+		audioController.volumeControl.MuteAllSound(!gameState.Config.SoundOn);
+		audioController.volumeControl.SetVolume(1f);
 	}
 
 	/// <summary>
@@ -51,16 +51,15 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	/// </summary>
 	private void StopAllSounds()
 	{
-		AudioController instance = AudioController.GetInstance();
-		instance.volumeControl.MuteMusic(true);
-		instance.volumeControl.MuteAllSound(true);
-		instance.volumeControl.SetVolume(0f);
+		AudioController audioController = AudioController.GetInstance();
+		audioController.volumeControl.MuteMusic(true);
+		audioController.volumeControl.MuteAllSound(true);
+		audioController.volumeControl.SetVolume(0f);
 	}
 
 	private void SkipToGameWithCourseID(CourseData.CourseID courseID)
 	{
-		CourseData courseDataForCourseID = CourseDataManager.GetCourseDataForCourseID(courseID);
-		StartCourse(courseDataForCourseID);
+		StartCourse(CourseDataManager.GetCourseDataForCourseID(courseID));
 	}
 
 	private static void LogAchievementCompleted(Achievement ach)
@@ -71,8 +70,8 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	private static void LogAchievementsSummaryUpdated(List<Achievement> achs)
 	{
 		if (achs != null) {
-			foreach (Achievement item in achs) {
-				Debug.Log("GameFlowController#OnAchievementsSummaryUpdated ach = " + item);
+			foreach (Achievement ach in achs) {
+				Debug.Log("GameFlowController#OnAchievementsSummaryUpdated ach = " + ach);
 			}
 		}
 	}
@@ -167,10 +166,10 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		// A tutorial starts from the default config; only sound and music come from the given
 		// config.
 		GolfTurnConfig golfTurnConfig = (GolfTurnConfig)Bridge.GetDefaultConfig();
-		GolfTurnConfig golfTurnConfig2 = config as GolfTurnConfig;
-		if (golfTurnConfig2 != null) {
-			golfTurnConfig.SoundOn = golfTurnConfig2.SoundOn;
-			golfTurnConfig.MusicOn = golfTurnConfig2.MusicOn;
+		GolfTurnConfig givenConfig = config as GolfTurnConfig;
+		if (givenConfig != null) {
+			golfTurnConfig.SoundOn = givenConfig.SoundOn;
+			golfTurnConfig.MusicOn = givenConfig.MusicOn;
 		}
 		golfTurnConfig.IsTutorial = true;
 		golfTurnConfig.IsLocalGame = true;
@@ -184,7 +183,6 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		if (instance == null) {
 			return;
 		}
-		GameState gameState = GolfFlowController.GetGameState();
 		if (gameState == null) {
 			return;
 		}
@@ -282,9 +280,9 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	{
 		UIMenu currentMenu = uiManager.GetCurrentMenu();
 		if (currentMenu != null) {
-			BackButtonHandler component = currentMenu.GetComponent<BackButtonHandler>();
+			BackButtonHandler backButtonHandler = currentMenu.GetComponent<BackButtonHandler>();
 			// The back button closes the game only when the current menu does not handle it.
-			if (component != null && component.HandleBackButtonPressed()) {
+			if (backButtonHandler != null && backButtonHandler.HandleBackButtonPressed()) {
 				return;
 			}
 		}
@@ -367,14 +365,12 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 
 	public Bridge.DataBase GetUnOptimizedBridgeData(Bridge.DataBase optimizedData)
 	{
-		GolfBridgeData dataBase = new GolfBridgeData((OptimizedBridgeData)optimizedData);
-		return dataBase;
+		return new GolfBridgeData((OptimizedBridgeData)optimizedData);
 	}
 
 	public Bridge.DataBase GetOptimizedBridgeData(Bridge.DataBase unOptimizedData)
 	{
-		OptimizedBridgeData dataBase = new OptimizedBridgeData((GolfBridgeData)unOptimizedData);
-		return dataBase;
+		return new OptimizedBridgeData((GolfBridgeData)unOptimizedData);
 	}
 
 	public Bridge.TurnConfig GetTurnConfig()
@@ -521,8 +517,8 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	private void SubmitCommand(string command)
 	{
 		// The command goes to a scene object named "BridgeObject", which must exist.
-		GameObject gameObject = GameObject.Find("BridgeObject");
-		gameObject.SendMessage("PassString", command);
+		GameObject bridgeObject = GameObject.Find("BridgeObject");
+		bridgeObject.SendMessage("PassString", command);
 	}
 
 	private void Awake()
