@@ -18,7 +18,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	private static GolfFlowController instance;
 	private static string loadedLevelName = string.Empty;
 	private static UIMenuManager uiManager;
-	private static GolfFlowController.FlowStateController currentFlow;
+	private static FlowStateController currentFlow;
 	private static bool shadersWarmed;
 	private static bool preloadedAd;
 	public static event  System.Action onResetHole;
@@ -78,7 +78,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 
 	private static void MarkCoinsPurchased()
 	{
-		GolfFlowController.gameState.State.EventHoleEnd().PurchasedIAP = true;
+		gameState.State.EventHoleEnd().PurchasedIAP = true;
 	}
 
 	private void SetPowerUpValues(GolfTurnConfig golfConfig)
@@ -108,7 +108,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		uiManager.TransitionToMenu("TransiantScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear, UIMenuManager.TransitionOptions.BothInstant);
 		// Coroutines from the previous game, such as a pending LoadLevel, stop before the new
 		// state is used.
-		base.StopAllCoroutines();
+		StopAllCoroutines();
 		UIElementManager.GetInstance().Flush();
 		ObjectPoolManager.EndOfLevelAutoPool();
 		// One player means tournament flow; any other count uses the standard game flow.
@@ -173,7 +173,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		}
 		golfTurnConfig.IsTutorial = true;
 		golfTurnConfig.IsLocalGame = true;
-		gameState = new GameState(golfTurnConfig, base.GetComponentsInChildren<Golfer>());
+		gameState = new GameState(golfTurnConfig, GetComponentsInChildren<Golfer>());
 		PrepareGame(false, golfTurnConfig);
 		SkipToGameWithCourseID(CourseData.CourseID.Tutorial_001);
 	}
@@ -204,7 +204,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	public void NewTurn(Bridge.TurnConfig config)
 	{
 		GolfTurnConfig golfTurnConfig = config as GolfTurnConfig;
-		gameState = new GameState(golfTurnConfig, base.GetComponentsInChildren<Golfer>());
+		gameState = new GameState(golfTurnConfig, GetComponentsInChildren<Golfer>());
 		PrepareGame(false, golfTurnConfig);
 		// Only tutorial types 1 and 3 preselect a course; other values fall through to the normal
 		// flow.
@@ -235,14 +235,14 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		// Device points minus the other player's points, e.g. 7 - 4 = 3. In a local game both stay
 		// 0, so the value is 0.
 		gameState.State.EventHoleEnd().ScoreDifferentialAtStart = devicePoints - otherPoints;
-		GolfFlowController.ContinueGameFlow();
+		ContinueGameFlow();
 	}
 
 	public void RestoreTurn(Bridge.TurnConfig config, Bridge.TurnState state, Bridge.TurnResults results)
 	{
 		// The restored turn builds its state from all three bridge objects; the casts yield null
 		// if the bridge passes other types.
-		gameState = new GameState(config as GolfTurnConfig, state as GolfTurnState, results as GolfTurnResults, base.GetComponentsInChildren<Golfer>());
+		gameState = new GameState(config as GolfTurnConfig, state as GolfTurnState, results as GolfTurnResults, GetComponentsInChildren<Golfer>());
 		PrepareGame(true, gameState.Config);
 		// A restored turn asks the flow controller for the state to resume in, rather than
 		// advancing with GetNextState.
@@ -533,7 +533,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		AchievementsManager.SharedManager().OnAchievementsSummaryUpdated += LogAchievementsSummaryUpdated;
 		PlayerBag.onCoinsPurchased += MarkCoinsPurchased;
 		// A placeholder state keeps static accessors non-null before the first turn arrives.
-		gameState = new GameState(new GolfTurnConfig(), base.GetComponentsInChildren<Golfer>());
+		gameState = new GameState(new GolfTurnConfig(), GetComponentsInChildren<Golfer>());
 		// Registered last and removed again in Initialise, so it runs only once.
 		InitialisationController.RegisterPostLoadMessageObject2(Initialise);
 	}
@@ -612,7 +612,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 				CoinToken.SetCoinPickupValue(gameState.Config.GetHolePickupValueForIndex(gameState.GetCurrentHoleIndex(GetLoadedLevelName())));
 				HoleData currentHoleData = HoleDataManager.GetCurrentHoleData();
 				if (currentHoleData != null) {
-					HoleEnd holeEnd = GolfFlowController.GetGameState().State.EventHoleEnd();
+					HoleEnd holeEnd = GetGameState().State.EventHoleEnd();
 					holeEnd.Hole = currentHoleData.holeName;
 				}
 				bool startsNewHole = true;
