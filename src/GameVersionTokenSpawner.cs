@@ -21,7 +21,7 @@ public class GameVersionTokenSpawner : TokenSpawner
 		if(localTokenPrefab == null)
 			return null;
 		
-		return (GameObject)ObjectPoolManager.InstantiatePooled(  
+		return ObjectPoolManager.InstantiatePooled(  
 			localTokenPrefab, 
 			transform.position,
 			transform.rotation

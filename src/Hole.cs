@@ -27,7 +27,7 @@ public class Hole : MonoBehaviour {
     public void OnHoleStarted() {
         if ( flagPrefab != null ) {
             // The flag comes from the object pool, placed at the hole's position.
-            holeFlag = (HoleFlag) ObjectPoolManager.InstantiatePooled( flagPrefab, transform.position, Quaternion.identity ).GetComponent<HoleFlag>();
+            holeFlag = ObjectPoolManager.InstantiatePooled( flagPrefab, transform.position, Quaternion.identity ).GetComponent<HoleFlag>();
         }
         
         if ( holeFlag != null ) {
