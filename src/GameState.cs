@@ -164,7 +164,7 @@ public class GameState
         return null;
     }
 
-    public int GetTotalScoreOfPlayer(GolfPlayer ofPlayer, bool includeIncompete)
+    public int GetTotalScoreOfPlayer(GolfPlayer ofPlayer, bool includeIncomplete)
     {
         var holes = this.GetAllGolfHolesOfPlayer(ofPlayer);
 
@@ -173,7 +173,7 @@ public class GameState
         {
             // Incomplete holes are skipped unless asked for. When included, their current
             // totalScore is added as it stands.
-            if (includeIncompete || holes[i].holeCompleted)
+            if (includeIncomplete || holes[i].holeCompleted)
             {
                 score += holes[i].totalScore;
             }
@@ -316,20 +316,20 @@ public class GameState
     {
         // Starts from the full player count and subtracts each player who already has a completed,
         // positive score on this hole.
-        int holesLeft = NumPlayers;
+        int playersLeft = NumPlayers;
         for (int i = 0; i < NumPlayers; i++)
         {
             if (this.HasScore(this.Config.Players[i], holeIndex, false))
             {
-                holesLeft--;
+                playersLeft--;
             }
         }
-        return holesLeft;
+        return playersLeft;
     }
 
     public int GetMaxHolesPlayed(bool includeIncomplete)
     {
-        int maxScore = 0;
+        int maxHoles = 0;
         for (int i = 0; i < NumPlayers; i++)
         {
             int holes = this.Config.Players[i].ScoreCard.PlayedHoles.Count;
@@ -347,9 +347,9 @@ public class GameState
                 }
             }
 
-            maxScore = Mathf.Max(maxScore, holes);
+            maxHoles = Mathf.Max(maxHoles, holes);
         }
-        return maxScore;
+        return maxHoles;
     }
 
     public bool HasScore(GolfPlayer forPlayer, int onHole, bool includeIncomplete)
