@@ -18,7 +18,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	private static GolfFlowController instance;
 	private static string loadedLevelName = string.Empty;
 	private static UIMenuManager uiManager;
-	private static GolfFlowController.FlowStateController currentFlow;
+	private static FlowStateController currentFlow;
 	private static bool shadersWarmed;
 	private static bool preloadedAd;
 	public static event  System.Action onResetHole;
@@ -40,10 +40,10 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		if (gameState == null) {
 			return;
 		}
-		AudioController instance = AudioController.GetInstance();
-		instance.volumeControl.MuteMusic(!gameState.Config.MusicOn);
-		instance.volumeControl.MuteAllSound(!gameState.Config.SoundOn);
-		instance.volumeControl.SetVolume(1f);
+		AudioController audioController = AudioController.GetInstance();
+		audioController.volumeControl.MuteMusic(!gameState.Config.MusicOn);
+		audioController.volumeControl.MuteAllSound(!gameState.Config.SoundOn);
+		audioController.volumeControl.SetVolume(1f);
 	}
 
 	/// <summary>
@@ -51,16 +51,15 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	/// </summary>
 	private void StopAllSounds()
 	{
-		AudioController instance = AudioController.GetInstance();
-		instance.volumeControl.MuteMusic(true);
-		instance.volumeControl.MuteAllSound(true);
-		instance.volumeControl.SetVolume(0f);
+		AudioController audioController = AudioController.GetInstance();
+		audioController.volumeControl.MuteMusic(true);
+		audioController.volumeControl.MuteAllSound(true);
+		audioController.volumeControl.SetVolume(0f);
 	}
 
 	private void SkipToGameWithCourseID(CourseData.CourseID courseID)
 	{
-		CourseData courseDataForCourseID = CourseDataManager.GetCourseDataForCourseID(courseID);
-		StartCourse(courseDataForCourseID);
+		StartCourse(CourseDataManager.GetCourseDataForCourseID(courseID));
 	}
 
 	private static void LogAchievementCompleted(Achievement ach)
@@ -71,15 +70,15 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	private static void LogAchievementsSummaryUpdated(List<Achievement> achs)
 	{
 		if (achs != null) {
-			foreach (Achievement item in achs) {
-				Debug.Log("GameFlowController#OnAchievementsSummaryUpdated ach = " + item);
+			foreach (Achievement ach in achs) {
+				Debug.Log("GameFlowController#OnAchievementsSummaryUpdated ach = " + ach);
 			}
 		}
 	}
 
 	private static void MarkCoinsPurchased()
 	{
-		GolfFlowController.gameState.State.EventHoleEnd().PurchasedIAP = true;
+		gameState.State.EventHoleEnd().PurchasedIAP = true;
 	}
 
 	private void SetPowerUpValues(GolfTurnConfig golfConfig)
@@ -109,7 +108,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		uiManager.TransitionToMenu("TransiantScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear, UIMenuManager.TransitionOptions.BothInstant);
 		// Coroutines from the previous game, such as a pending LoadLevel, stop before the new
 		// state is used.
-		base.StopAllCoroutines();
+		StopAllCoroutines();
 		UIElementManager.GetInstance().Flush();
 		ObjectPoolManager.EndOfLevelAutoPool();
 		// One player means tournament flow; any other count uses the standard game flow.
@@ -129,9 +128,9 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			msg = config.UnreadMessages[config.UnreadMessages.Count - 1].Message;
 		}
 		ChatWindow.SetUnreadChatMessage(msg, config.UnReadMessageCount > 0);
-		WBDeviceGameStatus wBDeviceGameStatus = (WBDeviceGameStatus)gameState.Config.DeviceGameStatus;
+		WBDeviceGameStatus gameStatus = (WBDeviceGameStatus)gameState.Config.DeviceGameStatus;
 		// A finished game works out its winner up front so results screens have it.
-		if (wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusTied || wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceWon || wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceLost || wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceResigned || wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusOpponentResigned) {
+		if (gameStatus == WBDeviceGameStatus.WBDeviceGameStatusTied || gameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceWon || gameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceLost || gameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceResigned || gameStatus == WBDeviceGameStatus.WBDeviceGameStatusOpponentResigned) {
 			DetermineWinner();
 		}
 		PlayerBag.ForceEventOnInventoryChanged();
@@ -167,14 +166,14 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		// A tutorial starts from the default config; only sound and music come from the given
 		// config.
 		GolfTurnConfig golfTurnConfig = (GolfTurnConfig)Bridge.GetDefaultConfig();
-		GolfTurnConfig golfTurnConfig2 = config as GolfTurnConfig;
-		if (golfTurnConfig2 != null) {
-			golfTurnConfig.SoundOn = golfTurnConfig2.SoundOn;
-			golfTurnConfig.MusicOn = golfTurnConfig2.MusicOn;
+		GolfTurnConfig givenConfig = config as GolfTurnConfig;
+		if (givenConfig != null) {
+			golfTurnConfig.SoundOn = givenConfig.SoundOn;
+			golfTurnConfig.MusicOn = givenConfig.MusicOn;
 		}
 		golfTurnConfig.IsTutorial = true;
 		golfTurnConfig.IsLocalGame = true;
-		gameState = new GameState(golfTurnConfig, base.GetComponentsInChildren<Golfer>());
+		gameState = new GameState(golfTurnConfig, GetComponentsInChildren<Golfer>());
 		PrepareGame(false, golfTurnConfig);
 		SkipToGameWithCourseID(CourseData.CourseID.Tutorial_001);
 	}
@@ -184,7 +183,6 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		if (instance == null) {
 			return;
 		}
-		GameState gameState = GolfFlowController.GetGameState();
 		if (gameState == null) {
 			return;
 		}
@@ -206,7 +204,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	public void NewTurn(Bridge.TurnConfig config)
 	{
 		GolfTurnConfig golfTurnConfig = config as GolfTurnConfig;
-		gameState = new GameState(golfTurnConfig, base.GetComponentsInChildren<Golfer>());
+		gameState = new GameState(golfTurnConfig, GetComponentsInChildren<Golfer>());
 		PrepareGame(false, golfTurnConfig);
 		// Only tutorial types 1 and 3 preselect a course; other values fall through to the normal
 		// flow.
@@ -222,29 +220,29 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		}
 		// Only non-local games fill these; which slot a player lands in depends on IsDevice, not
 		// on list order.
-		int num = 0;
-		int num2 = 0;
+		int devicePoints = 0;
+		int otherPoints = 0;
 		if (!gameState.Config.IsLocalGame) {
 			for (int i = 0; i < gameState.Config.Players.Count; i++) {
 				if (gameState.Config.Players[i].IsDevice) {
-					num = gameState.Config.Players[i].ScoreCard.CountPoints();
+					devicePoints = gameState.Config.Players[i].ScoreCard.CountPoints();
 				}
 				else {
-					num2 = gameState.Config.Players[i].ScoreCard.CountPoints();
+					otherPoints = gameState.Config.Players[i].ScoreCard.CountPoints();
 				}
 			}
 		}
 		// Device points minus the other player's points, e.g. 7 - 4 = 3. In a local game both stay
 		// 0, so the value is 0.
-		gameState.State.EventHoleEnd().ScoreDifferentialAtStart = num - num2;
-		GolfFlowController.ContinueGameFlow();
+		gameState.State.EventHoleEnd().ScoreDifferentialAtStart = devicePoints - otherPoints;
+		ContinueGameFlow();
 	}
 
 	public void RestoreTurn(Bridge.TurnConfig config, Bridge.TurnState state, Bridge.TurnResults results)
 	{
 		// The restored turn builds its state from all three bridge objects; the casts yield null
 		// if the bridge passes other types.
-		gameState = new GameState(config as GolfTurnConfig, state as GolfTurnState, results as GolfTurnResults, base.GetComponentsInChildren<Golfer>());
+		gameState = new GameState(config as GolfTurnConfig, state as GolfTurnState, results as GolfTurnResults, GetComponentsInChildren<Golfer>());
 		PrepareGame(true, gameState.Config);
 		// A restored turn asks the flow controller for the state to resume in, rather than
 		// advancing with GetNextState.
@@ -282,9 +280,9 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	{
 		UIMenu currentMenu = uiManager.GetCurrentMenu();
 		if (currentMenu != null) {
-			BackButtonHandler component = currentMenu.GetComponent<BackButtonHandler>();
+			BackButtonHandler backButtonHandler = currentMenu.GetComponent<BackButtonHandler>();
 			// The back button closes the game only when the current menu does not handle it.
-			if (component != null && component.HandleBackButtonPressed()) {
+			if (backButtonHandler != null && backButtonHandler.HandleBackButtonPressed()) {
 				return;
 			}
 		}
@@ -367,14 +365,12 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 
 	public Bridge.DataBase GetUnOptimizedBridgeData(Bridge.DataBase optimizedData)
 	{
-		GolfBridgeData dataBase = new GolfBridgeData((OptimizedBridgeData)optimizedData);
-		return dataBase;
+		return new GolfBridgeData((OptimizedBridgeData)optimizedData);
 	}
 
 	public Bridge.DataBase GetOptimizedBridgeData(Bridge.DataBase unOptimizedData)
 	{
-		OptimizedBridgeData dataBase = new OptimizedBridgeData((GolfBridgeData)unOptimizedData);
-		return dataBase;
+		return new OptimizedBridgeData((GolfBridgeData)unOptimizedData);
 	}
 
 	public Bridge.TurnConfig GetTurnConfig()
@@ -521,8 +517,8 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	private void SubmitCommand(string command)
 	{
 		// The command goes to a scene object named "BridgeObject", which must exist.
-		GameObject gameObject = GameObject.Find("BridgeObject");
-		gameObject.SendMessage("PassString", command);
+		GameObject bridgeObject = GameObject.Find("BridgeObject");
+		bridgeObject.SendMessage("PassString", command);
 	}
 
 	private void Awake()
@@ -537,7 +533,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		AchievementsManager.SharedManager().OnAchievementsSummaryUpdated += LogAchievementsSummaryUpdated;
 		PlayerBag.onCoinsPurchased += MarkCoinsPurchased;
 		// A placeholder state keeps static accessors non-null before the first turn arrives.
-		gameState = new GameState(new GolfTurnConfig(), base.GetComponentsInChildren<Golfer>());
+		gameState = new GameState(new GolfTurnConfig(), GetComponentsInChildren<Golfer>());
 		// Registered last and removed again in Initialise, so it runs only once.
 		InitialisationController.RegisterPostLoadMessageObject2(Initialise);
 	}
@@ -616,16 +612,16 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 				CoinToken.SetCoinPickupValue(gameState.Config.GetHolePickupValueForIndex(gameState.GetCurrentHoleIndex(GetLoadedLevelName())));
 				HoleData currentHoleData = HoleDataManager.GetCurrentHoleData();
 				if (currentHoleData != null) {
-					HoleEnd currentHoleData2 = GolfFlowController.GetGameState().State.EventHoleEnd();
-					currentHoleData2.Hole = currentHoleData.holeName;
+					HoleEnd holeEnd = GetGameState().State.EventHoleEnd();
+					holeEnd.Hole = currentHoleData.holeName;
 				}
-				bool flag = true;
+				bool startsNewHole = true;
 				ScorecardController.ShouldShowAdAfterTurn(false);
 				GolfHole latestHole = gameState.State.LatestHole;
 				// On restore with a saved hole, the new-hole setup below (HUD message, recorder
 				// reset, onStartHole) is skipped.
 				if (gameState.IsRestoringGame && latestHole != null) {
-					flag = false;
+					startsNewHole = false;
 					PersistentStateManager.RestoreStateForHole(latestHole);
 					if (onRestoreHole != null) {
 						onRestoreHole();
@@ -655,7 +651,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 						BallPlacement.ResetPlacement();
 					}
 				}
-				if (flag) {
+				if (startsNewHole) {
 					// The course's challenge achievement goes only on the first hole of a
 					// two-player, non-tournament game when the local player is not Players[0].
 					if (gameState.GetCurrentHoleIndex(loadedLevelName) == 0 && gameState.Config.Tournament == null && gameState.Config.NumPlayers == 2 && gameState.GetLocalGolfPlayer() != gameState.Config.Players[0]) {
@@ -704,51 +700,49 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			Debug.LogError("GolfFlowController.DetermineWinner(): There aren't enough players to have a winner. gameState.Config.Players.Count = " + gameState.Config.Players.Count);
 			return;
 		}
-		GolfPlayer golfPlayer = gameState.Config.Players[0];
-		GolfPlayer golfPlayer2 = gameState.Config.Players[1];
+		GolfPlayer firstPlayer = gameState.Config.Players[0];
+		GolfPlayer secondPlayer = gameState.Config.Players[1];
 		// In online games the device player becomes the first side whatever its list position.
 		// Local games keep list order.
 		if (!gameState.Config.IsLocalGame) {
 			for (int i = 0; i < gameState.Config.Players.Count; i++) {
 				if (gameState.Config.Players[i].IsDevice) {
-					golfPlayer = gameState.Config.Players[i];
+					firstPlayer = gameState.Config.Players[i];
 				}
 				else {
-					golfPlayer2 = gameState.Config.Players[i];
+					secondPlayer = gameState.Config.Players[i];
 				}
 			}
 		}
-		WBDeviceGameStatus wBDeviceGameStatus = (WBDeviceGameStatus)gameState.Config.DeviceGameStatus;
+		WBDeviceGameStatus gameStatus = (WBDeviceGameStatus)gameState.Config.DeviceGameStatus;
 		// Resignations decide the winner before any score is added up.
-		if (wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceResigned) {
-			gameState.Results.MarkAsWon(golfPlayer2);
+		if (gameStatus == WBDeviceGameStatus.WBDeviceGameStatusDeviceResigned) {
+			gameState.Results.MarkAsWon(secondPlayer);
 			return;
 		}
-		if (wBDeviceGameStatus == WBDeviceGameStatus.WBDeviceGameStatusOpponentResigned) {
-			gameState.Results.MarkAsWon(golfPlayer);
+		if (gameStatus == WBDeviceGameStatus.WBDeviceGameStatusOpponentResigned) {
+			gameState.Results.MarkAsWon(firstPlayer);
 			return;
 		}
-		List<GolfHole> allGolfHolesOfPlayer = gameState.GetAllGolfHolesOfPlayer(golfPlayer);
-		List<GolfHole> allGolfHolesOfPlayer2 = gameState.GetAllGolfHolesOfPlayer(golfPlayer2);
-		int num = 0;
-		int num2 = 0;
-		for (int j = 0; j < allGolfHolesOfPlayer.Count; j++) {
-			int totalScore = allGolfHolesOfPlayer[j].totalScore;
-			num += totalScore;
+		List<GolfHole> firstHoles = gameState.GetAllGolfHolesOfPlayer(firstPlayer);
+		List<GolfHole> secondHoles = gameState.GetAllGolfHolesOfPlayer(secondPlayer);
+		int firstPoints = 0;
+		int secondPoints = 0;
+		for (int j = 0; j < firstHoles.Count; j++) {
+			firstPoints += firstHoles[j].totalScore;
 		}
-		for (int k = 0; k < allGolfHolesOfPlayer2.Count; k++) {
-			int totalScore2 = allGolfHolesOfPlayer2[k].totalScore;
-			num2 += totalScore2;
+		for (int k = 0; k < secondHoles.Count; k++) {
+			secondPoints += secondHoles[k].totalScore;
 		}
 		// Higher point total wins, e.g. 12 against 9 wins for the first side; equal totals tie.
-		if (num == num2) {
+		if (firstPoints == secondPoints) {
 			gameState.Results.MarkAsTie();
 		}
-		else if (num > num2) {
-			gameState.Results.MarkAsWon(golfPlayer);
+		else if (firstPoints > secondPoints) {
+			gameState.Results.MarkAsWon(firstPlayer);
 		}
 		else {
-			gameState.Results.MarkAsWon(golfPlayer2);
+			gameState.Results.MarkAsWon(secondPlayer);
 		}
 	}
 
@@ -814,11 +808,11 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 
 	private static void SetCurrentFlowState()
 	{
-		// flag means a level load follows and music is set after it loads. flag2 means this state
-		// shows nothing and the flow moves on at once.
-		bool flag = false;
+		// When a level load follows, music is set after it loads. A state that shows nothing moves
+		// the flow on at once.
+		bool levelLoadFollows = false;
 		bool canUseHoleTheme = true;
-		bool flag2 = false;
+		bool moveOnAtOnce = false;
 		FlowState flowState = gameState.State.FlowState;
 		switch (flowState) {
 		case FlowState.CourseInfo:
@@ -835,12 +829,12 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 				}
 				CourseData courseDataForCourseID = CourseDataManager.GetCourseDataForCourseID((CourseData.CourseID)gameState.Config.CourseID);
 				UIMenu menu = UIMenuManager.GetInstance().GetMenu("CourseInfoScreen");
-				CourseInfoMenu component = menu.GetComponent<CourseInfoMenu>();
-				component.DisplayCourseInfo(courseDataForCourseID);
+				CourseInfoMenu courseInfoMenu = menu.GetComponent<CourseInfoMenu>();
+				courseInfoMenu.DisplayCourseInfo(courseDataForCourseID);
 				UIMenuManager.GetInstance().TransitionToMenu("CourseInfoScreen", UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Push);
 				break;
 			}
-			flag2 = true;
+			moveOnAtOnce = true;
 			break;
 		case FlowState.CourseSelection:
 			canUseHoleTheme = false;
@@ -849,56 +843,56 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		case FlowState.TournamentCourseSelection:
 		{
 			canUseHoleTheme = false;
-			bool flag3 = false;
+			bool holesFromMetadata = false;
 			// Defaults when the tournament gives no metadata: course 13 and seed 0.
-			int num = 13;
-			int num2 = 0;
+			int courseId = 13;
+			int seed = 0;
 			gameState.Config.GameCreatingAppVersion = 1;
 			TournamentMetaData tournament = gameState.Config.Tournament;
 			if (tournament != null && tournament.Metadata != null) {
 				// The seed comes from the tournament Id's hash, so entries of one tournament share
 				// a hole order within the same runtime.
-				num2 = tournament.Id.GetHashCode();
+				seed = tournament.Id.GetHashCode();
 				if (tournament.Metadata.ContainsKey("CourseId")) {
 					// int.Parse throws if the CourseId metadata is not a whole number.
-					num = int.Parse(tournament.Metadata["CourseId"]);
+					courseId = int.Parse(tournament.Metadata["CourseId"]);
 				}
 				if (tournament.Metadata.ContainsKey("Holes")) {
-					string text = tournament.Metadata["Holes"];
-					text = text.Trim();
-					if (text != null && text != string.Empty) {
+					string holeList = tournament.Metadata["Holes"];
+					holeList = holeList.Trim();
+					if (holeList != null && holeList != string.Empty) {
 						// Entries are split on commas with empty ones dropped, then trimmed, e.g.
 						// "a, b,,c" gives a, b, c.
-						string[] array = text.Split(new char[]
+						string[] holeScenes = holeList.Split(new char[]
 						{
 							','
 						}, StringSplitOptions.RemoveEmptyEntries);
-						if (array != null) {
-							for (int i = 0; i < array.Length; i++) {
-								array[i] = array[i].Trim();
+						if (holeScenes != null) {
+							for (int i = 0; i < holeScenes.Length; i++) {
+								holeScenes[i] = holeScenes[i].Trim();
 							}
 							gameState.Config.CourseHoles.Clear();
 							// The explicit hole list replaces the course's own scenes; CourseID is
 							// set alongside so theme and stats match.
-							gameState.Config.CourseHoles.AddRange(array);
-							gameState.Config.CourseID = num;
-							flag3 = true;
+							gameState.Config.CourseHoles.AddRange(holeScenes);
+							gameState.Config.CourseID = courseId;
+							holesFromMetadata = true;
 						}
 					}
 				}
 			}
-			if (!flag3) {
+			if (!holesFromMetadata) {
 				gameState.Config.CourseHoles.Clear();
 				// With no usable hole list, the course's scenes are chosen pseudo-randomly from
 				// the seed.
-				gameState.Config.CourseHoles.AddRange(CourseDataManager.GetCourseDataForCourseID((CourseData.CourseID)num).GetPseudoRandomCourseScenes(num2));
-				gameState.Config.CourseID = num;
+				gameState.Config.CourseHoles.AddRange(CourseDataManager.GetCourseDataForCourseID((CourseData.CourseID)courseId).GetPseudoRandomCourseScenes(seed));
+				gameState.Config.CourseID = courseId;
 			}
-			flag2 = true;
+			moveOnAtOnce = true;
 			break;
 		}
 		case FlowState.VersusScreen:
-			flag = true;
+			levelLoadFollows = true;
 			instance.StartCoroutine(instance.LoadLevel(gameState.Config.CourseHoles[gameState.GetCurrentHoleIndex(gameState.CurrentGolfer.GolfPlayer)]));
 			break;
 		case FlowState.PreTurnScorecard:
@@ -910,20 +904,20 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			// The pre-turn screen shows whenever mini goals are on. The post-turn screen shows
 			// only if a goal was reached; otherwise the flow moves on.
 			if (AchievementHelper.AreMinigoalsActivated() && (flowState == FlowState.PreTurnMiniGoalsScreen || (flowState == FlowState.PostTurnMiniGoalsScreen && AchievementHelper.HasAchievedGoal()))) {
-				UIMenu menu2 = uiManager.GetMenu("MiniGoalsScreen");
+				UIMenu miniGoalsMenu = uiManager.GetMenu("MiniGoalsScreen");
 				// The current background is kept only on a fresh pre-turn screen, not when
 				// restoring.
-				menu2.keepCurrentBackground = (flowState == FlowState.PreTurnMiniGoalsScreen && !gameState.IsRestoringGame);
-				uiManager.TransitionToMenu(menu2, UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
+				miniGoalsMenu.keepCurrentBackground = (flowState == FlowState.PreTurnMiniGoalsScreen && !gameState.IsRestoringGame);
+				uiManager.TransitionToMenu(miniGoalsMenu, UIMenuManager.TransitionType.Forward, UIMenuManager.StackOptions.Clear);
 			}
 			else {
-				flag2 = true;
+				moveOnAtOnce = true;
 			}
 			break;
 		case FlowState.PlayerOnHole:
 		{
 			GolfHole latestHole = gameState.State.LatestHole;
-			flag = true;
+			levelLoadFollows = true;
 			// On restore, a saved hole beyond the holes already on the scorecard is the one in
 			// progress, so that scene is loaded instead of the next one.
 			if (gameState.IsRestoringGame && latestHole != null && latestHole.holeIndex >= gameState.CurrentGolfer.GolfPlayer.ScoreCard.PlayedHoles.Count) {
@@ -941,15 +935,15 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 		}
 		case FlowState.ReplayHole:
 		{
-			flag = true;
+			levelLoadFollows = true;
 			// The replay is of the previous hole: one less than the current index. With none
 			// played (index -1) or out of range, the flow moves on.
-			int num3 = gameState.GetCurrentHoleIndex(gameState.CurrentGolfer.GolfPlayer) - 1;
-			if (num3 >= 0 && num3 < gameState.Config.CourseHoles.Count) {
-				instance.StartCoroutine(instance.LoadLevel(gameState.Config.CourseHoles[num3]));
+			int replayHoleIndex = gameState.GetCurrentHoleIndex(gameState.CurrentGolfer.GolfPlayer) - 1;
+			if (replayHoleIndex >= 0 && replayHoleIndex < gameState.Config.CourseHoles.Count) {
+				instance.StartCoroutine(instance.LoadLevel(gameState.Config.CourseHoles[replayHoleIndex]));
 			}
 			else {
-				flag2 = true;
+				moveOnAtOnce = true;
 			}
 			break;
 		}
@@ -973,10 +967,10 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 			ShowResultsScreen();
 			break;
 		}
-		if (!flag) {
+		if (!levelLoadFollows) {
 			SetThemeMusic(canUseHoleTheme);
 		}
-		if (flag2) {
+		if (moveOnAtOnce) {
 			// This recursion ends once a state that shows a screen or loads a level is reached.
 			ContinueGameFlow();
 		}
