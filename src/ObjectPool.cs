@@ -76,10 +76,10 @@ public class ObjectPool : MonoBehaviour
 	/// Deactivates the instance and keeps it under the pool, out of the DynamicBin, which destroys
 	/// inactive children after loading.
 	/// </summary>
-	public void Recycle(GameObject obj)
+	public void Recycle(GameObject instance)
 	{
-		obj.SetActive(false);
-		obj.transform.parent = transform;
-		available.Add(obj);
+		instance.SetActive(false);
+		instance.transform.parent = transform;
+		available.Add(instance);
 	}
 }

@@ -233,8 +233,8 @@ public class ObjectPoolManager : MonoBehaviour
         // the GameObjects that are to be pooled with the ObjectPools 
         // that will be holding them. We create a dictionary here to do this.
 
-        prefab2pool = new Dictionary<GameObject, ObjectPool>(); ;
-        instance2pool = new Dictionary<GameObject, ObjectPool>(); ;
+        prefab2pool = new Dictionary<GameObject, ObjectPool>();
+        instance2pool = new Dictionary<GameObject, ObjectPool>();
 
         // If no object has the DynamicBin tag, dynamicBin stays null and is passed on to the pool
         // as it is.
@@ -291,10 +291,10 @@ public class ObjectPoolManager : MonoBehaviour
         Debug.Log("CreatePool");
         // Create the name for the pool so its easy to identify in the inspector if you
         // are trying inspect it.
-        string name = prefab.name + " Pool";
-        GameObject obj = new GameObject(name);
+        string poolName = prefab.name + " Pool";
+        GameObject poolObject = new GameObject(poolName);
 
-        ObjectPool pool = obj.AddComponent<ObjectPool>();
+        ObjectPool pool = poolObject.AddComponent<ObjectPool>();
         // The pool is not added to prefab2pool here; every caller must register it so later
         // lookups find it.
         pool.Prefab = prefab;
@@ -345,8 +345,7 @@ public class ObjectPoolManager : MonoBehaviour
                     Debug.LogWarning(GetType().Name + "InternalCreate(): Creating non pooled object. prefab: " + prefab.name);
                 }
 
-                GameObject objectClone = Instantiate(prefab, position, rotation) as GameObject;
-                return objectClone;
+                return Instantiate(prefab, position, rotation) as GameObject;
             }
         }
         else
