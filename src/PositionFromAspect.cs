@@ -33,18 +33,18 @@ public class PositionFromAspect : MonoBehaviour {
 		
 		lastAspect = overrideCamera.aspect;
 		
-		Vector3 newRot = transform.localPosition;
+		Vector3 newPosition = transform.localPosition;
 		if( aspectToX != null ) {
-			newRot.x = aspectToX.Evaluate( lastAspect );
+			newPosition.x = aspectToX.Evaluate( lastAspect );
 		}
 		if( aspectToY != null ) {
-			newRot.y = aspectToY.Evaluate( lastAspect );
+			newPosition.y = aspectToY.Evaluate( lastAspect );
 		}
 		if( aspectToZ != null ) {
-			newRot.z = aspectToZ.Evaluate( lastAspect );
+			newPosition.z = aspectToZ.Evaluate( lastAspect );
 		}
 		
-		transform.localPosition = newRot;
+		transform.localPosition = newPosition;
 		
 		// turn off on devices ar runtiem
 		if( Application.isPlaying && !Application.isEditor && Application.platform == RuntimePlatform.IPhonePlayer) {
