@@ -314,12 +314,12 @@ public class PoolCueInput : MonoBehaviour
 		Vector3 position = swingCamera.ScreenToWorldPoint(inputPosition);
 		swipeEffect.transform.position = position;
 		
-		Vector3 touchDirection = GetSwingWorldPoint(inputPosition);
+		Vector3 touchWorldPoint = GetSwingWorldPoint(inputPosition);
 		Vector3 ballScreenPoint = swingCamera.WorldToScreenPoint(ball.transform.position);
 		
-		Vector3 ballDirection = GetSwingWorldPoint(ballScreenPoint);
+		Vector3 ballWorldPoint = GetSwingWorldPoint(ballScreenPoint);
 		
-		lastTargetDirection = ballDirection - touchDirection;
+		lastTargetDirection = ballWorldPoint - touchWorldPoint;
 		targetRotation = Quaternion.LookRotation(lastTargetDirection.normalized);
 		
 		if (blend)
@@ -410,13 +410,13 @@ public class PoolCueInput : MonoBehaviour
 	/// </summary>
 	void UpdateInputRadius()
 	{
-		Vector3 ballViewpoint = new Vector3(0.5f, 0.5f, clubOffsetFromCamera);
-		ballViewpoint = swingCamera.ViewportToWorldPoint(ballViewpoint);
+		Vector3 centrePoint = new Vector3(0.5f, 0.5f, clubOffsetFromCamera);
+		centrePoint = swingCamera.ViewportToWorldPoint(centrePoint);
 		
-		Vector3 ballOffsetViewpoint = new Vector3(0.5f, 0.5f + viewPortInputRadius, clubOffsetFromCamera);
-		ballOffsetViewpoint = swingCamera.ViewportToWorldPoint(ballOffsetViewpoint);
+		Vector3 radiusEdgePoint = new Vector3(0.5f, 0.5f + viewPortInputRadius, clubOffsetFromCamera);
+		radiusEdgePoint = swingCamera.ViewportToWorldPoint(radiusEdgePoint);
 		
-		usedInputRadius = Mathf.Max(1f, Vector3.Distance(ballViewpoint, ballOffsetViewpoint) * clubWidth);
+		usedInputRadius = Mathf.Max(1f, Vector3.Distance(centrePoint, radiusEdgePoint) * clubWidth);
 		clubDetector.height = usedInputRadius;
 		
 		clubTrail.startWidth = initialClubTrailStartWidth * clubDetector.height;
