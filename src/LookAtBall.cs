@@ -55,11 +55,11 @@ public class LookAtBall : MonoBehaviour {
         if ( ball == null ) { return; }
         
         Vector3 currentRotation = transform.localRotation.eulerAngles;
-        Vector3 r = (ball.transform.position - transform.position);
+        Vector3 lookDirection = (ball.transform.position - transform.position);
         
-        if ( reverse ) { r = -r; }
+        if ( reverse ) { lookDirection = -lookDirection; }
         
-        Quaternion rotation = Quaternion.LookRotation(r, transform.up);
+        Quaternion rotation = Quaternion.LookRotation(lookDirection, transform.up);
         // LookRotation gives a world rotation, but the result goes to localRotation, so it is
         // taken into the parent's space.
         Quaternion parentOffset = Quaternion.identity;
