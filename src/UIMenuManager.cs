@@ -99,23 +99,23 @@ public class UIMenuManager : MonoBehaviour
 		{
 			if (this.menusPrefabs[i] != null)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.menusPrefabs[i], this.menuTransform.position, this.menuTransform.rotation) as GameObject;
-				gameObject.transform.parent = this.menuTransform;
+				GameObject menuObject = UnityEngine.Object.Instantiate(this.menusPrefabs[i], this.menuTransform.position, this.menuTransform.rotation) as GameObject;
+				menuObject.transform.parent = this.menuTransform;
 				// Instantiate appends "(Clone)" to the name; renaming to the prefab name keeps
 				// directory keys equal to prefab names, which GetUIMenuInstance relies on.
-				gameObject.name = this.menusPrefabs[i].name;
-				UIMenu component = gameObject.GetComponent<UIMenu>();
-				if (!(component == null))
+				menuObject.name = this.menusPrefabs[i].name;
+				UIMenu menu = menuObject.GetComponent<UIMenu>();
+				if (!(menu == null))
 				{
 					// Duplicate names keep the first menu registered; later ones stay instantiated
 					// but cannot be reached by name.
-					if (!this.menusDirectory.ContainsKey(component.name))
+					if (!this.menusDirectory.ContainsKey(menu.name))
 					{
-						this.menusDirectory.Add(component.name, component);
+						this.menusDirectory.Add(menu.name, menu);
 					}
 					else
 					{
-						Debug.LogError(base.GetType().Name + ".Start() Two menus are called " + component.name + ". This menu will be skipped.");
+						Debug.LogError(base.GetType().Name + ".Start() Two menus are called " + menu.name + ". This menu will be skipped.");
 					}
 				}
 			}
@@ -162,11 +162,11 @@ public class UIMenuManager : MonoBehaviour
 			return;
 		}
 		this.initialised = true;
-		foreach (UIMenu uimenu in this.menusDirectory.Values)
+		foreach (UIMenu menu in this.menusDirectory.Values)
 		{
-			if (this.hideAllOnStart && !(uimenu == null))
+			if (this.hideAllOnStart && !(menu == null))
 			{
-				GameObjectExtensions.SetActiveRecursivelyNoAlloc(uimenu.gameObject, false);
+				GameObjectExtensions.SetActiveRecursivelyNoAlloc(menu.gameObject, false);
 			}
 		}
 		if (this.defaultMenu != null)
@@ -266,18 +266,18 @@ public class UIMenuManager : MonoBehaviour
 	/// </summary>
 	public float TransitionToMenu(string menuName, UIMenuManager.TransitionType transitionType, UIMenuManager.StackOptions stackOption, UIMenuManager.TransitionOptions transitionOption)
 	{
-		bool flag = transitionOption == UIMenuManager.TransitionOptions.TransitionOffOnly || transitionOption == UIMenuManager.TransitionOptions.TransitionBoth;
-		bool flag2 = transitionOption == UIMenuManager.TransitionOptions.TransitionOnOnly || transitionOption == UIMenuManager.TransitionOptions.TransitionBoth;
-		UIMenu uimenu = null;
-		bool flag3 = true;
+		bool transitionOff = transitionOption == UIMenuManager.TransitionOptions.TransitionOffOnly || transitionOption == UIMenuManager.TransitionOptions.TransitionBoth;
+		bool transitionOn = transitionOption == UIMenuManager.TransitionOptions.TransitionOnOnly || transitionOption == UIMenuManager.TransitionOptions.TransitionBoth;
+		UIMenu newMenu = null;
+		bool changeBackground = true;
 		if (this.menusDirectory.ContainsKey(menuName))
 		{
-			uimenu = (this.menusDirectory[menuName] as UIMenu);
+			newMenu = (this.menusDirectory[menuName] as UIMenu);
 			// The background is kept when the new menu asks for it or already uses the current
 			// one; otherwise it is swapped.
-			if (uimenu.keepCurrentBackground || this.AreUIMenusTheSame(uimenu.menuBackground, this.menuBackground))
+			if (newMenu.keepCurrentBackground || this.AreUIMenusTheSame(newMenu.menuBackground, this.menuBackground))
 			{
-				flag3 = false;
+				changeBackground = false;
 			}
 		}
 		// Listeners fire before any menu changes state, even when the name is unknown.
@@ -285,25 +285,25 @@ public class UIMenuManager : MonoBehaviour
 		{
 			UIMenuManager.onUIMenuTransition();
 		}
-		float num = 0f;
+		float duration = 0f;
 		if (this.menuStack.Count > 0)
 		{
-			UIMenu uimenu2 = this.menuStack[this.menuStack.Count - 1];
-			if (uimenu2 != null)
+			UIMenu currentMenu = this.menuStack[this.menuStack.Count - 1];
+			if (currentMenu != null)
 			{
-				if (flag)
+				if (transitionOff)
 				{
-					num = uimenu2.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off);
+					duration = currentMenu.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off);
 				}
 				else
 				{
-					uimenu2.Deactivate();
+					currentMenu.Deactivate();
 				}
-				if (flag3 && this.menuBackground != null)
+				if (changeBackground && this.menuBackground != null)
 				{
-					if (flag)
+					if (transitionOff)
 					{
-						num = Mathf.Max(num, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off));
+						duration = Mathf.Max(duration, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off));
 					}
 					else
 					{
@@ -324,23 +324,23 @@ public class UIMenuManager : MonoBehaviour
 				break;
 			}
 		}
-		if (uimenu != null)
+		if (newMenu != null)
 		{
-			this.menuStack.Add(uimenu);
-			uimenu.Activate(this);
-			if (flag2)
+			this.menuStack.Add(newMenu);
+			newMenu.Activate(this);
+			if (transitionOn)
 			{
-				num = Mathf.Max(num, uimenu.Transition(transitionType, UIMenu.UIMenuTransition.Direction.On));
+				duration = Mathf.Max(duration, newMenu.Transition(transitionType, UIMenu.UIMenuTransition.Direction.On));
 			}
 			// The background must be registered in the directory; an unregistered background is
 			// ignored and leaves menuBackground null.
-			if (flag3 && uimenu.menuBackground != null && this.menusDirectory.ContainsKey(uimenu.menuBackground.name))
+			if (changeBackground && newMenu.menuBackground != null && this.menusDirectory.ContainsKey(newMenu.menuBackground.name))
 			{
-				this.menuBackground = (this.menusDirectory[uimenu.menuBackground.name] as UIMenu);
+				this.menuBackground = (this.menusDirectory[newMenu.menuBackground.name] as UIMenu);
 				this.menuBackground.Activate(this);
-				if (flag2)
+				if (transitionOn)
 				{
-					num = Mathf.Max(num, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.On));
+					duration = Mathf.Max(duration, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.On));
 				}
 			}
 		}
@@ -368,31 +368,31 @@ public class UIMenuManager : MonoBehaviour
 				"."
 			}));
 		}
-		this.transitioning = num;
-		return num;
+		this.transitioning = duration;
+		return duration;
 	}
 	
 	public float TransitionMenuBackground(string backgroundName, UIMenuManager.TransitionType transitionType, UIMenuManager.TransitionOptions transitionOption)
 	{
-		float num = 0f;
-		bool flag = transitionOption == UIMenuManager.TransitionOptions.TransitionOffOnly || transitionOption == UIMenuManager.TransitionOptions.TransitionBoth;
-		bool flag2 = transitionOption == UIMenuManager.TransitionOptions.TransitionOnOnly || transitionOption == UIMenuManager.TransitionOptions.TransitionBoth;
-		UIMenu uimenu = null;
-		bool flag3 = true;
+		float duration = 0f;
+		bool transitionOff = transitionOption == UIMenuManager.TransitionOptions.TransitionOffOnly || transitionOption == UIMenuManager.TransitionOptions.TransitionBoth;
+		bool transitionOn = transitionOption == UIMenuManager.TransitionOptions.TransitionOnOnly || transitionOption == UIMenuManager.TransitionOptions.TransitionBoth;
+		UIMenu background = null;
+		bool changeBackground = true;
 		if (this.menusDirectory.ContainsKey(backgroundName))
 		{
-			uimenu = (this.menusDirectory[backgroundName] as UIMenu);
+			background = (this.menusDirectory[backgroundName] as UIMenu);
 			// Reference equality here, unlike the name comparison used for menu transitions.
-			if (uimenu == this.menuBackground)
+			if (background == this.menuBackground)
 			{
-				flag3 = false;
+				changeBackground = false;
 			}
 		}
-		if (flag3 && this.menuBackground != null)
+		if (changeBackground && this.menuBackground != null)
 		{
-			if (flag)
+			if (transitionOff)
 			{
-				num = Mathf.Max(num, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off));
+				duration = Mathf.Max(duration, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off));
 			}
 			else
 			{
@@ -400,16 +400,16 @@ public class UIMenuManager : MonoBehaviour
 			}
 			this.menuBackground = null;
 		}
-		if (flag3 && uimenu != null)
+		if (changeBackground && background != null)
 		{
-			this.menuBackground = uimenu;
+			this.menuBackground = background;
 			this.menuBackground.Activate(this);
-			if (flag2)
+			if (transitionOn)
 			{
-				num = Mathf.Max(num, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.On));
+				duration = Mathf.Max(duration, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.On));
 			}
 		}
-		return num;
+		return duration;
 	}
 	
 	/// <summary>
@@ -426,29 +426,29 @@ public class UIMenuManager : MonoBehaviour
 		{
 			UIMenuManager.onUIMenuTransition();
 		}
-		UIMenu uimenu = this.menuStack[this.menuStack.Count - 1];
-		if (uimenu != null)
+		UIMenu menu = this.menuStack[this.menuStack.Count - 1];
+		if (menu != null)
 		{
-			uimenu.Deactivate();
+			menu.Deactivate();
 		}
 		this.menuStack.RemoveAt(this.menuStack.Count - 1);
 		// The menu underneath may be a null placeholder; in that case any background is turned
 		// off.
-		uimenu = (this.menuStack.Count > 0) ? this.menuStack[this.menuStack.Count - 1] : null;
-		if (this.menuStack.Count > 0 && uimenu != null)
+		menu = (this.menuStack.Count > 0) ? this.menuStack[this.menuStack.Count - 1] : null;
+		if (this.menuStack.Count > 0 && menu != null)
 		{
-			uimenu.Activate(this);
-			UIMenu uimenuInstance = this.GetUIMenuInstance(uimenu.menuBackground);
-			if (!this.AreUIMenusTheSame(this.menuBackground, uimenuInstance) && !uimenu.keepCurrentBackground)
+			menu.Activate(this);
+			UIMenu backgroundInstance = this.GetUIMenuInstance(menu.menuBackground);
+			if (!this.AreUIMenusTheSame(this.menuBackground, backgroundInstance) && !menu.keepCurrentBackground)
 			{
 				if (this.menuBackground != null)
 				{
 					this.menuBackground.Deactivate();
 					this.menuBackground = null;
 				}
-				if (uimenuInstance != null)
+				if (backgroundInstance != null)
 				{
-					this.menuBackground = uimenuInstance;
+					this.menuBackground = backgroundInstance;
 					this.menuBackground.Activate(this);
 				}
 			}
@@ -481,11 +481,11 @@ public class UIMenuManager : MonoBehaviour
 		{
 			return 0f;
 		}
-		UIMenu item = this.menuStack[this.menuStack.Count - 1];
-		UIMenu item2 = this.menuStack[0];
+		UIMenu topMenu = this.menuStack[this.menuStack.Count - 1];
+		UIMenu bottomMenu = this.menuStack[0];
 		this.menuStack.Clear();
-		this.menuStack.Add(item2);
-		this.menuStack.Add(item);
+		this.menuStack.Add(bottomMenu);
+		this.menuStack.Add(topMenu);
 		return this.PopTransitionMenu(transitionType, 1);
 	}
 	
@@ -500,11 +500,11 @@ public class UIMenuManager : MonoBehaviour
 		{
 			UIMenuManager.onUIMenuTransition();
 		}
-		float num = 0f;
-		UIMenu uimenu = this.menuStack[this.menuStack.Count - 1];
-		if (uimenu != null)
+		float duration = 0f;
+		UIMenu menu = this.menuStack[this.menuStack.Count - 1];
+		if (menu != null)
 		{
-			num = uimenu.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off);
+			duration = menu.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off);
 		}
 		// Removes at most popCount entries. Only the original top animates off; the menus in
 		// between are dropped without Deactivate.
@@ -513,40 +513,40 @@ public class UIMenuManager : MonoBehaviour
 			popCount--;
 			this.menuStack.RemoveAt(this.menuStack.Count - 1);
 		}
-		uimenu = null;
+		menu = null;
 		if (this.menuStack.Count > 0)
 		{
-			uimenu = this.menuStack[this.menuStack.Count - 1];
+			menu = this.menuStack[this.menuStack.Count - 1];
 		}
-		if (uimenu != null)
+		if (menu != null)
 		{
-			uimenu.Activate(this);
-			num = Mathf.Max(num, uimenu.Transition(transitionType, UIMenu.UIMenuTransition.Direction.On));
-			UIMenu uimenuInstance = this.GetUIMenuInstance(uimenu.menuBackground);
+			menu.Activate(this);
+			duration = Mathf.Max(duration, menu.Transition(transitionType, UIMenu.UIMenuTransition.Direction.On));
+			UIMenu backgroundInstance = this.GetUIMenuInstance(menu.menuBackground);
 			// Reference comparison against the registered instance; the background animates off
 			// and a different one animates on, both counting toward the returned duration.
-			if (this.menuBackground != uimenuInstance && !uimenu.keepCurrentBackground)
+			if (this.menuBackground != backgroundInstance && !menu.keepCurrentBackground)
 			{
 				if (this.menuBackground != null)
 				{
-					num = Mathf.Max(num, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off));
+					duration = Mathf.Max(duration, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off));
 					this.menuBackground = null;
 				}
-				if (uimenuInstance != null)
+				if (backgroundInstance != null)
 				{
-					this.menuBackground = uimenuInstance;
+					this.menuBackground = backgroundInstance;
 					this.menuBackground.Activate(this);
-					num = Mathf.Max(num, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.On));
+					duration = Mathf.Max(duration, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.On));
 				}
 			}
 		}
 		else if (this.menuBackground != null)
 		{
-			num = Mathf.Max(num, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off));
+			duration = Mathf.Max(duration, this.menuBackground.Transition(transitionType, UIMenu.UIMenuTransition.Direction.Off));
 			this.menuBackground = null;
 		}
-		this.transitioning = num;
-		return num;
+		this.transitioning = duration;
+		return duration;
 	}
 	
 	public void ClearMenuStack()
@@ -566,16 +566,16 @@ public class UIMenuManager : MonoBehaviour
 		}
 		if (keepCurrentMenu)
 		{
-			UIMenu item = this.menuStack[this.menuStack.Count - 1];
+			UIMenu currentMenu = this.menuStack[this.menuStack.Count - 1];
 			this.menuStack.Clear();
-			this.menuStack.Add(item);
+			this.menuStack.Add(currentMenu);
 		}
 		else
 		{
-			UIMenu uimenu = this.menuStack[this.menuStack.Count - 1];
-			if (uimenu != null)
+			UIMenu currentMenu = this.menuStack[this.menuStack.Count - 1];
+			if (currentMenu != null)
 			{
-				uimenu.Deactivate();
+				currentMenu.Deactivate();
 			}
 			this.menuStack.Clear();
 		}
