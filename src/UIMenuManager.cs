@@ -55,10 +55,6 @@ public class UIMenuManager : MonoBehaviour
 	private UIMenu postLoadMenu;
 	private bool initialised;
 	
-	public UIMenuManager()
-	{
-	}
-	
 	public bool Transitioning
 	{
 		get
@@ -86,7 +82,7 @@ public class UIMenuManager : MonoBehaviour
 	{
 		if (this.menusDirectory.ContainsKey(defaultMenuName))
 		{
-			this.defaultMenu = (this.menusDirectory[defaultMenuName] as UIMenu);
+			this.defaultMenu = this.menusDirectory[defaultMenuName] as UIMenu;
 		}
 	}
 	
@@ -105,7 +101,7 @@ public class UIMenuManager : MonoBehaviour
 				// directory keys equal to prefab names, which GetUIMenuInstance relies on.
 				menuObject.name = this.menusPrefabs[i].name;
 				UIMenu menu = menuObject.GetComponent<UIMenu>();
-				if (!(menu == null))
+				if (menu != null)
 				{
 					// Duplicate names keep the first menu registered; later ones stay instantiated
 					// but cannot be reached by name.
@@ -120,17 +116,17 @@ public class UIMenuManager : MonoBehaviour
 				}
 			}
 		}
-		InitialisationController.RegisterPostLoadMessageObject(new Action(this.OnPostLoad));
-		InitialisationController.RegisterPostLoadMessageObject2(new Action(this.Initialise));
+		InitialisationController.RegisterPostLoadMessageObject(this.OnPostLoad);
+		InitialisationController.RegisterPostLoadMessageObject2(this.Initialise);
 	}
 
-        private void OnDestroy()
-        {
-            // Only OnPostLoad is unregistered here; Initialise unregisters itself once it has run.
-            InitialisationController.UnregisterPostLoadMessageObject(new System.Action(this.OnPostLoad));
-        }
-
-        public void OnPostLoad()
+	private void OnDestroy()
+	{
+		// Only OnPostLoad is unregistered here; Initialise unregisters itself once it has run.
+		InitialisationController.UnregisterPostLoadMessageObject(this.OnPostLoad);
+	}
+	
+	public void OnPostLoad()
 	{
 		if (this.postLoadMenuSet)
 		{
@@ -164,7 +160,7 @@ public class UIMenuManager : MonoBehaviour
 		this.initialised = true;
 		foreach (UIMenu menu in this.menusDirectory.Values)
 		{
-			if (this.hideAllOnStart && !(menu == null))
+			if (this.hideAllOnStart && menu != null)
 			{
 				GameObjectExtensions.SetActiveRecursivelyNoAlloc(menu.gameObject, false);
 			}
@@ -175,17 +171,7 @@ public class UIMenuManager : MonoBehaviour
 			// registered is shown as that instance.
 			if (!this.menusDirectory.ContainsKey(this.defaultMenu.name))
 			{
-				Debug.LogWarning(string.Concat(new string[]
-				{
-					base.GetType().Name,
-					" ",
-					base.name,
-					" default menu ",
-					this.defaultMenu.GetType().Name,
-					" ",
-					this.defaultMenu.name,
-					" is not contained in the menus list. Adding default menu to menus."
-				}));
+				Debug.LogWarning(base.GetType().Name + " " + base.name + " default menu " + this.defaultMenu.GetType().Name + " " + this.defaultMenu.name + " is not contained in the menus list. Adding default menu to menus.");
 				this.menusDirectory.Add(this.defaultMenu.name, this.defaultMenu);
 			}
 			// Pop on an empty stack does nothing, so the default menu becomes the only entry.
@@ -197,7 +183,7 @@ public class UIMenuManager : MonoBehaviour
 			// after initialisation.
 			this.ShowMenu(string.Empty, UIMenuManager.StackOptions.Pop);
 		}
-		InitialisationController.UnregisterPostLoadMessageObject(new Action(this.Initialise));
+		InitialisationController.UnregisterPostLoadMessageObject(this.Initialise);
 	}
 	
 	public void ShowMenu(UIMenu menu, UIMenuManager.StackOptions stackOption)
@@ -218,7 +204,7 @@ public class UIMenuManager : MonoBehaviour
 	
 	public float TransitionToMenu(UIMenu menu, UIMenuManager.TransitionType transitionType, UIMenuManager.StackOptions stackOption, UIMenuManager.TransitionOptions transitionOption)
 	{
-		return this.TransitionToMenu((!(menu != null)) ? string.Empty : menu.name, transitionType, stackOption, transitionOption);
+		return this.TransitionToMenu(menu != null ? menu.name : string.Empty, transitionType, stackOption, transitionOption);
 	}
 	
 	public float TransitionToMenu(UIMenu menu, UIMenuManager.TransitionType transitionType, UIMenuManager.StackOptions stackOption)
@@ -272,7 +258,7 @@ public class UIMenuManager : MonoBehaviour
 		bool changeBackground = true;
 		if (this.menusDirectory.ContainsKey(menuName))
 		{
-			newMenu = (this.menusDirectory[menuName] as UIMenu);
+			newMenu = this.menusDirectory[menuName] as UIMenu;
 			// The background is kept when the new menu asks for it or already uses the current
 			// one; otherwise it is swapped.
 			if (newMenu.keepCurrentBackground || this.AreUIMenusTheSame(newMenu.menuBackground, this.menuBackground))
@@ -336,7 +322,7 @@ public class UIMenuManager : MonoBehaviour
 			// ignored and leaves menuBackground null.
 			if (changeBackground && newMenu.menuBackground != null && this.menusDirectory.ContainsKey(newMenu.menuBackground.name))
 			{
-				this.menuBackground = (this.menusDirectory[newMenu.menuBackground.name] as UIMenu);
+				this.menuBackground = this.menusDirectory[newMenu.menuBackground.name] as UIMenu;
 				this.menuBackground.Activate(this);
 				if (transitionOn)
 				{
@@ -354,19 +340,7 @@ public class UIMenuManager : MonoBehaviour
 		{
 			// An unknown name logs a warning but has still run the Off transition and the stack
 			// change, which can leave no menu active.
-			Debug.LogWarning(string.Concat(new string[]
-			{
-				base.GetType().Name,
-				".TransitionToMenu(): ",
-				typeof(UIMenu).Name,
-				" ",
-				menuName,
-				" is not contained in ",
-				base.GetType().Name,
-				" ",
-				base.gameObject.name,
-				"."
-			}));
+			Debug.LogWarning(base.GetType().Name + ".TransitionToMenu(): " + typeof(UIMenu).Name + " " + menuName + " is not contained in " + base.GetType().Name + " " + base.gameObject.name + ".");
 		}
 		this.transitioning = duration;
 		return duration;
@@ -381,7 +355,7 @@ public class UIMenuManager : MonoBehaviour
 		bool changeBackground = true;
 		if (this.menusDirectory.ContainsKey(backgroundName))
 		{
-			background = (this.menusDirectory[backgroundName] as UIMenu);
+			background = this.menusDirectory[backgroundName] as UIMenu;
 			// Reference equality here, unlike the name comparison used for menu transitions.
 			if (background == this.menuBackground)
 			{
