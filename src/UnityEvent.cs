@@ -49,23 +49,23 @@ public class UnityEvent
 			return " ()";
 		}
 		// Example: int and string give " ( Int32, String )".
-		string text = " (";
-		bool flag = true;
+		string postfix = " (";
+		bool firstType = true;
 		for (int i = 0; i < this.parameterTypes.Length; i++)
 		{
 			Type type = this.parameterTypes[i];
-			if (flag)
+			if (firstType)
 			{
-				flag = false;
+				firstType = false;
 			}
 			else
 			{
-				text += ",";
+				postfix += ",";
 			}
-			text = text + " " + type.Name;
+			postfix = postfix + " " + type.Name;
 		}
-		text += " )";
-		return text;
+		postfix += " )";
+		return postfix;
 	}
 	
 	public bool ParametersSupported(ParameterInfo[] parameters)
@@ -86,7 +86,7 @@ public class UnityEvent
 		for (int i = 0; i < parameters.Length; i++)
 		{
 			// Types must match exactly; a derived type or interface is rejected.
-			if (!(parameters[i].ParameterType == this.parameterTypes[i]))
+			if (parameters[i].ParameterType != this.parameterTypes[i])
 			{
 				return false;
 			}
