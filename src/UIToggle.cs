@@ -37,7 +37,7 @@ public class UIToggle : MonoBehaviour {
 		/// Only the first audio source passed in is kept. Every state starts on its deactivated
 		/// layer until one is activated.
 		/// </summary>
-		public void Inisitalise (AudioSource audioNode)
+		public void Initialise (AudioSource audioNode)
 		{
 			if (this.audioNode == null) {
 				this.audioNode = audioNode;
@@ -146,7 +146,7 @@ public class UIToggle : MonoBehaviour {
 		}
 
 		foreach (ToggleState toggleState in toggleStates) {
-			toggleState.Inisitalise(audioNode);
+			toggleState.Initialise(audioNode);
 		}
 		//clamp within range just for debugging, i suppose it's a bit early for InitialisationControl's worth
 		currentToggleStateIndex = currentToggleStateIndex % toggleStates.Length;
