@@ -264,12 +264,12 @@ public class UIDragScroll : MonoBehaviour {
 		} else {
 			if (inerita) {
 				travel = velocity * deltaTime;
-				Vector3 lastVelocity = velocity;
+				Vector3 previousVelocity = velocity;
 				// Friction is applied per update, not per second, so the slowdown depends on how
 				// often this runs.
 				velocity = velocity-(velocity * friction);
 				// Stops outright once friction reverses the direction, as with a friction above 1.
-				if (Vector3.Dot (velocity, lastVelocity) <= 0.0f) {
+				if (Vector3.Dot (velocity, previousVelocity) <= 0.0f) {
 					velocity = Vector3.zero;
 				}
 			} else {
