@@ -68,7 +68,7 @@ public class SpawnObject : MonoBehaviour
 			spawnRotation = spawnTransform.rotation;
 		}
 		
-		GameObject instance = (GameObject)ObjectPoolManager.InstantiatePooled(  
+		GameObject instance = ObjectPoolManager.InstantiatePooled(  
 			spawnObject,
 			spawnTransform.position + spawnOffset,
 			spawnRotation * Quaternion.Euler( spawnAngularOffset )
@@ -82,12 +82,12 @@ public class SpawnObject : MonoBehaviour
 		
 		if ( preserveMomentium )
 		{
-			Rigidbody ribody = instance.GetComponent<Rigidbody>();
+			Rigidbody instanceRigidbody = instance.GetComponent<Rigidbody>();
 
-			if ( rigidbodyNode && ribody )
+			if ( rigidbodyNode && instanceRigidbody )
 			{
-				ribody.velocity = rigidbodyNode.velocity;
-				ribody.angularVelocity = rigidbodyNode.angularVelocity;
+				instanceRigidbody.velocity = rigidbodyNode.velocity;
+				instanceRigidbody.angularVelocity = rigidbodyNode.angularVelocity;
 			}
 		}
 		
