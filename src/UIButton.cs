@@ -73,7 +73,7 @@ public class UIButton : MonoBehaviour
         {
             // Falls back to any AudioSource on a parent so buttons in one menu can share a single
             // source.
-            audioNode = gameObject.GetComponentInParents<AudioSource>();;
+            audioNode = gameObject.GetComponentInParents<AudioSource>();
         }
 
         // we still don't have an audio node, assume the main audio source on the menu manager, otherwise we'll do
