@@ -40,7 +40,7 @@ public class UIElement : MonoBehaviour
 		/// An instant transition jumps each clip to its end and samples it, so the final pose shows
 		/// at once.
 		/// </summary>
-		public void Trigger (Animation target, bool instantTrasition, bool debug)
+		public void Trigger (Animation target, bool instantTransition, bool debug)
 		{
 			if (animations == null) {
 				return;
@@ -61,7 +61,7 @@ public class UIElement : MonoBehaviour
 					Debug.Log(GetType().Name+".Trigger(): playing state transition animation "+animation.name+".");
 				}
 				target.Play (animation.name);
-				if (instantTrasition){
+				if (instantTransition){
 					target[animation.name].normalizedTime=1;
 					target.Sample();
 				}
@@ -157,10 +157,10 @@ public class UIElement : MonoBehaviour
 		public bool instantTransition;
 		public UIElementState stateFrom=UIElementState.Normal;
 		public UIElementState stateTo=UIElementState.Normal;
-		public TransitionRequest (UIElementState _from, UIElementState _to, bool _instantTansition){
+		public TransitionRequest (UIElementState _from, UIElementState _to, bool _instantTransition){
 			stateFrom=_from;
 			stateTo=_to;
-			instantTransition=_instantTansition;
+			instantTransition=_instantTransition;
 		}
 	}
 
