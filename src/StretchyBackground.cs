@@ -25,10 +25,10 @@ public class StretchyBackground : MonoBehaviour
 						Vector3 max,min;
 						centerer.Align(out min, out max);
 						Vector3 scale = backgroundStretch.localScale;
-						float mag = max.x - min.x;
+						float width = max.x - min.x;
 						// Example: width 12, border 5, scalar 0.2 gives scale.x 1.4. Any width up
 						// to 5 gives 0.
-						float scalarX = Mathf.Max(0f,mag - backgroundBoarderMinX);
+						float scalarX = Mathf.Max(0f,width - backgroundBoarderMinX);
 						scale.x = scalarX * backgroundScalar;
 						backgroundStretch.localScale = scale;
 						// The cap is moved after stretching so it follows the new right edge, and
