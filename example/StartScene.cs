@@ -252,28 +252,28 @@ public static class Prefabs
 			data = (Dictionary<string, object>)JsonReader.Deserialize(reader.ReadToEnd());
 		}
 		Dictionary<string, Component> prefabs = new Dictionary<string, Component>();
-		foreach (KeyValuePair<string, object> type in data)
+		foreach (KeyValuePair<string, object> typeEntries in data)
 		{
-			if (type.Key == sceneObject.GetType().Name)
+			if (typeEntries.Key == sceneObject.GetType().Name)
 			{
 				continue;
 			}
-			foreach (Dictionary<string, object> entry in (object[])type.Value)
+			foreach (Dictionary<string, object> entry in (object[])typeEntries.Value)
 			{
 				GameObject prefab = GameObject.CreatePrefab((string)entry["name"]);
-				prefabs[type.Key + "/" + prefab.name] = prefab.AddComponent(typeof(CourseData).Assembly.GetType(type.Key));
+				prefabs[typeEntries.Key + "/" + prefab.name] = prefab.AddComponent(typeof(CourseData).Assembly.GetType(typeEntries.Key));
 			}
 		}
-		foreach (KeyValuePair<string, object> type in data)
+		foreach (KeyValuePair<string, object> typeEntries in data)
 		{
-			if (type.Key == sceneObject.GetType().Name)
+			if (typeEntries.Key == sceneObject.GetType().Name)
 			{
-				Fill(sceneObject, (Dictionary<string, object>)type.Value, prefabs);
+				Fill(sceneObject, (Dictionary<string, object>)typeEntries.Value, prefabs);
 				continue;
 			}
-			foreach (Dictionary<string, object> entry in (object[])type.Value)
+			foreach (Dictionary<string, object> entry in (object[])typeEntries.Value)
 			{
-				Fill(prefabs[type.Key + "/" + entry["name"]], entry, prefabs);
+				Fill(prefabs[typeEntries.Key + "/" + entry["name"]], entry, prefabs);
 			}
 		}
 	}
