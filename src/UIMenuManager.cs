@@ -120,13 +120,13 @@ public class UIMenuManager : MonoBehaviour
 		InitialisationController.RegisterPostLoadMessageObject2(this.Initialise);
 	}
 
-	private void OnDestroy()
-	{
-		// Only OnPostLoad is unregistered here; Initialise unregisters itself once it has run.
-		InitialisationController.UnregisterPostLoadMessageObject(this.OnPostLoad);
-	}
-	
-	public void OnPostLoad()
+        private void OnDestroy()
+        {
+            // Only OnPostLoad is unregistered here; Initialise unregisters itself once it has run.
+            InitialisationController.UnregisterPostLoadMessageObject(this.OnPostLoad);
+        }
+
+        public void OnPostLoad()
 	{
 		if (this.postLoadMenuSet)
 		{
