@@ -25,7 +25,7 @@ public class GameState
             golfers[i].Initialise(Config.AllPlayers[i], State);
             // Player id "0" is excluded from becoming the active golfer here, as it is in the
             // restore constructor and in UpdatePlayerAvatar.
-            if (Config.AllPlayers[i].IsPlayersTurn && Config.AllPlayers[i].PlayerId != "0")
+            if (Config.AllPlayers[i].IsPlayersTurn && Config.AllPlayers[i].PlayerId != PlayerIDStrings.INVALID_PLAYER_ID)
             {
                 currentGolfer = golfers[i];
             }
@@ -52,7 +52,7 @@ public class GameState
             golfers[i].Initialise(Config.AllPlayers[i], State);
             // On a hole replay, control goes to the player whose turn it is not. If more than one
             // player matches, the last one in the loop ends up active.
-            if (!Config.AllPlayers[i].IsPlayersTurn && Config.AllPlayers[i].PlayerId != "0" &&
+            if (!Config.AllPlayers[i].IsPlayersTurn && Config.AllPlayers[i].PlayerId != PlayerIDStrings.INVALID_PLAYER_ID &&
 				flowState == FlowState.ReplayHole)
             {
                 SetCurrentGolfer(Config.AllPlayers[i]);
@@ -451,7 +451,7 @@ public class GameState
             return;
         }
 
-        if (player.PlayerId == "0")
+        if (player.PlayerId == PlayerIDStrings.INVALID_PLAYER_ID)
         {
             return;
         }
@@ -463,7 +463,7 @@ public class GameState
                 continue;
             }
 
-            if (golfers[i].GolfPlayer.PlayerId == "0")
+            if (golfers[i].GolfPlayer.PlayerId == PlayerIDStrings.INVALID_PLAYER_ID)
             {
                 continue;
             }

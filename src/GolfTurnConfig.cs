@@ -33,7 +33,7 @@ public class GolfTurnConfig : Bridge.TurnConfig
         {
             GolfPlayer golfPlayer = new GolfPlayer(config.Players[i]);
             AllPlayers.Add(golfPlayer);
-            if (golfPlayer.PlayerId != "0")
+            if (golfPlayer.PlayerId != PlayerIDStrings.INVALID_PLAYER_ID)
             {
                 Players.Add(golfPlayer);
             }
