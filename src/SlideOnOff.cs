@@ -157,13 +157,7 @@ public class SlideOnOff : MonoBehaviour
 			// Returns the remaining ON time so callers can chain without restarting the clip.
 			float onTimeLeft = Mathf.Max( 0.0f, animation[slideOnName].length - animation[slideOnName].time );
 			// The automatic slide off cancelled above is set again for the rest of the ON.
-			if( automaticSlideOff == true ) {
-				if( realTime == false ) {
-					Invoke( "SlideOff", additionalOnTime + onTimeLeft );
-				}else {
-					realTimeSlideOffTimer = additionalOnTime + onTimeLeft;
-				}
-			}
+			ScheduleAutomaticSlideOff( onTimeLeft );
 			return onTimeLeft;
 		}
 		
@@ -178,15 +172,7 @@ public class SlideOnOff : MonoBehaviour
 			audioComponent.PlayOneShot( slideOnSound, AudioListener.volume );
 		}
 		
-		if( automaticSlideOff == true ) {
-			// slide off after the ON is completed
-			float slideOffTime = additionalOnTime + animation[slideOnName].length;
-			if( realTime == false ) {
-				Invoke( "SlideOff", slideOffTime );
-			}else {
-				realTimeSlideOffTimer = slideOffTime;
-			}
-		}
+		ScheduleAutomaticSlideOff( animation[slideOnName].length );
 		
 		if( slideOnInvoke != null ) {
 			slideOnInvoke.Fire();
@@ -194,6 +180,20 @@ public class SlideOnOff : MonoBehaviour
 		
 		// return length of ON animation, caller can expect a slide off after this
 		return animation[slideOnName].length;
+	}
+	
+	// Sets the automatic slide off, if there is one, for after the given ON time.
+	void ScheduleAutomaticSlideOff( float onTime )
+	{
+		if( automaticSlideOff == true ) {
+			// slide off after the ON is completed
+			float slideOffTime = additionalOnTime + onTime;
+			if( realTime == false ) {
+				Invoke( "SlideOff", slideOffTime );
+			}else {
+				realTimeSlideOffTimer = slideOffTime;
+			}
+		}
 	}
 	
 	
