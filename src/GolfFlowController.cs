@@ -517,7 +517,7 @@ public class GolfFlowController : MonoBehaviour, Bridge.IGameController
 	private void SubmitCommand(string command)
 	{
 		// The command goes to a scene object named "BridgeObject", which must exist.
-		GameObject bridgeObject = GameObject.Find("BridgeObject");
+		GameObject bridgeObject = GameObject.Find(Bridge.ImplFactory.ImplGameObjectName);
 		bridgeObject.SendMessage("PassString", command);
 	}
 
